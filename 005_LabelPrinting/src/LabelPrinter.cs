@@ -20,8 +20,8 @@ public class LabelPrinter {
   /// is printed.
   /// </summary>
   private void BeforePrint (object sender, PrintPageEventArgs e) {
+    // The page's Graphics belongs to the print controller, which disposes it after the page.
     e.Graphics.DrawImage(bitmap, 0, 0);
-    e.Graphics.Dispose();
   }
 
   public void print (Form form, string fileName = null) {
