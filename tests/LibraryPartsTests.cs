@@ -69,5 +69,21 @@ namespace RDE300iConfigMgr.Tests
                 Assert.Same(certificate, certificate.getPages().Single());
             }
         }
+
+        [Fact]
+        public void LabelPrinterPrintsTheCertificateToAFile()
+        {
+            // Needs the printer stand-in: a CUPS queue named LabelPrinter (stubs/printer.sh).
+            string path = Path.GetTempFileName();
+            using (var certificate = new CalibrationCertificate("RDE300i", "500100", 1234, "short.url", "https://example.invalid/manual"))
+            {
+                certificate.Show();
+                new LabelPrinter("LabelPrinter", "Label", 200, 300).print(certificate, path);
+            }
+            string postScript = File.ReadAllText(path);
+            File.Delete(path);
+            Assert.StartsWith("%!PS", postScript);
+            Assert.Contains("%%Pages: 1", postScript);
+        }
     }
 }
