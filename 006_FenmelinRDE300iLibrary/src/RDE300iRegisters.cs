@@ -4279,6 +4279,97 @@ namespace Fenmelin.RDE300i_Library
             /// This is the last of the three serial number registers.
             /// </summary>
             sn_4                            = 15005,
+
+            // Names the program reads, each standing for a register above (GAPS.md 6.1). Empty
+            // stands for a name with no register in this map.
+            CFG_CONFIG = DeviceConfig,
+            Configuration = DeviceConfig,
+            CFG_FW_REVISION = FirmwareRevisionHighSide,
+            CFG_NUM_RDE300i_DEVICES = NumRde300iFollowers,
+            CFG_NUM_MARS_DEVICES = NumMarsFwrs,
+            CFG_NUM_RC22_DEVICES = NumRC22Fwrs,
+            CfgFiltRde = NumRde300iFollowers,
+            CfgFiltMars = NumMarsFwrs,
+            CfgFiltRC22 = NumRC22Fwrs,
+            NumMARS = NumRde300iFollowers,
+            NMARSModules = NumMarsFwrs,
+            RC22MBConn = NumRC22Fwrs,
+            COMM_MODBUS_ADDR = Ping,
+            PingResponse = Ping,
+            COMM_DVC_PART_CODE = PartNumber,
+            COMM_DBID = PartNumberSuffix,
+            COMM_DVC_SERIAL_NO = SerialNumber,
+            DeviceAddress = RTU_Address,
+            LockRegisters = DefaultUserMemory,
+            TesterOverrideLock = Unlock,
+            TesterOverrideReq = TestOverride,
+            IoRefresh = RefreshFirmwareRevsion,
+            FreqHz = Status_Me,
+            fs_Hz = IvTriggerMode,
+            HSMVolt = I_mod_10A,
+            I_Iso_HS1_500mA_TEMP_C = hsCalSN,
+            CalMod1u0_0mV = IrradianceRef,
+            EventLogTimestampUTC = EventCodeElapsedTimes_1,
+            IVCurvePoints = NumIvDataPoints,
+            V_Curve1_VoltsStart = IvCurveVoltages_1,
+            I_Curve1_AmpsStart = IvCurveCurrents_1,
+            // Per-unit output blocks, 1000 apart: 28 floats per follower, one per Mars and per
+            // RC22, five for the cell wash.
+            OutputsMars1Abs_nA = Status_F1,
+            OutputsModule1_nA = Tloss_Mars1,
+            OutputsRc22OutNull = Irradiance_RC22_1,
+            OutputsDcLoad1V = Status_CellWash,
+            IRR_Mars1 = Tloss_Mars1,
+            MEAS_PMP = ModPmax_Me,
+            MEAS_Isc = ModIsc_Me,
+            MEAS_P_OUTPUT = PerfIdxPmax_Me,
+            MEAS_I_OUTPUT = PerfIdxIsc_Me,
+            MEAS_LIM_NORM_FTOR_PMAX = NormalizationPmax,
+            // These only hide rows of the leader's list; the averaged indexes stay shown.
+            MEAS_PMP_NORMED_FTOR = Empty,
+            MEAS_Isc_NORMED_FTOR = Empty,
+            MEAS_I_OUTPUT_NORMED_FTOR = Empty,
+            MEAS_GLOBAL_IRRADIANCE = Empty,
+            MEAS_DIFFUSE_IRRADIANCE = Empty,
+            SYS_EVENT_DVC_ACTIVE_ARR = ComOverallStatus_RDE300i,
+            SYS_EVENT_MARS_DVC_STATUS = ComOverallStatus_Mars,
+            SYS_EVENT_RC22_DVC_FLAGS = ComOverallStatus_RC22,
+            SYS_RDE300i_COM_ERRCNT = ComErrCnt_Fwr1,
+            SYS_MARS_COM_ERRCNT = ComErrCnt_Mars_1,
+            SYS_RC22_COM_ERRCNT = ComErrCnt_RC22_1,
+            normStatusLDR = NormState,
+            normStatusGLB = NormStatus,
+            normCodeGLB = NormCode,
+            SETTING_IRRADIANCE_THRESHOLD = IrradianceThreshold,
+            SETTING_REAR_IR_UNIFORMITY_THRESHOLD = RearIrrUniformityThresh,
+            FULL_SWEEPS = FullSweepsEnable,
+            MINIPMAX_OR_SCENE9_SLOW = MiniSweepsEnable,
+            ESTIMATE_FULLSWEEP_TOGGLE = CurveEstimateEnable,
+            EXTTRIGGER = IvTriggerMode,
+            // The configuration options are keyed by these and looked up by the six above.
+            RDE300I_EDIT_RDE300I_CONFIG_ADDRESS = IrradianceThreshold,
+            RDE300I_EDIT_MARS_CONFIG_ADDRESS = RearIrrUniformityThresh,
+            RDE300I_EDIT_LIGHT_SOAK_SENSOR_CONFIG_ADDRESS = FullSweepsEnable,
+            RDE300I_EDIT_IV_TRIGGER_MODE_CONFIG_ADDRESS = MiniSweepsEnable,
+            RDE300I_EDIT_DCSS_CONFIG_ADDRESS = CurveEstimateEnable,
+            RDE300I_EDIT_NUM_FOLLOWERS_CONFIG_ADDRESS = IvTriggerMode,
+        }
+
+        /// <summary>
+        /// Command registers the program writes under these names.
+        /// </summary>
+        public enum CommRegisters
+        {
+            COMM_DVC_SERIAL_NO = (int)RegisterAddress.SerialNumber,
+            COMM_CAL_UNLOCK = (int)RegisterAddress.Unlock,
+            COMM_CONTROL = (int)RegisterAddress.BootloaderLowSide,
+            MEAS_NORM_COMMAND_PULSE = (int)RegisterAddress.NormTrigger,
+            MEAS_LIM_NORM_FTOR_PMAX = (int)RegisterAddress.NormalizationPmax,
+        }
+
+        public enum SystemEventRegisters
+        {
+            SYS_FACTORY_DATA_COMMAND = (int)RegisterAddress.EraseMemory,
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Fenmelin.RDE300i_Library
     /// </summary>
     public static class HelperFunctions
     {
-        public static bool fCompare(float x, float y, float tolerance)
+        public static bool fCompare(float x, float y, float tolerance = 0.0001f)
         {
             return (System.Math.Abs(x - y) <= tolerance);
         }

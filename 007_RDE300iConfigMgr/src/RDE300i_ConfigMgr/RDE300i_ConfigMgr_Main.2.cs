@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Xml;
-using Fenmelin.Controls.Tree;
 using System.Threading;
 using System.Threading.Tasks;
 using Fenmelin.UI_Library;
@@ -331,7 +330,7 @@ namespace RDE300i_ConfigMgr
             XmlElement registersNode = xml.CreateElement("registers");
             xml.AppendChild(registersNode);
             SaveFileDialog sfd = new SaveFileDialog();
-            sfd.Filter = RDE300i_ConfigMgr_Main.fileFilter;
+            sfd.Filter = ImportExportXML.ExportXML.fileFilter;
             if (DialogResult.OK != sfd.ShowDialog())
                 return;
             bool canceled = false;

@@ -1,14 +1,10 @@
 using Fenmelin.FlashDump;
 using Fenmelin.Modbus;
 using Fenmelin.RDE300i_Library;
-using Fenmelin.RDE300i_Library.RDE300iLiveData;
-using Fenmelin.RDE300i_Library.RDE300iRegisters;
+using static Fenmelin.RDE300i_Library.RDE300iRegisters;
 using Fenmelin.UI_Library;
-using Fenmelin.UI_Library.IVMonitoring;
-using Fenmelin.Utility;
 using Fenmelin.YMODEM;
-using DataVisualization;
-using EFM8_Bootloader_Client;
+using Fenmelin.EFM8_Bootloader_Client;
 using RDE300i_ConfigMgr.Configurations;
 using System;
 using System.Collections;
@@ -24,7 +20,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using YModemUtils;
 using ArrayList = System.Collections.ArrayList;
 using Timer = System.Windows.Forms.Timer;
 

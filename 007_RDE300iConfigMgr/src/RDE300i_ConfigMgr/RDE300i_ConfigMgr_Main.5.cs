@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using System.Linq;
 using System.Timers;
 using Fenmelin.RDE300i_Library;
-using Fenmelin.DataManager;
 using Fenmelin.Modbus;
-using Fenmelin.Bootloader;
 using Fenmelin.UI_Library;
 
 namespace RDE300i_ConfigMgr

@@ -2,7 +2,6 @@ using Fenmelin.Modbus;
 using Fenmelin.RDE300i_Library;
 using Fenmelin.UI_Library;
 using RDE300i_ConfigMgr.Configurations;
-using RDE300i_ConfigMgr.Presenter;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -50,6 +49,8 @@ namespace RDE300i_ConfigMgr
         private bool _normButtonEnabled = false;
         private bool normRstActivated = false;
         private bool fwUpdateRequired = false;
+        private bool hardwareConnected = false;
+        private static readonly object _AuxTreeLock = new object();
         private string _cfgMgrVersion;
 
         private Rde300iPresenter presenter;

@@ -739,7 +739,7 @@ namespace RDE300i_ConfigMgr
         /// <summary>
         /// Method that reads any generic set of registers into dataCache from this device.
         /// </summary>
-        public bool readFloatRegisters(RDE300iRegisters.RegisterAddress registerStart, UInt16 numRegisters)
+        public bool readFloatRegisters(RDE300iRegisters.RegisterAddress registerStart, UInt16 numRegisters = 1)
         {
             return readFloatRegisters((UInt16)registerStart, numRegisters);
         }

@@ -1,7 +1,5 @@
 #region Includes
 using CsvHelper;
-using Ivi.Visa;
-using NationalInstruments.Visa;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,7 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml;
-using UI_Library;
+using Fenmelin.UI_Library;
 using Fenmelin.Modbus;
 using Fenmelin.RDE300i_Library;
 #endregion
@@ -325,9 +323,9 @@ namespace RDE300i_ConfigMgr
             Fenmelin.Modbus.ModbusRTUClient.RtuDataFormat dataFmt
                 = (Fenmelin.Modbus.ModbusRTUClient.RtuDataFormat)modbusSession.DataFormat;
 
-            // Only port names starting with "COM" in any case are accepted. Anything else only
-            // sets the status; the model is not touched.
-            if (!comPort.StartsWith("com", StringComparison.InvariantCultureIgnoreCase))
+            // Only port names starting with "COM" in any case, or a "/dev/" path (Mono on Linux),
+            // are accepted. Anything else only sets the status; the model is not touched.
+            if (!comPort.StartsWith("com", StringComparison.InvariantCultureIgnoreCase) && !comPort.StartsWith("/dev/"))
             {
                 view.Status = "Invalid COM Port";
                 return;
@@ -996,7 +994,7 @@ namespace RDE300i_ConfigMgr
                 // The shadow buffer is rebuilt on every call in CfgRegisters order, so later
                 // shadow writes start from the device values.
                 configShadowBuffer[i] = configVal[i].result;
-                config.updateConfigValue((int)configVal[i].register, configVal[i].result);
+                config.updateConfigValue(configVal[i].register.Address, configVal[i].result);
 
             }
         }
@@ -1343,7 +1341,7 @@ namespace RDE300i_ConfigMgr
         /// that fails. The main connection is reopened in every case, and its success is part of
         /// the result.
         /// </summary>
-        internal async Task<bool> setFollowerNormFtor(int numFollowers, List<float> normFactors, bool rstMarsTloss)
+        internal async Task<bool> setFollowerNormFtor(int numFollowers, List<float> normFactors, bool rstMarsTloss = false)
         {
             if (numFollowers != normFactors.Count / 2) return false;
             bool valid = false;
@@ -1917,7 +1915,7 @@ namespace RDE300i_ConfigMgr
                 progress.Report(1);
                 progressLbl.Report("Writing stage 2 data...");
                 System.Threading.Tasks.Task<Fenmelin.EFM8_Bootloader_Client.EFM8BootloaderClient.EFM8_status> hsUpdate = efm8Client.sendFile();
-                statusGood = (await hsUpdate) == Fenmelin.EFM8_Bootloader_Client.EFM8BootloaderClient.EFM8_status.OK;
+                statusGood = (await hsUpdate) == Fenmelin.EFM8_Bootloader_Client.EFM8BootloaderClient.EFM8_status.GOOD;
                 //upload of data is done...
                 progress.Report(1);
 

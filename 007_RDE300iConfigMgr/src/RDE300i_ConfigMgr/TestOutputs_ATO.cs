@@ -1,8 +1,7 @@
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using Fenmelin.UI_Control;
-using Fenmelin.RDE300i_Library.RDE300iRegisters;
+using static Fenmelin.RDE300i_Library.RDE300iRegisters;
 
 
 namespace RDE300i_ConfigMgr

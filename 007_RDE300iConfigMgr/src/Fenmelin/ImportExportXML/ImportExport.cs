@@ -317,7 +317,7 @@ namespace Fenmelin.ImportExportXML
             {
                 foreach (XmlNode node in nodes)
                 {
-                    var importRegTuple = ModbusRegister.ImportValue(node, registers.Find(x => int.Parse(node.Attributes["address"].Value) == x.Address));
+                    var importRegTuple = ImportValue(node, new ImportRegisters(registers));
 
 
                     // A value that could not be converted counts as an error. Progress still

@@ -1,6 +1,6 @@
 using Fenmelin.Modbus;
 using Fenmelin.RDE300i_Library;
-using Fenmelin.RDE300i_Library.RDE300iRegisters;
+using static Fenmelin.RDE300i_Library.RDE300iRegisters;
 using System;
 
 using System.Data;

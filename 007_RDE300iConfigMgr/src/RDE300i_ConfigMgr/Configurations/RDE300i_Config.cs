@@ -1,5 +1,5 @@
 using Fenmelin.RDE300i_Library;
-using Fenmelin.RDE300i_Library.RDE300iRegisters;
+using static Fenmelin.RDE300i_Library.RDE300iRegisters;
 using System;
 using System.Collections.Generic;
 
