@@ -1,0 +1,68 @@
+// Test helper: the program's main window on a device stand-in, driven through its own controls
+// and handlers as a user's clicks would drive them.
+using System;
+using System.Diagnostics;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using RDE300i_ConfigMgr;
+
+namespace RDE300iConfigMgr.Tests
+{
+    public sealed class MainWindow : IDisposable
+    {
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+        public readonly RDE300i_ConfigMgr_Main Form = new RDE300i_ConfigMgr_Main();
+
+        public MainWindow()
+        {
+            Form.Show();
+            Pump(() => false, 200);
+        }
+
+        // Creates the window and connects it to the device on port through the Connect button.
+        public static MainWindow Connected(string port, int address = 30)
+        {
+            var window = new MainWindow();
+            window.Control<ComboBox>("cbComPort").SelectedItem = port;
+            window.Control<NumericUpDown>("nudModbusAddressCurrent").Value = address;
+            window.Click("buttonComUpdate_Click");
+            window.Pump(() => window.Status.EndsWith("Connected"));
+            return window;
+        }
+
+        public T Control<T>(string name)
+        {
+            return (T)Form.GetType().GetField(name, Members).GetValue(Form);
+        }
+
+        public string Status
+        {
+            get { return Control<Label>("labelStatus").Text; }
+        }
+
+        // Calls the named handler with no sender, as the designer's wiring would on a click.
+        public void Click(string handler)
+        {
+            Form.GetType().GetMethod(handler, Members).Invoke(Form, new object[] { null, EventArgs.Empty });
+        }
+
+        // Runs the window's message loop until done() or the time-out; says whether done() came.
+        public bool Pump(Func<bool> done, int timeoutMs = 15000)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                if (clock.ElapsedMilliseconds > timeoutMs) return false;
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return true;
+        }
+
+        public void Dispose()
+        {
+            Form.Dispose();
+        }
+    }
+}
