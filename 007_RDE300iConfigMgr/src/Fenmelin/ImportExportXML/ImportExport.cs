@@ -317,7 +317,7 @@ namespace Fenmelin.ImportExportXML
             {
                 foreach (XmlNode node in nodes)
                 {
-                    var importRegTuple = ImportValue(node, new ImportRegisters(registers));
+                    var importRegTuple = ImportValue(node, imp);
 
 
                     // A value that could not be converted counts as an error. Progress still
