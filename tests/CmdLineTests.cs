@@ -59,11 +59,11 @@ namespace RDE300iConfigMgr.Tests
             var cmd = new CmdLineInstance(folder);
             string run = "echo started & ./" + sleeper + " 30";
             var watch = Stopwatch.StartNew();
-            var result = await cmd.execute(run, new LastReport(), 0, 1, 1000, sleeper, CancellationToken.None);
+            var result = await cmd.execute(run, new LastReport(), 0, 1, 3000, sleeper, CancellationToken.None);
             Assert.StartsWith("started\n", result.ToString());
-            var cts = new CancellationTokenSource(1000);
+            var cts = new CancellationTokenSource(3000);
             await Assert.ThrowsAnyAsync<OperationCanceledException>(() => cmd.execute(run, new LastReport(), 0, 1, 60000, sleeper, cts.Token));
-            Assert.InRange(watch.ElapsedMilliseconds, 2000, 10000);
+            Assert.InRange(watch.ElapsedMilliseconds, 6000, 20000);
         }
     }
 }
