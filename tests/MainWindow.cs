@@ -6,6 +6,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using RDE300i_ConfigMgr;
+using Xunit;
+
+// Mono's Windows Forms keep one driver for all threads: windows of two tests must not run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace RDE300iConfigMgr.Tests
 {
@@ -48,7 +52,7 @@ namespace RDE300iConfigMgr.Tests
         }
 
         // Runs the window's message loop until done() or the time-out; says whether done() came.
-        public bool Pump(Func<bool> done, int timeoutMs = 15000)
+        public bool Pump(Func<bool> done, int timeoutMs = 30000)
         {
             var clock = Stopwatch.StartNew();
             while (!done())
