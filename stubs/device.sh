@@ -31,7 +31,7 @@ start() {
     build
     n=0
     while [ -e /dev/ttyUSB$n ] || [ -L /dev/ttyUSB$n ]; do n=$((n + 1)); done
-    setsid socat pty,raw,echo=0,link=/dev/ttyUSB$n EXEC:"mono $exe" </dev/null >/dev/null 2>&1 9>&- &
+    setsid socat pty,raw,echo=0,link=/dev/ttyUSB$n EXEC:"mono $exe /dev/ttyUSB$n" </dev/null >/dev/null 2>&1 9>&- &
     echo $! >"$state/ttyUSB$n.pid"
     for i in $(seq 50); do [ -L /dev/ttyUSB$n ] && break; sleep 0.1; done
     exec 9>&-

@@ -64,8 +64,36 @@ namespace RDE300iConfigMgr.Tests
             return true;
         }
 
+        // Answers a modal dialog a handler will open: the first visible form titled title is
+        // handed to look (to read or fill it), then closed.
+        public static void Answer(string title, Action<Form> look)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.Text != title || !form.Visible) continue;
+                    timer.Dispose();
+                    look(form);
+                    form.Close();
+                    return;
+                }
+            };
+            timer.Start();
+        }
+
+        // The window's timers and link outlive it (the program has one window, ended with the
+        // process): stopped here, or their reads on a stopped device hold up the next test's. Its
+        // loads under way end before the next window takes over the static option handler.
         public void Dispose()
         {
+            foreach (FieldInfo field in Form.GetType().GetFields(Members))
+            {
+                if (field.FieldType == typeof(System.Windows.Forms.Timer)) ((IDisposable)field.GetValue(Form)).Dispose();
+            }
+            if (Form.Connected && !Form.IsDisposed) Click("buttonDisconnect_Click");
+            Pump(() => false, 1000);
             Form.Dispose();
         }
     }

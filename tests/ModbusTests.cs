@@ -98,7 +98,7 @@ namespace RDE300iConfigMgr.Tests
         [InlineData(typeof(Reg), "Configuration", 50123)]
         [InlineData(typeof(Reg), "TesterOverrideReq", 50903)]
         [InlineData(typeof(Reg), "FreqHz", 1001)]
-        [InlineData(typeof(Reg), "EventLogTimestampUTC", 53001)]
+        [InlineData(typeof(Reg), "EventLogTimestampUTC", 53123)]
         [InlineData(typeof(Reg), "normStatusLDR", 50607)]
         [InlineData(typeof(Reg), "EXTTRIGGER", 50141)]
         [InlineData(typeof(Reg), "RDE300I_EDIT_NUM_FOLLOWERS_CONFIG_ADDRESS", 50141)]

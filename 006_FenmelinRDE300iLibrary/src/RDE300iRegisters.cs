@@ -4309,7 +4309,8 @@ namespace Fenmelin.RDE300i_Library
             HSMVolt = I_mod_10A,
             I_Iso_HS1_500mA_TEMP_C = hsCalSN,
             CalMod1u0_0mV = IrradianceRef,
-            EventLogTimestampUTC = EventCodeElapsedTimes_1,
+            // Its 61 floats are the event codes the event queue viewer shows.
+            EventLogTimestampUTC = EventCode_1,
             IVCurvePoints = NumIvDataPoints,
             V_Curve1_VoltsStart = IvCurveVoltages_1,
             I_Curve1_AmpsStart = IvCurveCurrents_1,
@@ -4319,7 +4320,8 @@ namespace Fenmelin.RDE300i_Library
             OutputsModule1_nA = Tloss_Mars1,
             OutputsRc22OutNull = Irradiance_RC22_1,
             OutputsDcLoad1V = Status_CellWash,
-            IRR_Mars1 = Tloss_Mars1,
+            // Its 17 floats are the aux COM error counts and statuses, 53401-53433.
+            IRR_Mars1 = ComErrCnt_Fwr1,
             MEAS_PMP = ModPmax_Me,
             MEAS_Isc = ModIsc_Me,
             MEAS_P_OUTPUT = PerfIdxPmax_Me,

@@ -83,6 +83,11 @@ namespace Fenmelin.Modbus
             return _port != null && _port.IsOpen;
         }
 
+        /// <summary>
+        /// Waits for a request in progress: a read left on a closed port would take bytes from the
+        /// next port opened on the line.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public void Disconnect()
         {
             if (_port != null)
@@ -219,8 +224,10 @@ namespace Fenmelin.Modbus
 
         /// <summary>
         /// Sends one request and returns the whole reply, or null when none came, it came from
-        /// another address, its CRC is bad or it is an exception reply.
+        /// another address, its CRC is bad or it is an exception reply. One request at a time: the
+        /// program's data loop and its low-side commands share a client from two threads.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private byte[] Transact(byte function, ushort start, ushort count, byte[] data)
         {
             List<byte> frame = new List<byte> { (byte)_address, function, (byte)(start >> 8), (byte)start, (byte)(count >> 8), (byte)count };

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace DeviceSimulator
 {
@@ -65,6 +66,32 @@ namespace DeviceSimulator
             }
             UpdateAux();
             Sweep();
+        }
+
+        // The pty the program opens, as stubs/device.sh names it.
+        public static string Line;
+
+        [DllImport("libc")]
+        private static extern int open(string path, int flags);
+        [DllImport("libc")]
+        private static extern int close(int fd);
+        [DllImport("libc")]
+        private static extern int tcgetattr(int fd, byte[] termios);
+
+        // Whether the program set the line to the baud rate and format of registers 50003 and
+        // 50005. A pty keeps no parity-enable flag, so 8-E-1 reads as 8-N-1 there.
+        public bool LineMatches()
+        {
+            int fd = Line == null ? -1 : open(Line, 0x900); // O_RDONLY | O_NOCTTY | O_NONBLOCK
+            if (fd < 0) return true;
+            byte[] termios = new byte[64];
+            tcgetattr(fd, termios);
+            close(fd);
+            int cflag = BitConverter.ToInt32(termios, 8);
+            int[] bauds = { 0xD, 0xE, 0xF, 0x1001, 0x1002 }; // B9600 .. B115200
+            int[] formats = { 0, 0x40, 0, 0x200 }; // CSTOPB for 8-N-2, PARODD for 8-O-1
+            int b = (int)GetFloat(50003), f = (int)GetFloat(50005);
+            return b >= 0 && b < 5 && f >= 0 && f < 4 && (cflag & 0x100F) == bauds[b] && (cflag & 0x240) == formats[f];
         }
 
         public int Address

@@ -19,7 +19,7 @@ namespace DeviceSimulator
             if (frame.Count < length) return this;
             byte[] request = frame.ToArray();
             frame.Clear();
-            if (Crc(request, length - 2) != (request[length - 2] | request[length - 1] << 8)) return this;
+            if (Crc(request, length - 2) != (request[length - 2] | request[length - 1] << 8) || !Device.LineMatches()) return this;
 
             Unit unit;
             if (request[0] == Device.Address || request[0] == 248)

@@ -9,7 +9,7 @@ namespace DeviceSimulator
 {
     static class Program
     {
-        static void Main()
+        static void Main(string[] args)
         {
             BlockingCollection<byte> received = new BlockingCollection<byte>();
             Stream input = Console.OpenStandardInput();
@@ -26,6 +26,7 @@ namespace DeviceSimulator
             reader.IsBackground = true;
             reader.Start();
 
+            Device.Line = args.Length > 0 ? args[0] : null;
             Mode mode = new ModbusMode(new Device(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "registers.txt")));
             while (!received.IsCompleted)
             {

@@ -48,7 +48,6 @@ namespace RDE300i_ConfigMgr
                 dataGridViewConfigOptions.Visible = true;
                 foreach (ConfigOptions cOption in RDE300i_Config.Options)
                 {
-                    int row = dataGridViewConfigOptions.Rows.Add();
                     DataGridViewCell cell = cOption.CreateConfigOptionCell();
 
                     //override unit's option if necessary
@@ -65,14 +64,17 @@ namespace RDE300i_ConfigMgr
                         }
                     }
 
-                    dataGridViewConfigOptions[1, row] = cell;
-                    // Options flagged ReadOnly become editable only in engineering display.
-                    // CellPainting reapplies the same rule on every paint.
-                    dataGridViewConfigOptions[1, row].ReadOnly = !this.displayEngineering && cOption.ReadOnly;
                     DataGridViewTextBoxCell descriptionCell = new DataGridViewTextBoxCell();
                     descriptionCell.ValueType = typeof(String);
                     descriptionCell.Value = cOption.Description;
-                    dataGridViewConfigOptions[0, row] = descriptionCell;
+                    // The row gets its cells before it joins the grid: Mono's cell indexer
+                    // inserts a cell instead of replacing it.
+                    DataGridViewRow newRow = (DataGridViewRow)dataGridViewConfigOptions.RowTemplate.Clone();
+                    newRow.Cells.AddRange(descriptionCell, cell);
+                    int row = dataGridViewConfigOptions.Rows.Add(newRow);
+                    // Options flagged ReadOnly become editable only in engineering display.
+                    // CellPainting reapplies the same rule on every paint.
+                    dataGridViewConfigOptions[1, row].ReadOnly = !this.displayEngineering && cOption.ReadOnly;
                     descriptionCell.Style.Alignment = DataGridViewContentAlignment.MiddleCenter;
                     dataGridViewConfigOptions.Height += dataGridViewConfigOptions.Rows[row].Height;
                 }

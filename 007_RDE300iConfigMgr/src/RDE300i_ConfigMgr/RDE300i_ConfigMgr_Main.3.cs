@@ -836,6 +836,9 @@ namespace RDE300i_ConfigMgr
         }
         private void buttonCancelConfigChanges_Click(object sender, EventArgs e)
         {
+            // The shadow registers go back to the device values, or a later Apply would still
+            // write the cancelled choices.
+            presenter.updateConfig(config);
             //clear out any changes
             if (ConfigUpdates.Count != 0)
             {
