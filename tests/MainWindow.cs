@@ -16,10 +16,14 @@ namespace RDE300iConfigMgr.Tests
     public sealed class MainWindow : IDisposable
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
-        public readonly RDE300i_ConfigMgr_Main Form = new RDE300i_ConfigMgr_Main();
+        public readonly RDE300i_ConfigMgr_Main Form;
+        private readonly SynchronizationContext testContext = SynchronizationContext.Current;
 
         public MainWindow()
         {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            SynchronizationContext.SetSynchronizationContext(new WindowThreadContext());
+            Form = new RDE300i_ConfigMgr_Main();
             Form.Show();
             Pump(() => false, 200);
         }
@@ -95,6 +99,31 @@ namespace RDE300iConfigMgr.Tests
             if (Form.Connected && !Form.IsDisposed) Click("buttonDisconnect_Click");
             Pump(() => false, 1000);
             Form.Dispose();
+            SynchronizationContext.SetSynchronizationContext(testContext);
+        }
+
+        // As under Application.Run, what the window's handlers await goes on on the window's
+        // thread while it pumps: xunit's context would run it on another thread, and Mono's
+        // Windows Forms context (installed by each new control unless AutoInstall is off) on the
+        // thread that first used Windows Forms.
+        private sealed class WindowThreadContext : SynchronizationContext
+        {
+            private readonly Control marshal = new Control();
+
+            public WindowThreadContext()
+            {
+                marshal.CreateControl();
+            }
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                marshal.BeginInvoke(d, state);
+            }
+
+            public override SynchronizationContext CreateCopy()
+            {
+                return this;
+            }
         }
     }
 }

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Fenmelin.UI_Library;
+using RDE300i_ConfigMgr;
+using Xunit;
+
+namespace RDE300iConfigMgr.Tests
+{
+    // The Module tab (index 3) and the Measurements tab (4).
+    public class OutputsTests : IClassFixture<DeviceFixture>
+    {
+        private readonly DeviceFixture device;
+
+        public OutputsTests(DeviceFixture device)
+        {
+            this.device = device;
+        }
+
+        [Fact]
+        public void ModuleTableIsReadAnEditSavedAndANonNumberRefused()
+        {
+            using (var window = OnTab(device.PortName, 3))
+            {
+                var grid = window.Control<DataGridView>("dataGridViewModule");
+                Assert.Equal("340.000000", Row(grid, "Pmax Ref (W)").Cells[1].Value);
+                var seen = new List<string>();
+                using (Answer(seen))
+                {
+                    Row(grid, "Pmax Ref (W)").Cells[1].Value = "350";
+                    window.Click("buttonModSave_Click");
+                    window.Click("buttonModRefresh_Click");
+                    Assert.Equal("350.000000", Row(grid, "Pmax Ref (W)").Cells[1].Value);
+                    Row(grid, "Isc Ref (A)").Cells[1].Value = "abc";
+                    window.Click("buttonModSave_Click");
+                }
+                Assert.Matches("(?s)^Input error: .*Invalid values for: \n\nIsc Ref \\(A\\)", seen[2]);
+                Assert.Equal(9.8f, Presenter(window).getRegisterResult(51307));
+            }
+        }
+
+        [Fact]
+        public void LiveTableHasSectionColoursAnIVChartAutoRefreshAndHelp()
+        {
+            using (var window = OnTab(device.PortName, 4))
+            {
+                var grid = window.Control<DataGridView>("dataGridView2");
+                Assert.True(window.Pump(() => Row(grid, "RC22 1") != null && window.Form.chartList.Count == 1));
+                Assert.Equal(FenmelinColors.FenmelinBlue, Row(grid, "Module 1").DefaultCellStyle.BackColor);
+                Assert.Equal(FenmelinColors.FenmelinBlue, Row(grid, "RC22 1").DefaultCellStyle.BackColor);
+                Assert.Equal(40, window.Form.chartList[0].Series[0].Points.Count);
+                Assert.False(window.Control<Button>("buttonTrigger").Visible);
+                // What the device reports now reaches the table without a click on Refresh.
+                Presenter(window).UpdateSettings(new Dictionary<int, float> { { 1001, 1 } });
+                Assert.True(window.Pump(() => Row(grid, "Status").Cells[1].Value.ToString().StartsWith("1.000")));
+
+                var seen = new List<string>();
+                using (Answer(seen))
+                {
+                    window.Click("buttonOutputsHelp_Click");
+                }
+                Assert.StartsWith("Outputs Support: Monitor live data", seen.Single());
+            }
+        }
+
+        [Fact]
+        public void EngineeringShowsExportIVCurveWritingTheCurveAsCsv()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            using (var window = OnTab(device.PortName, 4))
+            {
+                // Engineering, as the settings file's INTERNAL value gives it (read once a process).
+                window.Form.GetType().GetField("_viewEngineering", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window.Form, true);
+                window.Click("buttonRefreshOutputs_Click");
+                var grid = window.Control<DataGridView>("dataGridView2");
+                Assert.True(window.Control<Button>("buttonSaveIV").Visible);
+                Assert.Equal(FenmelinColors.FenmelinOrange, Row(grid, "Module 1 Engineering").DefaultCellStyle.BackColor);
+                var seen = new List<string>();
+                using (Answer(seen, file))
+                {
+                    window.Click("buttonSaveIV_Click");
+                }
+                string[] lines = File.ReadAllLines(file);
+                File.Delete(file);
+                Assert.Equal("CurveName, I, V", lines[0]);
+                Assert.Equal(40, lines.Count(line => line.StartsWith("Module 1,")));
+                Assert.Matches("(?s)^File Saved: .*File has been saved!", seen.Last());
+            }
+        }
+
+        [Fact]
+        public void TriggerShownInTriggerModeTakesANewSweep()
+        {
+            using (var fresh = new DeviceFixture())
+            using (var window = MainWindow.Connected(fresh.PortName))
+            {
+                var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50141, 1 } });
+                window.Pump(() => write.IsCompleted);
+                window.Control<TabControl>("tabControl1").SelectedIndex = 4;
+                Assert.True(window.Control<Button>("buttonTrigger").Visible);
+                var grid = window.Control<DataGridView>("dataGridView2");
+                object current = Row(grid, "Module Current (A)").Cells[1].Value;
+                window.Click("buttonTrigger_Click");
+                Assert.True(window.Pump(() => !Row(grid, "Module Current (A)").Cells[1].Value.Equals(current)));
+            }
+        }
+
+        [Fact]
+        public void PerformanceIndexResetEndsSuccessful()
+        {
+            using (var window = OnTab(device.PortName, 4))
+            {
+                var seen = new List<string>();
+                using (Answer(seen))
+                {
+                    window.Click("buttonPerfIdxRst_Click");
+                    Assert.True(window.Pump(() => seen.Count == 1));
+                }
+                Assert.Matches("(?s)^Performance Index Reset: .*Reset Successful!", seen[0]);
+                Assert.Equal(1, Presenter(window).getRegisterResult(51329));
+            }
+        }
+
+        [Fact]
+        public void NormalizeFromALeaderSucceedsAndFromASoloUnitIsRefused()
+        {
+            using (var fresh = new DeviceFixture())
+            using (var window = OnTab(fresh.PortName, 4))
+            {
+                var seen = new List<string>();
+                using (Answer(seen))
+                {
+                    window.Click("normalization_Click_1");
+                    Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControl1").Enabled, 90000));
+                    // Mono does not close a disabled form: the program's progress bar stays open.
+                    foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
+                    // The unit made solo is refused once the program has connected to it again.
+                    var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50123, 0 } });
+                    window.Pump(() => write.IsCompleted);
+                    window.Click("buttonDisconnect_Click");
+                    window.Click("buttonComUpdate_Click");
+                    window.Click("normalization_Click_1");
+                }
+                Assert.Matches("(?s)^Success: .*RDE300i has successfully normalized!", seen[1]);
+                Assert.Matches("(?s)^Normalization: .*This unit is configured as Solo.", seen[2]);
+            }
+        }
+
+        // Connects, waits for the device's values and the return to the first tab that connecting
+        // queues, then opens the tab.
+        private static MainWindow OnTab(string port, int tab)
+        {
+            var window = MainWindow.Connected(port);
+            window.Pump(() => !float.IsNaN(Presenter(window).getRegisterResult(51331)));
+            window.Pump(() => false, 500);
+            window.Control<TabControl>("tabControl1").SelectedIndex = tab;
+            return window;
+        }
+
+        private static Rde300iPresenter Presenter(MainWindow window)
+        {
+            return window.Control<Rde300iPresenter>("presenter");
+        }
+
+        private static DataGridViewRow Row(DataGridView grid, string name)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(row => name.Equals(row.Cells[0].Value));
+        }
+
+        // While it lives, each dialog that opens is read into seen ("title: texts") and answered
+        // as the user would: a file dialog with file, any other with OK.
+        private static Timer Answer(List<string> seen, string file = null)
+        {
+            var timer = new Timer { Interval = 200 };
+            var answered = new HashSet<Form>();
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (form is RDE300i_ConfigMgr_Main || form is ProgBar || !form.Visible || !answered.Add(form)) continue;
+                    seen.Add(form.Text + ": " + string.Join("\n", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    if (form.Text == "Save As")
+                    {
+                        form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        form.AcceptButton.PerformClick();
+                    }
+                    else
+                    {
+                        form.DialogResult = DialogResult.OK;
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+    }
+}
