@@ -1,0 +1,280 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Fenmelin.RDE300i_Library;
+using Fenmelin.UI_Library;
+using RDE300i_ConfigMgr;
+using Xunit;
+using Timer = System.Windows.Forms.Timer;
+
+namespace RDE300iConfigMgr.Tests
+{
+    public class SupportTests
+    {
+        // While it lives, hands each open modal form (message box, file dialog, help box, viewer)
+        // to answer about every 200 ms; seen keeps "title: texts" of each as it first shows.
+        private static Timer Answer(List<string> seen, Action<Form> answer)
+        {
+            var shown = new HashSet<Form>();
+            var timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    if (shown.Add(form)) seen.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    answer(form);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Sets (null: removes) an app setting of this process, as the settings file beside the
+        // program would; Mono keeps the file's settings in its configuration system.
+        private static void Setting(string key, string value)
+        {
+            object system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var settings = ((Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system)).AppSettings.Settings;
+            settings.Remove(key);
+            if (value != null) settings.Add(key, value);
+        }
+
+        // Answers a file dialog with path, a message box with reply, and closes any other box.
+        private static void Reply(Form form, string path, DialogResult reply)
+        {
+            if (form is FenmelinMessageForm)
+            {
+                form.DialogResult = reply;
+            }
+            else if (form.AcceptButton != null)
+            {
+                form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                ((Button)form.AcceptButton).PerformClick();
+            }
+            else
+            {
+                form.Close();
+            }
+        }
+
+        // The window as the settings file with INTERNAL = letmein makes it, connected to port.
+        private static MainWindow Engineering(string port)
+        {
+            Setting("INTERNAL", "letmein");
+            try
+            {
+                return MainWindow.Connected(port);
+            }
+            finally
+            {
+                Setting("INTERNAL", null);
+            }
+        }
+
+        // Reads register through the Engineering tab's Read button.
+        private static string Read(MainWindow window, int register)
+        {
+            window.Control<TextBox>("textBoxGetMbReg").Text = register.ToString();
+            window.Click("button1_Click");
+            return window.Control<TextBox>("textBoxGetValue").Text;
+        }
+
+        [Fact]
+        public void FirmwareUpdateRefusesAnInvalidFileThenLoadsBothSidesOfAPackage()
+        {
+            var seen = new List<string>();
+            string dir = Path.Combine(Path.GetTempPath(), "rde300i-support");
+            string parts = Path.Combine(dir, "parts");
+            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            Directory.CreateDirectory(parts);
+            File.WriteAllBytes(Path.Combine(parts, "500101_v7700.bin"), new byte[] { 1, 2, 3, 4 });
+            // EFM8 frames: '$', length, command, address, data: write two bytes at 0, then run.
+            File.WriteAllBytes(Path.Combine(parts, "500102_v120.efm8"), new byte[] { 0x24, 5, 0x33, 0, 0, 0xAB, 0xCD, 0x24, 1, 0x36 });
+            var files = new Queue<string>(new[] { Path.Combine(dir, "notes.RDE300i"), Path.Combine(dir, "500108_v7700.RDE300i") });
+            File.WriteAllText(files.First(), "");
+            ZipFile.CreateFromDirectory(parts, files.Last());
+            using (var device = new DeviceFixture())
+            using (var window = MainWindow.Connected(device.PortName))
+            using (Answer(seen, form => Reply(form, form is FenmelinMessageForm ? null : files.Dequeue(), DialogResult.Yes)))
+            {
+                Setting("BOOTLOAD", "true");
+                window.Click("buttonBoot_Click");
+                Setting("BOOTLOAD", null);
+                Assert.True(window.Pump(() => seen.Any(s => s.Contains("Firmware successfully updated!")), 120000), string.Join("\n", seen));
+                Assert.Contains(seen, s => s.Contains("Invalid Firmware file"));
+                Assert.True(window.Pump(() => window.Control<Label>("lowSideFwLabel").Text == "7700"));
+            }
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void SupportFileSavesTheFlashSectionsAsCsv()
+        {
+            var seen = new List<string>();
+            string path = Path.Combine(Path.GetTempPath(), "rde300i-support.csv");
+            File.Delete(path);
+            using (var device = new DeviceFixture())
+            using (var window = MainWindow.Connected(device.PortName))
+            using (Answer(seen, form => Reply(form, path, DialogResult.OK)))
+            {
+                window.Click("buttonExport_Click");
+                // Pumped without pauses: the dump awaits each byte on the window's thread.
+                var clock = Stopwatch.StartNew();
+                while (!seen.Any(s => s.Contains("File has been saved!")) && clock.ElapsedMilliseconds < 120000) Application.DoEvents();
+                string[] lines = File.ReadAllLines(path);
+                foreach (string section in new[] { "DATA,RECORDS:", "EVENT,MEM,SECTOR:", "USER,MEM,SECTOR:", "CONFIG,MEM,SECTOR:", "FIRMWARE LS,FIRMWARE HS" })
+                {
+                    Assert.Contains(section, lines);
+                }
+                Assert.Contains(lines, l => l.StartsWith("4,100,7,0,"));
+                Assert.Contains(lines, l => l.StartsWith("240115,500100,1,2,210345,"));
+                Assert.Equal("7612,112", lines.Last());
+            }
+            File.Delete(path);
+        }
+
+        [Theory]
+        [InlineData("supportHelpBtn_Click", "press the support file button")]
+        [InlineData("buttonChkFwrUpdate_Click", "No internet connection")]
+        public void SupportBoxesShowTheirText(string handler, string text)
+        {
+            var seen = new List<string>();
+            using (var window = new MainWindow())
+            using (Answer(seen, form => form.Close()))
+            {
+                window.Click(handler);
+                Assert.True(window.Pump(() => seen.Any(s => s.Contains(text))), string.Join("\n", seen));
+            }
+        }
+
+        [Fact]
+        public void EventQueueViewerShowsTheDeviceCodesAndRefreshes()
+        {
+            var codes = new List<string>();
+            var clock = Stopwatch.StartNew();
+            using (var device = new DeviceFixture())
+            using (var window = MainWindow.Connected(device.PortName))
+            using (Answer(new List<string>(), form =>
+            {
+                var rows = form.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>();
+                string shown = string.Join(",", rows.Take(3).Select(r => r.Cells[1].Value));
+                if (shown == "4,9,7" || clock.ElapsedMilliseconds > 20000) form.Close();
+                if (codes.LastOrDefault() == shown) return;
+                codes.Add(shown);
+                // A new second code in the device's queue (register 53125) must show up.
+                if (shown == "4,100,7") window.Control<Rde300iPresenter>("presenter").UpdateSettings(new Dictionary<int, float> { { 53125, 9 } });
+            }))
+            {
+                window.Click("buttonEventLog_Click");
+                Assert.True(codes.Contains("4,100,7") && codes.Last() == "4,9,7", string.Join(" | ", codes));
+            }
+        }
+
+        [Fact]
+        public void DefaultSettingsResetAndFlashEraseKeepTheDeviceConnected()
+        {
+            var seen = new List<string>();
+            using (var device = new DeviceFixture())
+            using (var window = MainWindow.Connected(device.PortName))
+            using (Answer(seen, form => Reply(form, null, DialogResult.Yes)))
+            {
+                window.Control<NumericUpDown>("currentModbusAddress").Value = 7;
+                window.Click("button3_Click");
+                Assert.Contains(seen, s => s.Contains("Default settings restored!"));
+                Assert.Equal(30, window.Control<NumericUpDown>("currentModbusAddress").Value);
+                window.Click("button2_Click");
+                Assert.False(window.Control<TabControl>("tabControl1").Enabled);
+                var bar = Application.OpenForms.OfType<ProgBar>().Single(b => b.Visible);
+                Assert.True(window.Pump(() => window.Control<TabControl>("tabControl1").Enabled));
+                Assert.True(bar.IsDisposed);
+                Assert.Equal("RDE300i Connected", window.Status);
+            }
+        }
+
+        [Fact]
+        public void InternalCommsResetAndModbusEnableBringTheDeviceBackToModbus()
+        {
+            using (var device = new DeviceFixture())
+            using (var window = Engineering(device.PortName))
+            {
+                window.Click("button4_Click");
+                Assert.True(window.Pump(() => window.Status == "RDE300i Not Connected"));
+                window.Pump(() => false, 2000);
+                window.Click("buttonComUpdate_Click");
+                Assert.True(window.Pump(() => window.Status == "RDE300i Connected"));
+                // Left in pass mode the device answers no Modbus until Modbus mode is enabled.
+                var settings = new CommSettings(device.PortName, 3, 0);
+                Assert.True(Task.Run(() => window.Control<Rde300iPresenter>("presenter").EnterPassModeLowSide(settings)).Result);
+                window.Click("buttonModbusEnable_Click");
+                window.Pump(() => false, 2000);
+                window.Click("buttonComUpdate_Click");
+                Assert.True(window.Pump(() => window.Status == "RDE300i Connected"));
+            }
+        }
+
+        [Fact]
+        public void EngineeringTabOverridesReadsWritesAndTriggers()
+        {
+            using (var device = new DeviceFixture())
+            using (var window = Engineering(device.PortName))
+            {
+                Assert.Contains(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControl1").TabPages.Cast<TabPage>());
+                window.Click("buttonTestOvrEn_Click");
+                Assert.True(window.Pump(() => window.Control<Label>("labelOverrideStatus").Text != ""));
+                Assert.Equal("9753.247", Read(window, 50903));
+                window.Control<TextBox>("textBoxEngReg").Text = "50155";
+                window.Control<TextBox>("textBoxEngValue").Text = "600";
+                window.Click("buttonEngSetReg_Click");
+                Assert.True(window.Pump(() => Read(window, 50155) == "600"));
+                // Each sweep numbers itself one on in register 1055.
+                float sweep = float.Parse(Read(window, 1055));
+                window.Click("buttonTrigger_Click");
+                Assert.True(window.Pump(() => float.Parse(Read(window, 1055)) == sweep + 1));
+            }
+            using (var window = new MainWindow())
+            {
+                Assert.DoesNotContain(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControl1").TabPages.Cast<TabPage>());
+            }
+        }
+
+        [Fact]
+        public void HighSideWindowSendsACommandAndShowsTheReply()
+        {
+            string reply = null;
+            var clock = Stopwatch.StartNew();
+            using (var device = new DeviceFixture())
+            using (var window = Engineering(device.PortName))
+            using (Answer(new List<string>(), form =>
+            {
+                var log = form.Controls.OfType<TextBox>().Single();
+                var panel = form.Controls.OfType<FlowLayoutPanel>().Single().Controls;
+                var commands = panel.OfType<ComboBox>().Single();
+                if (log.Text.Contains("#VF") || clock.ElapsedMilliseconds > 20000)
+                {
+                    reply = log.Text;
+                    form.Close();
+                }
+                else if (((Command)commands.SelectedItem).UiField != "Firmware Version")
+                {
+                    commands.SelectedItem = commands.Items.Cast<Command>().Single(c => c.UiField == "Firmware Version");
+                    panel.OfType<Button>().Single().PerformClick();
+                }
+            }))
+            {
+                window.Click("buttonEngUI_Click_1");
+                Assert.True(window.Pump(() => reply != null && window.Control<Button>("buttonEngUI").Enabled));
+                Assert.Contains("#VF, 112", reply);
+                Assert.Equal("112", Read(window, 50113));
+                window.Click("button5_Click");
+                Application.OpenForms.OfType<RDE300i_HighSideUI>().Single(f => f.Visible).Close();
+            }
+        }
+    }
+}
