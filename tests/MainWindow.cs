@@ -1,6 +1,7 @@
 // Test helper: the program's main window on a device stand-in, driven through its own controls
 // and handlers as a user's clicks would drive them.
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
@@ -37,6 +38,30 @@ namespace RDE300iConfigMgr.Tests
             window.Click("buttonComUpdate_Click");
             window.Pump(() => window.Status.EndsWith("Connected"));
             return window;
+        }
+
+        // The window as the settings file with INTERNAL = letmein makes it, connected to port.
+        public static MainWindow Engineering(string port)
+        {
+            Setting("INTERNAL", "letmein");
+            try
+            {
+                return Connected(port);
+            }
+            finally
+            {
+                Setting("INTERNAL", null);
+            }
+        }
+
+        // Sets (null: removes) an app setting of this process, as the settings file beside the
+        // program would; Mono keeps the file's settings in its configuration system.
+        public static void Setting(string key, string value)
+        {
+            object system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var settings = ((Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system)).AppSettings.Settings;
+            settings.Remove(key);
+            if (value != null) settings.Add(key, value);
         }
 
         public T Control<T>(string name)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Fenmelin.UI_Library;
 using RDE300i_ConfigMgr;
@@ -23,7 +22,7 @@ namespace RDE300iConfigMgr.Tests
         [Fact]
         public void ModuleTableIsReadAnEditSavedAndANonNumberRefused()
         {
-            using (var window = OnTab(device.PortName, 3))
+            using (var window = OnTab(MainWindow.Connected(device.PortName), 3))
             {
                 var grid = window.Control<DataGridView>("dataGridViewModule");
                 Assert.Equal("340.000000", Row(grid, "Pmax Ref (W)").Cells[1].Value);
@@ -45,7 +44,7 @@ namespace RDE300iConfigMgr.Tests
         [Fact]
         public void LiveTableHasSectionColoursAnIVChartAutoRefreshAndHelp()
         {
-            using (var window = OnTab(device.PortName, 4))
+            using (var window = OnTab(MainWindow.Connected(device.PortName), 4))
             {
                 var grid = window.Control<DataGridView>("dataGridView2");
                 Assert.True(window.Pump(() => Row(grid, "RC22 1") != null && window.Form.chartList.Count == 1));
@@ -70,12 +69,10 @@ namespace RDE300iConfigMgr.Tests
         public void EngineeringShowsExportIVCurveWritingTheCurveAsCsv()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
-            using (var window = OnTab(device.PortName, 4))
+            using (var window = OnTab(MainWindow.Engineering(device.PortName), 4))
             {
-                // Engineering, as the settings file's INTERNAL value gives it (read once a process).
-                window.Form.GetType().GetField("_viewEngineering", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window.Form, true);
-                window.Click("buttonRefreshOutputs_Click");
                 var grid = window.Control<DataGridView>("dataGridView2");
+                Assert.True(window.Pump(() => Row(grid, "Module 1 Engineering") != null));
                 Assert.True(window.Control<Button>("buttonSaveIV").Visible);
                 Assert.Equal(FenmelinColors.FenmelinOrange, Row(grid, "Module 1 Engineering").DefaultCellStyle.BackColor);
                 var seen = new List<string>();
@@ -111,7 +108,7 @@ namespace RDE300iConfigMgr.Tests
         [Fact]
         public void PerformanceIndexResetEndsSuccessful()
         {
-            using (var window = OnTab(device.PortName, 4))
+            using (var window = OnTab(MainWindow.Connected(device.PortName), 4))
             {
                 var seen = new List<string>();
                 using (Answer(seen))
@@ -128,7 +125,7 @@ namespace RDE300iConfigMgr.Tests
         public void NormalizeFromALeaderSucceedsAndFromASoloUnitIsRefused()
         {
             using (var fresh = new DeviceFixture())
-            using (var window = OnTab(fresh.PortName, 4))
+            using (var window = OnTab(MainWindow.Connected(fresh.PortName), 4))
             {
                 var seen = new List<string>();
                 using (Answer(seen))
@@ -149,11 +146,10 @@ namespace RDE300iConfigMgr.Tests
             }
         }
 
-        // Connects, waits for the device's values and the return to the first tab that connecting
-        // queues, then opens the tab.
-        private static MainWindow OnTab(string port, int tab)
+        // Waits for the connected window's device values and the return to the first tab that
+        // connecting queues, then opens the tab.
+        private static MainWindow OnTab(MainWindow window, int tab)
         {
-            var window = MainWindow.Connected(port);
             window.Pump(() => !float.IsNaN(Presenter(window).getRegisterResult(51331)));
             window.Pump(() => false, 500);
             window.Control<TabControl>("tabControl1").SelectedIndex = tab;

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Fenmelin.RDE300i_Library;
@@ -36,16 +34,6 @@ namespace RDE300iConfigMgr.Tests
             return timer;
         }
 
-        // Sets (null: removes) an app setting of this process, as the settings file beside the
-        // program would; Mono keeps the file's settings in its configuration system.
-        private static void Setting(string key, string value)
-        {
-            object system = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var settings = ((Configuration)system.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(system)).AppSettings.Settings;
-            settings.Remove(key);
-            if (value != null) settings.Add(key, value);
-        }
-
         // Answers a file dialog with path, a message box with reply, and closes any other box.
         private static void Reply(Form form, string path, DialogResult reply)
         {
@@ -61,20 +49,6 @@ namespace RDE300iConfigMgr.Tests
             else
             {
                 form.Close();
-            }
-        }
-
-        // The window as the settings file with INTERNAL = letmein makes it, connected to port.
-        private static MainWindow Engineering(string port)
-        {
-            Setting("INTERNAL", "letmein");
-            try
-            {
-                return MainWindow.Connected(port);
-            }
-            finally
-            {
-                Setting("INTERNAL", null);
             }
         }
 
@@ -104,9 +78,9 @@ namespace RDE300iConfigMgr.Tests
             using (var window = MainWindow.Connected(device.PortName))
             using (Answer(seen, form => Reply(form, form is FenmelinMessageForm ? null : files.Dequeue(), DialogResult.Yes)))
             {
-                Setting("BOOTLOAD", "true");
+                MainWindow.Setting("BOOTLOAD", "true");
                 window.Click("buttonBoot_Click");
-                Setting("BOOTLOAD", null);
+                MainWindow.Setting("BOOTLOAD", null);
                 Assert.True(window.Pump(() => seen.Any(s => s.Contains("Firmware successfully updated!")), 120000), string.Join("\n", seen));
                 Assert.Contains(seen, s => s.Contains("Invalid Firmware file"));
                 Assert.True(window.Pump(() => window.Control<Label>("lowSideFwLabel").Text == "7700"));
@@ -202,7 +176,7 @@ namespace RDE300iConfigMgr.Tests
         public void InternalCommsResetAndModbusEnableBringTheDeviceBackToModbus()
         {
             using (var device = new DeviceFixture())
-            using (var window = Engineering(device.PortName))
+            using (var window = MainWindow.Engineering(device.PortName))
             {
                 window.Click("button4_Click");
                 Assert.True(window.Pump(() => window.Status == "RDE300i Not Connected"));
@@ -223,7 +197,7 @@ namespace RDE300iConfigMgr.Tests
         public void EngineeringTabOverridesReadsWritesAndTriggers()
         {
             using (var device = new DeviceFixture())
-            using (var window = Engineering(device.PortName))
+            using (var window = MainWindow.Engineering(device.PortName))
             {
                 Assert.Contains(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControl1").TabPages.Cast<TabPage>());
                 window.Click("buttonTestOvrEn_Click");
@@ -250,7 +224,7 @@ namespace RDE300iConfigMgr.Tests
             string reply = null;
             var clock = Stopwatch.StartNew();
             using (var device = new DeviceFixture())
-            using (var window = Engineering(device.PortName))
+            using (var window = MainWindow.Engineering(device.PortName))
             using (Answer(new List<string>(), form =>
             {
                 var log = form.Controls.OfType<TextBox>().Single();
