@@ -1,11 +1,14 @@
 // Test helper: the program's main window on a device stand-in, driven through its own controls
 // and handlers as a user's clicks would drive them.
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Fenmelin.UI_Library;
 using RDE300i_ConfigMgr;
 using Xunit;
 
@@ -110,6 +113,42 @@ namespace RDE300iConfigMgr.Tests
                 }
             };
             timer.Start();
+        }
+
+        // While it lives, hands each open modal form (message box, file dialog, help box, viewer)
+        // to answer about every 200 ms; seen keeps "title: texts" of each as it first shows.
+        public static System.Windows.Forms.Timer Answer(List<string> seen, Action<Form> answer)
+        {
+            var shown = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                {
+                    if (shown.Add(form)) seen.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
+                    answer(form);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        // Answers a file dialog with path, a message box with reply, and closes any other box.
+        public static void Reply(Form form, string path, DialogResult reply)
+        {
+            if (form is FenmelinMessageForm)
+            {
+                form.DialogResult = reply;
+            }
+            else if (form.AcceptButton != null)
+            {
+                form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                ((Button)form.AcceptButton).PerformClick();
+            }
+            else
+            {
+                form.Close();
+            }
         }
 
         // The window's timers and link outlive it (the program has one window, ended with the

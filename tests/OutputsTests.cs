@@ -170,27 +170,7 @@ namespace RDE300iConfigMgr.Tests
         // as the user would: a file dialog with file, any other with OK.
         private static Timer Answer(List<string> seen, string file = null)
         {
-            var timer = new Timer { Interval = 200 };
-            var answered = new HashSet<Form>();
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                {
-                    if (form is RDE300i_ConfigMgr_Main || form is ProgBar || !form.Visible || !answered.Add(form)) continue;
-                    seen.Add(form.Text + ": " + string.Join("\n", form.Controls.Cast<Control>().Select(c => c.Text)));
-                    if (form.Text == "Save As")
-                    {
-                        form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                        form.AcceptButton.PerformClick();
-                    }
-                    else
-                    {
-                        form.DialogResult = DialogResult.OK;
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
+            return MainWindow.Answer(seen, form => MainWindow.Reply(form, file, DialogResult.OK));
         }
     }
 }

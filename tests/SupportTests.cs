@@ -10,48 +10,11 @@ using Fenmelin.RDE300i_Library;
 using Fenmelin.UI_Library;
 using RDE300i_ConfigMgr;
 using Xunit;
-using Timer = System.Windows.Forms.Timer;
 
 namespace RDE300iConfigMgr.Tests
 {
     public class SupportTests
     {
-        // While it lives, hands each open modal form (message box, file dialog, help box, viewer)
-        // to answer about every 200 ms; seen keeps "title: texts" of each as it first shows.
-        private static Timer Answer(List<string> seen, Action<Form> answer)
-        {
-            var shown = new HashSet<Form>();
-            var timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-                {
-                    if (shown.Add(form)) seen.Add(form.Text + ": " + string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text)));
-                    answer(form);
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
-        // Answers a file dialog with path, a message box with reply, and closes any other box.
-        private static void Reply(Form form, string path, DialogResult reply)
-        {
-            if (form is FenmelinMessageForm)
-            {
-                form.DialogResult = reply;
-            }
-            else if (form.AcceptButton != null)
-            {
-                form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-                ((Button)form.AcceptButton).PerformClick();
-            }
-            else
-            {
-                form.Close();
-            }
-        }
-
         // Reads register through the Engineering tab's Read button.
         private static string Read(MainWindow window, int register)
         {
@@ -76,7 +39,7 @@ namespace RDE300iConfigMgr.Tests
             ZipFile.CreateFromDirectory(parts, files.Last());
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Connected(device.PortName))
-            using (Answer(seen, form => Reply(form, form is FenmelinMessageForm ? null : files.Dequeue(), DialogResult.Yes)))
+            using (MainWindow.Answer(seen, form => MainWindow.Reply(form, form is FenmelinMessageForm ? null : files.Dequeue(), DialogResult.Yes)))
             {
                 MainWindow.Setting("BOOTLOAD", "true");
                 window.Click("buttonBoot_Click");
@@ -96,7 +59,7 @@ namespace RDE300iConfigMgr.Tests
             File.Delete(path);
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Connected(device.PortName))
-            using (Answer(seen, form => Reply(form, path, DialogResult.OK)))
+            using (MainWindow.Answer(seen, form => MainWindow.Reply(form, path, DialogResult.OK)))
             {
                 window.Click("buttonExport_Click");
                 // Pumped without pauses: the dump awaits each byte on the window's thread.
@@ -121,7 +84,7 @@ namespace RDE300iConfigMgr.Tests
         {
             var seen = new List<string>();
             using (var window = new MainWindow())
-            using (Answer(seen, form => form.Close()))
+            using (MainWindow.Answer(seen, form => form.Close()))
             {
                 window.Click(handler);
                 Assert.True(window.Pump(() => seen.Any(s => s.Contains(text))), string.Join("\n", seen));
@@ -135,7 +98,7 @@ namespace RDE300iConfigMgr.Tests
             var clock = Stopwatch.StartNew();
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Connected(device.PortName))
-            using (Answer(new List<string>(), form =>
+            using (MainWindow.Answer(new List<string>(), form =>
             {
                 var rows = form.Controls.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>();
                 string shown = string.Join(",", rows.Take(3).Select(r => r.Cells[1].Value));
@@ -157,7 +120,7 @@ namespace RDE300iConfigMgr.Tests
             var seen = new List<string>();
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Connected(device.PortName))
-            using (Answer(seen, form => Reply(form, null, DialogResult.Yes)))
+            using (MainWindow.Answer(seen, form => MainWindow.Reply(form, null, DialogResult.Yes)))
             {
                 window.Control<NumericUpDown>("currentModbusAddress").Value = 7;
                 window.Click("button3_Click");
@@ -225,7 +188,7 @@ namespace RDE300iConfigMgr.Tests
             var clock = Stopwatch.StartNew();
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Engineering(device.PortName))
-            using (Answer(new List<string>(), form =>
+            using (MainWindow.Answer(new List<string>(), form =>
             {
                 var log = form.Controls.OfType<TextBox>().Single();
                 var panel = form.Controls.OfType<FlowLayoutPanel>().Single().Controls;
