@@ -184,6 +184,7 @@ namespace RDE300i_ConfigMgr
             this.groupBox1.Location = new Point(20, 110);
             this.groupBox1.Size = new Size(460, 75);
             this.groupBox1.Text = "COM Port";
+            this.cbComPort.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cbComPort.Location = new Point(15, 32);
             this.cbComPort.Size = new Size(220, 28);
             this.buttonRefreshComPort.Location = new Point(245, 30);
