@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -72,6 +73,27 @@ namespace RDE300iConfigMgr.Tests
                     window.Pump(() => false, 2000);
                     Assert.Equal(2, messages.Count);
                 }
+            }
+        }
+
+        [Fact]
+        public void TheTreeStaysWhereTheUserScrolledItAcrossRefreshes()
+        {
+            using (var fresh = new DeviceFixture())
+            using (var window = OnSystemTab(fresh.PortName))
+            {
+                window.Control<ComboBox>("cbRdeFwrs").SelectedItem = "2";
+                window.Control<ComboBox>("cbRC22").SelectedItem = "3";
+                Save(window);
+                window.Control<TabControl>("tabControl1").SelectedIndex = 2;
+                Assert.True(window.Pump(() => Tree(window).Any(node => node.StartsWith("RC22 #3|"))));
+                var view = window.Control<Panel>("panel1");
+                var tree = window.Control<Panel>("panelAuxNetwork");
+                view.AutoScrollPosition = new Point(0, tree.Height);
+                // The tree is rebuilt about every 1.5 s.
+                window.Pump(() => false, 4000);
+                var last = tree.Controls.Cast<Control>().Single(panel => "RC22 #3".Equals(Node(panel.Tag, "nodeTitle")));
+                Assert.InRange(tree.Top + last.Top, 0, view.ClientSize.Height - last.Height);
             }
         }
 

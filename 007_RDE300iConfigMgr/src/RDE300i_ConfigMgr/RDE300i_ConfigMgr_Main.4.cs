@@ -458,7 +458,7 @@ namespace RDE300i_ConfigMgr
             // The scroll position is returned so EndAuxTreeUpdate can restore it after the panels
             // are rebuilt. Every BeginAuxTreeUpdate must be paired with EndAuxTreeUpdate, or
             // redraw stays off.
-            int scrlPos = panelAuxNetwork.VerticalScroll.Value;
+            int scrlPos = panel1.VerticalScroll.Value;
             BeginControlUpdate(panelAuxNetwork);
             panelAuxNetwork.AutoScroll = false;
             panelAuxNetwork.Visible = true;
@@ -467,9 +467,9 @@ namespace RDE300i_ConfigMgr
         }
         private void EndAuxTreeUpdate(int scrollPos)
         {
-            // The old offset is restored while AutoScroll is still off, then scrolling is
-            // re-enabled and redraw resumes.
-            panelAuxNetwork.VerticalScroll.Value = scrollPos;
+            // The old offset is restored to panel1, the container that scrolls (panelAuxNetwork
+            // grows to its content), then scrolling is re-enabled and redraw resumes.
+            panel1.VerticalScroll.Value = scrollPos;
             panelAuxNetwork.AutoScroll = true;
             RDE300i_ConfigMgr_Main.EndControlUpdate(panelAuxNetwork);
         }

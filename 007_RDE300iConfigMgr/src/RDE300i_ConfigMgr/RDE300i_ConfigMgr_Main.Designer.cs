@@ -437,7 +437,6 @@ namespace RDE300i_ConfigMgr
             this.panel1.Controls.Add(this.panelAuxNetwork);
             this.panel1.Location = new Point(15, 70);
             this.panel1.Size = new Size(670, 605);
-            this.panelAuxNetwork.MinimumSize = new Size(0, 590);
             this.panelAuxNetwork.Size = new Size(648, 590);
             // ModulePage
             this.ModulePage.Controls.Add(this.GroupBoxModule);
