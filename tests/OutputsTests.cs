@@ -110,14 +110,18 @@ namespace RDE300iConfigMgr.Tests
         {
             using (var window = OnTab(MainWindow.Connected(device.PortName), 4))
             {
+                window.Control<CheckBox>("checkBoxAutoRefresh").Checked = false;
                 var seen = new List<string>();
                 using (Answer(seen))
                 {
                     window.Click("buttonPerfIdxRst_Click");
-                    Assert.True(window.Pump(() => seen.Count == 1));
+                    Assert.True(window.Pump(() => seen.Count == 1 && window.Control<TabControl>("tabControl1").Enabled));
                 }
                 Assert.Matches("(?s)^Performance Index Reset: .*Reset Successful!", seen[0]);
                 Assert.Equal(1, Presenter(window).getRegisterResult(51329));
+                // Leaving the tab stops auto refresh, which would draw onto the Module tab.
+                window.Control<TabControl>("tabControl1").SelectedIndex = 3;
+                Assert.False(window.Control<Timer>("autoUpdateValues").Enabled);
             }
         }
 

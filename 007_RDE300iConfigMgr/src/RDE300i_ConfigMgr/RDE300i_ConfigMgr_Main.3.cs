@@ -541,6 +541,7 @@ namespace RDE300i_ConfigMgr
         {
             // when we leave the Measurements tab, disable auto refresh
             checkBoxAutoRefresh.Checked = false;
+            autoUpdateValues.Stop();
             auxTreeTim.Stop();
 
             //update the screen here
