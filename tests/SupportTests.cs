@@ -185,23 +185,20 @@ namespace RDE300iConfigMgr.Tests
         public void HighSideWindowSendsACommandAndShowsTheReply()
         {
             string reply = null;
+            TextBox log = null;
             var clock = Stopwatch.StartNew();
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Engineering(device.PortName))
             using (MainWindow.Answer(new List<string>(), form =>
             {
-                var log = form.Controls.OfType<TextBox>().Single();
-                var panel = form.Controls.OfType<FlowLayoutPanel>().Single().Controls;
-                var commands = panel.OfType<ComboBox>().Single();
-                if (log.Text.Contains("#VF") || clock.ElapsedMilliseconds > 20000)
+                if (log == null)
+                {
+                    log = Send(form, "Firmware Version");
+                }
+                else if (log.Text.Contains("#VF") || clock.ElapsedMilliseconds > 20000)
                 {
                     reply = log.Text;
                     form.Close();
-                }
-                else if (((Command)commands.SelectedItem).UiField != "Firmware Version")
-                {
-                    commands.SelectedItem = commands.Items.Cast<Command>().Single(c => c.UiField == "Firmware Version");
-                    panel.OfType<Button>().Single().PerformClick();
                 }
             }))
             {
@@ -209,9 +206,32 @@ namespace RDE300iConfigMgr.Tests
                 Assert.True(window.Pump(() => reply != null && window.Control<Button>("buttonEngUI").Enabled));
                 Assert.Contains("#VF, 112", reply);
                 Assert.Equal("112", Read(window, 50113));
+
+                // High Side Terminal talks on the Connect tab's port to a device left in pass mode.
+                window.Control<TextBox>("textBoxEngReg").Text = "50805";
+                window.Control<TextBox>("textBoxEngValue").Text = "1800.18";
+                window.Click("buttonEngSetReg_Click");
+                window.Click("buttonDisconnect_Click");
                 window.Click("button5_Click");
-                Application.OpenForms.OfType<RDE300i_HighSideUI>().Single(f => f.Visible).Close();
+                var terminal = Application.OpenForms.OfType<RDE300i_HighSideUI>().Single(f => f.Visible);
+                log = Send(terminal, "Firmware Version");
+                Assert.True(window.Pump(() => log.Text.Contains("#VF, 112"), 20000));
+                terminal.Close();
+                window.Click("buttonModbusEnable_Click");
+                window.Pump(() => false, 2000);
+                window.Click("buttonComUpdate_Click");
+                Assert.True(window.Pump(() => window.Status == "RDE300i Connected"));
             }
+        }
+
+        // Sends command from the high-side window; its log, which the replies reach, is returned.
+        private static TextBox Send(Form terminal, string command)
+        {
+            var panel = terminal.Controls.OfType<FlowLayoutPanel>().Single().Controls;
+            var commands = panel.OfType<ComboBox>().Single();
+            commands.SelectedItem = commands.Items.Cast<Command>().Single(c => c.UiField == command);
+            panel.OfType<Button>().Single().PerformClick();
+            return terminal.Controls.OfType<TextBox>().Single();
         }
     }
 }

@@ -833,6 +833,7 @@ namespace RDE300i_ConfigMgr
         private void button5_Click(object sender, EventArgs e)
         {
             RDE300i_HighSideUI highSideUI = new RDE300i_HighSideUI();
+            highSideUI.transferCommSettings(new CommSettings(cbComPort.Text, cbBaudRateCurrent.SelectedIndex, cbDataFormat.SelectedIndex));
             highSideUI.Show();
         }
         private void buttonCancelConfigChanges_Click(object sender, EventArgs e)
