@@ -34,6 +34,19 @@ namespace RDE300iConfigMgr.Tests
             Assert.Equal("Could not read EFM8 file", EFM8BootloaderClient.getStatus(EFM8Status.FILE_ERR));
             Assert.Equal("NAK from device", EFM8BootloaderClient.getStatus(EFM8Status.NAK));
             Assert.Equal("", EFM8BootloaderClient.getStatus((EFM8Status)99));
+
+            // A line that fails while a frame is written ends the send with a status, the file
+            // and the port closed.
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, new byte[] { 0x24, 1, 0x36 });
+            using (var device = new DeviceFixture())
+            {
+                Assert.Equal(EFM8Status.GOOD, client.Connect(device.PortName, 57600, 0, 500));
+                Assert.Equal(EFM8Status.GOOD, client.setupCodeFile(file));
+            }
+            Assert.Equal(EFM8Status.TIMEOUT, client.sendFile().Result);
+            File.Open(file, FileMode.Open).Dispose();
+            File.Delete(file);
         }
 
         public class Sample

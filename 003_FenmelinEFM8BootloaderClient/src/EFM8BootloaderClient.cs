@@ -225,7 +225,16 @@ namespace Fenmelin.EFM8_Bootloader_Client
                 // send frame once sanity checked
                 if (frame != null)
                 {
-                    _client.Write(frame, 0, frame.Length);
+                    // A failed write is reported like initEFM8Bootloader's, so sendFile still
+                    // closes the reader and the port.
+                    try
+                    {
+                        _client.Write(frame, 0, frame.Length);
+                    }
+                    catch
+                    {
+                        return EFM8_status.TIMEOUT;
+                    }
                 }
                 else
                 {
