@@ -28,10 +28,11 @@ public class LabelPrinter {
     // Clearing focus keeps a focus cue out of the snapshot.
     form.ActiveControl = null;
     // get an image that doesn't have window framing or title bar
+    bitmap?.Dispose();
     bitmap = GetFormImageWithoutBorders(form);
 
     // paper size is in hundredths of an inch, so this gives dots per inch
-    bitmap.SetResolution((float)(100 * bitmap.Width / paperSize.Width), (float)(100 * bitmap.Height / paperSize.Height));
+    bitmap.SetResolution(100f * bitmap.Width / paperSize.Width, 100f * bitmap.Height / paperSize.Height);
 
     PrintDocument pd = new PrintDocument();
     // StandardPrintController prints without the progress dialog that the default controller
