@@ -61,7 +61,9 @@ namespace Fenmelin.UI_Library
             }
 
             // Same mapping as the link variant, but without link arguments.
-            return Show(Text, Title, dialogButtons, DlgImage);
+            DialogResult result = Show(Text, Title, dialogButtons, DlgImage);
+            DlgImage?.Dispose();
+            return result;
 
           
         }
@@ -160,7 +162,9 @@ namespace Fenmelin.UI_Library
                 msg.Height = msg.lblText.Top + msg.lblText.Height + 118;
             }            
 
-            return msg.ShowDialog(); 
+            DialogResult result = msg.ShowDialog();
+            msg.Dispose();
+            return result;
 
         }
     }

@@ -60,7 +60,9 @@ namespace Fenmelin.UI_Library
             }
 
             // Argument order differs from this overload's own: text, link text, url, then title.
-            return Show(Text, linkText, url, Title, dialogButtons, DlgImage);
+            DialogResult result = Show(Text, linkText, url, Title, dialogButtons, DlgImage);
+            DlgImage?.Dispose();
+            return result;
 
           
         }
@@ -178,7 +180,9 @@ namespace Fenmelin.UI_Library
             Point pt = new Point(msg.lblText.Location.X, msg.btnOK.Location.Y - 50);
             msg.linkLabel1.Location = pt;
 
-            return msg.ShowDialog(); 
+            DialogResult result = msg.ShowDialog();
+            msg.Dispose();
+            return result;
 
         }
 
