@@ -59,7 +59,10 @@ namespace RDE300iConfigMgr.Tests
             var cmd = new CmdLineInstance(folder);
             string run = "echo started & ./" + sleeper + " 30";
             var watch = Stopwatch.StartNew();
-            var result = await cmd.execute(run, new LastReport(), 0, 1, 3000, sleeper, CancellationToken.None);
+            var running = cmd.execute(run, new LastReport(), 0, 1, 3000, sleeper, CancellationToken.None);
+            // The caller's thread is not held while the command runs.
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 2000);
+            var result = await running;
             Assert.StartsWith("started\n", result.ToString());
             var cts = new CancellationTokenSource(3000);
             await Assert.ThrowsAnyAsync<OperationCanceledException>(() => cmd.execute(run, new LastReport(), 0, 1, 60000, sleeper, cts.Token));

@@ -28,9 +28,9 @@ namespace Fenmelin.CmdLine
         
         public CmdLineInstance(string directoryPath) 
         {
-            // The folder is kept as a ready "cd" command. With "&", cmd runs cmdArgs after it even
-            // if the cd fails.
-            this.directoryPath = "cd " + directoryPath;
+            // The folder is kept as a ready "cd /d" command, which also changes the drive. With "&",
+            // cmd runs cmdArgs after it even if the cd fails.
+            this.directoryPath = "cd /d " + directoryPath;
             this.process = new Process();
             this.processStartInfo = new ProcessStartInfo();
         }
@@ -119,8 +119,7 @@ namespace Fenmelin.CmdLine
                     // interval of 2 adds at most 60 here, on top of the per-line increments.
                     for(int i = 0; i < 30; i++)
                     {
-                        this.progressValue += interval;
-                        progress.Report(this.progressValue);
+                        progress.Report(Interlocked.Add(ref this.progressValue, interval));
                         System.Threading.Thread.Sleep(500);
                         if (proc.HasExited) break;
                     } 
@@ -170,8 +169,7 @@ namespace Fenmelin.CmdLine
                     // under 100 gives no steps.
                     for (int i = 0; i < timeout / 100; i++)
                     {
-                        this.progressValue += 5;
-                        progress.Report(this.progressValue);
+                        progress.Report(Interlocked.Add(ref this.progressValue, 5));
                         System.Threading.Thread.Sleep(100);
                     }
                 });
@@ -230,14 +228,14 @@ namespace Fenmelin.CmdLine
                 if (ev.Data == null)
                 {
                     resHandler.Set();
+                    resHandler.Dispose();
                 }
                 else
                 {
                     res.AppendLine(ev.Data);
                     // The value grows once per output line, so the final value depends on how many
                     // lines the command prints.
-                    progressValue += interval;
-                    progress.Report(progressValue);
+                    progress.Report(Interlocked.Add(ref progressValue, interval));
                 }
             };
 
@@ -246,12 +244,12 @@ namespace Fenmelin.CmdLine
                 if (e.Data == null)
                 {
                     errorWaitHandle.Set();
+                    errorWaitHandle.Dispose();
                 }
                 else
                 {
                     err.AppendLine(e.Data);
-                    progressValue += interval;
-                    progress.Report(progressValue);
+                    progress.Report(Interlocked.Add(ref progressValue, interval));
                 }
             };        
         }
@@ -273,15 +271,23 @@ namespace Fenmelin.CmdLine
             proc.BeginOutputReadLine();
             proc.BeginErrorReadLine();
 
-            // Wait for the process to exit or the timeout duration (in milliseconds) to elapse.
-            proc.WaitForExit(timeoutMs);
+            // Wait for the process to exit or the timeout duration (in milliseconds) to elapse,
+            // without holding the caller's thread.
+            await Task.Run(() => proc.WaitForExit(timeoutMs));
 
             // Terminate the child processes if they exist.
             killProcess(proc, childProcessName);
 
             // Awaiting rethrows the OperationCanceledException raised by the monitor on
             // cancellation, so the caller sees cancellation instead of a result.
-            await monitorProcessTask;
+            try
+            {
+                await monitorProcessTask;
+            }
+            finally
+            {
+                proc.Dispose();
+            }
 
             res.Append(err);
             return res;
@@ -362,13 +368,17 @@ namespace Fenmelin.CmdLine
             // Terminate the child processes if they exist.
             foreach (var childProc in Process.GetProcessesByName(childProcessName))
             {
-                // A process found by name may exit before it is killed. Kill then throws here,
-                // because nothing is caught.
-                if (!childProc.HasExited)
+                // A process found by name may exit before it is killed, or belong to another user;
+                // as in executeTimed, such failures are ignored.
+                try
                 {
-                    childProc.Kill();
-                    childProc.WaitForExit();
+                    if (!childProc.HasExited)
+                    {
+                        childProc.Kill();
+                        childProc.WaitForExit();
+                    }
                 }
+                catch (Exception) { }
                 childProc.Dispose();
             }
         }
