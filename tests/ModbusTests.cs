@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading.Tasks;
 using Fenmelin.Modbus;
 using Fenmelin.RDE300i_Library;
 using Xunit;
@@ -76,6 +78,10 @@ namespace RDE300iConfigMgr.Tests
         [Fact]
         public void LowSideConnectsAndCommitsTestOverrideAndCalTable()
         {
+            // No device answers at 99: a second try does not take the unverified link for one.
+            var nobody = new CommSettings(device.PortName, 3, 0) { Address = 99 };
+            Assert.False(RDE300i_LowSideCommand.Connect(nobody));
+            Assert.False(RDE300i_LowSideCommand.Connect(nobody));
             Assert.True(RDE300i_LowSideCommand.Connect(new CommSettings(device.PortName, 3, 0) { Address = 30 }));
             try
             {
@@ -89,6 +95,54 @@ namespace RDE300iConfigMgr.Tests
             finally
             {
                 RDE300i_LowSideCommand.Client.Disconnect();
+            }
+        }
+
+        [Fact]
+        public async Task HighSideRepliesToEachCommandAndLeavesNoPortOpen()
+        {
+            using (var passDevice = new DeviceFixture())
+            {
+                var settings = new CommSettings(passDevice.PortName, 3, 0) { Address = 30 };
+                Assert.True(RDE300i_LowSideCommand.Connect(settings));
+                Assert.True(await RDE300i_LowSideCommand.EnterPassModeLowSide());
+                RDE300i_LowSideCommand.Client.Disconnect();
+
+                var link = new RDE300i_HighSideCommunication(settings);
+                Assert.Equal("#V, 112", await link.WriteAndReceive("#V", settings, 500));
+                // A second exchange after the first one's time-out is answered too.
+                await Task.Delay(700);
+                Assert.Equal("#V, 112", await link.WriteAndReceive("#V", settings, 500));
+                // A later link, as the next step of a job opens one, releases the earlier port.
+                new RDE300i_HighSideCommunication(settings).CloseSerialPort();
+                Assert.Empty(OpenFiles(passDevice.PortName));
+
+                var replies = new List<string>();
+                var highSide = new RDE300i_HighSide(new Progress<string>(replies.Add));
+                highSide.connect(settings);
+                highSide.connect(settings);
+                highSide.sendCommand("#V", settings);
+                var clock = Stopwatch.StartNew();
+                while (!replies.Contains("#V, 112") && clock.ElapsedMilliseconds < 5000) await Task.Delay(100);
+                highSide.disconnect();
+                Assert.Contains("#V, 112", replies);
+                Assert.Empty(OpenFiles(passDevice.PortName));
+            }
+        }
+
+        // This process's open files that are the line behind port (a pty that port links to).
+        private static string[] OpenFiles(string port)
+        {
+            var find = new ProcessStartInfo("sh", "-c \"find /proc/" + Process.GetCurrentProcess().Id + "/fd -lname $(readlink -f " + port + ")\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (Process process = Process.Start(find))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             }
         }
 

@@ -1186,7 +1186,7 @@ namespace Fenmelin.RDE300i_Library
 		            RegisterAddress.V_mod_50V,
                     RegisterAddress.V_string_250V,
 		            RegisterAddress.V_string_50V,
-                    RegisterAddress.I_string_30A,
+                    RegisterAddress.I_load_30A,
                     RegisterAddress.Rtd_ohms,
                     RegisterAddress.rtd_temp
         };
@@ -3195,8 +3195,7 @@ namespace Fenmelin.RDE300i_Library
             /// </summary>
             I_string_10A                     =51009,
             /// <summary>
-            /// This is the 30 A string current range. It appears twice in
-            /// EngineeringMeasurementRegisters.
+            /// This is the 30 A string current range.
             /// </summary>
             I_string_30A                     =51011,
             /// <summary>
@@ -3208,7 +3207,7 @@ namespace Fenmelin.RDE300i_Library
             /// </summary>
             V_string_250V                    =51015,
             /// <summary>
-            /// This is the 30 A load current. It is not in EngineeringMeasurementRegisters.
+            /// This is the 30 A load current.
             /// </summary>
             I_load_30A                       =51017,
 

@@ -29,7 +29,7 @@ namespace Fenmelin.RDE300i_Library
 
         /// <summary>
         /// This field is static, so every RDE300i_HighSide instance shares one port and one read
-        /// loop. A later connect replaces the object used by earlier instances.
+        /// loop. A later connect closes and replaces the object used by earlier instances.
         /// </summary>
         private static RDE300i_HighSideCommunication communication;
 
@@ -132,6 +132,7 @@ namespace Fenmelin.RDE300i_Library
         /// </summary>
         public void connect(CommSettings commSettings)
         {
+            disconnect();
             communication = new RDE300i_HighSideCommunication(commSettings, ui);
             isConnected = communication.isConnected? true : false;
         }

@@ -16,7 +16,8 @@ namespace Fenmelin.RDE300i_Library
     {
         /// <summary>
         /// The port is static, so creating any instance replaces the port used by every other
-        /// instance, including a running read loop.
+        /// instance, including a running read loop. A port opened by an earlier instance is closed
+        /// first.
         /// </summary>
         private static SerialPort _serialPort;
 
@@ -36,6 +37,7 @@ namespace Fenmelin.RDE300i_Library
         /// <param name="uiResult"></param>
         public RDE300i_HighSideCommunication(CommSettings commSettings, System.Progress<string> uiResult)
         {
+            _serialPort?.Close();
             _serialPort = new SerialPort();
             if(OpenSerialPort(commSettings))
             {
@@ -45,6 +47,7 @@ namespace Fenmelin.RDE300i_Library
 
         public RDE300i_HighSideCommunication(CommSettings commSettings, bool duringUpdate = false)
         {
+            _serialPort?.Close();
             _serialPort = new SerialPort();
             OpenSerialPort(commSettings, duringUpdate);
         }
@@ -120,11 +123,12 @@ namespace Fenmelin.RDE300i_Library
 
             try
             {
-                // Write errors, such as the 200 ms write timeout, are dropped silently.
                 _serialPort.Write(hexstr, 0, hexstr.Length);
             }
-            catch
+            catch (Exception ex)
             {
+                // Write errors, such as the 200 ms write timeout, are shown as Open errors are.
+                FenmelinMessageBox.Show(ex.Message, "");
             }
             
         }
@@ -198,9 +202,10 @@ namespace Fenmelin.RDE300i_Library
         /// <summary>
         /// Asynchronously reads data coming from serial port as it becomes available
         /// Begins read if start of sequence is detected based on "#" and stops if "*" character is detected
-        /// Returns a string message that is the command
+        /// Returns a string message that is the command, without the '*' and the CRC. A cancelled
+        /// timeout ends this read alone.
         /// </summary>
-        public async Task<string> Read()
+        public async Task<string> Read(System.Threading.CancellationToken timeout = default(System.Threading.CancellationToken))
         {
             bool startOfMessage = false;
             bool endOfMessage = false;
@@ -211,7 +216,7 @@ namespace Fenmelin.RDE300i_Library
             byte CRCByte1 = 0x00;
             byte CRCByte2 = 0x00;
            
-            while (_continue)
+            while (_continue && !timeout.IsCancellationRequested)
             {
                 if (checkCRC)
                 {
@@ -221,11 +226,11 @@ namespace Fenmelin.RDE300i_Library
                     int crcActual = CRCByte1 << 8;
                     crcActual |= CRCByte2;
                     if (crcCalc == crcActual)
-                        return Encoding.ASCII.GetString(incomingMessage);
+                        return Encoding.ASCII.GetString(incomingMessage, 0, endPos);
                     else
                     {
                         string str1 = System.Text.Encoding.ASCII.GetString(incomingMessage);
-                        string str2 = str1.Substring(0, endPos - 2);
+                        string str2 = str1.Substring(0, Math.Max(endPos - 2, 0));
 
                         throw new FormatException();
                     }
@@ -379,21 +384,21 @@ namespace Fenmelin.RDE300i_Library
 
         private async Task<string> OneMessageListener(int timeoutMs)
         {
-            // The timer task is not awaited. When it fires it ends Read by clearing the shared
-            // _continue flag.
-            Task.Run(() =>
-            {
-                System.Threading.Thread.Sleep(timeoutMs);
-                _continue = false;
-            });
+            // The timer ends this Read alone, through its token; the shared _continue flag is left
+            // to closeRead and the read loop.
+            var timer = new System.Threading.CancellationTokenSource(timeoutMs);
 
             try
             {
-                return await Read();
+                return await Read(timer.Token);
             }
             catch(Exception)
             {
                 return null;
+            }
+            finally
+            {
+                timer.Dispose();
             }
         }
     }

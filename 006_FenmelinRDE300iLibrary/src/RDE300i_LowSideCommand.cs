@@ -68,6 +68,8 @@ namespace Fenmelin.RDE300i_Library
                 return true;
             }
 
+            // An unverified device is not kept connected, or the next Connect would take it.
+            _client.Disconnect();
             return false;
         }
 

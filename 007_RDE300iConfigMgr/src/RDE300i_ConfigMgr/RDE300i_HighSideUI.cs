@@ -19,8 +19,7 @@ namespace RDE300i_ConfigMgr
 
         public RDE300i_HighSideUI()
         {
-            // A reply comes in its whole zero-padded read buffer; the padding is cut off.
-            RDE300HighSide = new RDE300i_HighSide(new Progress<string>(reply => textBoxLog.AppendText(reply.TrimEnd('\0') + Environment.NewLine)));
+            RDE300HighSide = new RDE300i_HighSide(new Progress<string>(reply => textBoxLog.AppendText(reply + Environment.NewLine)));
 
             comboBoxCommands.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBoxCommands.DisplayMember = "UiField";
