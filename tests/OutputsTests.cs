@@ -138,15 +138,27 @@ namespace RDE300iConfigMgr.Tests
                     Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControl1").Enabled, 90000));
                     // Mono does not close a disabled form: the program's progress bar stays open.
                     foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
-                    // The unit made solo is refused once the program has connected to it again.
-                    var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50123, 0 } });
+                    // A warning whose code can't be read is reported as lost communication.
+                    window.Click("normalization_Click_1");
+                    window.Pump(() => Presenter(window).getRegisterResult(50607) == 4, 60000);
+                    var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 1701, 3 }, { 1703, float.NaN } });
+                    Assert.True(window.Pump(() => seen.Count == 4 && write.IsCompleted && window.Control<TabControl>("tabControl1").Enabled, 90000));
+                    foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
+                    // The unit made solo ignores the trigger; the program, still holding it a
+                    // leader, reports that, and refuses it once connected to it again.
+                    write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50123, 0 } });
                     window.Pump(() => write.IsCompleted);
+                    window.Click("normalization_Click_1");
+                    Assert.True(window.Pump(() => seen.Count == 6 && window.Control<TabControl>("tabControl1").Enabled));
+                    foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
                     window.Click("buttonDisconnect_Click");
                     window.Click("buttonComUpdate_Click");
                     window.Click("normalization_Click_1");
                 }
                 Assert.Matches("(?s)^Success: .*RDE300i has successfully normalized!", seen[1]);
-                Assert.Matches("(?s)^Normalization: .*This unit is configured as Solo.", seen[2]);
+                Assert.Matches("(?s)^Error: .*Could not communicate with RDE300i.", seen[3]);
+                Assert.Matches("(?s)^Error: .*RDE300i normalization couldn't be triggered.", seen[5]);
+                Assert.Matches("(?s)^Normalization: .*This unit is configured as Solo.", seen[6]);
             }
         }
 

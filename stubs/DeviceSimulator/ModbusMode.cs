@@ -74,7 +74,8 @@ namespace DeviceSimulator
                         Device.SetFloat(a, 0);
                         break;
                     case 103:
-                        if (v == Device.NORM_TRIGGER) Device.StartNormalization();
+                        // Only a leader (role 2) starts a normalization.
+                        if (v == Device.NORM_TRIGGER && Device.GetFloat(50123) == 2) Device.StartNormalization();
                         Device.SetFloat(a, 0);
                         break;
                     case 50123:

@@ -133,9 +133,8 @@ namespace RDE300i_ConfigMgr
                 }
             }
             while (!trigSuccess && tries++ < 5);
-            // The error path is taken only when the last read failed. If the last read was 4, the
-            // monitoring loop below exits at once and the result registers are read.
-            if (!trigSuccess && float.IsNaN(nState))
+            // The error path is taken when the last read failed or still reported off (4).
+            if (!trigSuccess)
             {
                 normProgBar.set(normProgBar.Max);
                 normProgBar.Close();
@@ -209,8 +208,9 @@ namespace RDE300i_ConfigMgr
 
 
                     // 2 is success, 3 is success with a warning, -1 is failure; anything else,
-                    // including NaN after every read failed, is reported as lost communication.
-                    switch (nStatus)
+                    // or a status or code that no attempt could read, is reported as lost
+                    // communication.
+                    switch (normSuccess ? nStatus : float.NaN)
                     {
                         case 2:
                             FenmelinMessageBoxLink.Show(
