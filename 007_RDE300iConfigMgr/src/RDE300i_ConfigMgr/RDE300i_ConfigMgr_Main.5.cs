@@ -161,9 +161,8 @@ namespace RDE300i_ConfigMgr
                             break;
                         case 2: //computing
                         case 3: //new factors
-                            // Runs on every change into 2 or 3, so a move from 2 to 3 puts the bar
-                            // back to half and restarts the stage 2 count.
-                            if (prevNState != nState) //only once
+                            // Runs once on entering stage 2, not on the move from 2 to 3.
+                            if (prevNState != 2 && prevNState != 3) //only once
                             {
                                 normProgBar.set(normProgBar.Max / 2);
                                 normTime = 0;  //Reset time tracking
@@ -627,7 +626,7 @@ namespace RDE300i_ConfigMgr
                 nftor.RemoveAt(0);
                 nftor.RemoveAt(0);
 
-                valid = await presenter.setFollowerNormFtor(NumRDE300iFollowers, nftor);
+                valid &= await presenter.setFollowerNormFtor(NumRDE300iFollowers, nftor);
             }
             return valid;
         }
