@@ -399,10 +399,10 @@ namespace RDE300i_ConfigMgr
                 shadowRegisterVal |= 0x80; 
             else
             {
-                shadowRegisterVal &= 0x7F; //clear front has washed
+                shadowRegisterVal &= 0x3F; //clear front and rear has washed
 
                 // Rear washed must never stay set without front washed. Setting Checked here runs
-                // the rear handler synchronously, before the update below.
+                // the rear handler synchronously, before the update below, which clears rear too.
                 if (rearWashedCheckBox.Checked)
                     rearWashedCheckBox.Checked = false;
             }
@@ -417,7 +417,7 @@ namespace RDE300i_ConfigMgr
 
             if (rearWashedCheckBox.Checked)
             {
-                shadowRegisterVal |= 0x40; //set rear has washed
+                shadowRegisterVal |= 0xC0; //set rear and front has washed
 
                 //set front has been washed
                 if (!frontWashedCheckBox.Checked)
