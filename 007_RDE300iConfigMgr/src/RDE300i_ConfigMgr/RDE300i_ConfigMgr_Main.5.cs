@@ -133,9 +133,8 @@ namespace RDE300i_ConfigMgr
                 }
             }
             while (!trigSuccess && tries++ < 5);
-            // The error path is taken only when the last read failed. If the last read was 4, the
-            // monitoring loop below exits at once and the result registers are read.
-            if (!trigSuccess && float.IsNaN(nState))
+            // The error path is taken when the last read failed or still reported off (4).
+            if (!trigSuccess)
             {
                 normProgBar.set(normProgBar.Max);
                 normProgBar.Close();
@@ -162,9 +161,8 @@ namespace RDE300i_ConfigMgr
                             break;
                         case 2: //computing
                         case 3: //new factors
-                            // Runs on every change into 2 or 3, so a move from 2 to 3 puts the bar
-                            // back to half and restarts the stage 2 count.
-                            if (prevNState != nState) //only once
+                            // Runs once on entering stage 2, not on the move from 2 to 3.
+                            if (prevNState != 2 && prevNState != 3) //only once
                             {
                                 normProgBar.set(normProgBar.Max / 2);
                                 normTime = 0;  //Reset time tracking
@@ -209,8 +207,9 @@ namespace RDE300i_ConfigMgr
 
 
                     // 2 is success, 3 is success with a warning, -1 is failure; anything else,
-                    // including NaN after every read failed, is reported as lost communication.
-                    switch (nStatus)
+                    // or a status or code that no attempt could read, is reported as lost
+                    // communication.
+                    switch (normSuccess ? nStatus : float.NaN)
                     {
                         case 2:
                             FenmelinMessageBoxLink.Show(
@@ -627,7 +626,7 @@ namespace RDE300i_ConfigMgr
                 nftor.RemoveAt(0);
                 nftor.RemoveAt(0);
 
-                valid = await presenter.setFollowerNormFtor(NumRDE300iFollowers, nftor);
+                valid &= await presenter.setFollowerNormFtor(NumRDE300iFollowers, nftor);
             }
             return valid;
         }
