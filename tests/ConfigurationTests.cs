@@ -104,24 +104,31 @@ namespace RDE300iConfigMgr.Tests
             using (var window = OnSystemTab(fresh.PortName))
             {
                 var messages = new List<string>();
-                bool edited = false;
+                bool edited = false, refused = false;
+                object shown = null;
                 using (Answer(form => form is FenmelinMessageForm, form => { messages.Add(TextOf(form)); form.DialogResult = DialogResult.OK; }))
                 using (Answer(form => form is ConfigureOptionsDialog && !edited, form =>
                 {
                     edited = true;
                     var grid = (DataGridView)form.GetType().GetField("dataGridViewConfigOptions", Hidden).GetValue(form);
                     int row = grid.Rows.Cast<DataGridViewRow>().Single(r => (int)((ConfigOptions)r.Cells[1].Tag).Register == 50155).Index;
-                    foreach (string text in new[] { "5000", "700" })
+                    foreach (string text in new[] { "700", "5000" })
                     {
                         grid.CurrentCell = grid[1, row];
                         grid[1, row].Value = text;
                         grid.CurrentCell = grid[0, row];
                     }
+                    // Cancel drops the refused 5000 and shows the pending 700; the dialog then closes.
+                    form.GetType().GetMethod("buttonCancelConfigChanges_Click", Hidden).Invoke(form, new object[] { null, EventArgs.Empty });
+                    shown = grid[1, row].Value;
+                    form.FormClosing += (sender, e) => { refused = e.Cancel; e.Cancel = false; };
                     form.Close();
                 }))
                 {
                     window.Click("buttonAdvdConfgSettings_Click");
                 }
+                Assert.False(refused);
+                Assert.Equal("700.00", shown);
                 Assert.Contains("Invalid setting 5000 for", messages.Single());
                 Save(window);
                 Assert.Equal(700, Presenter(window).getRegisterResult(50155));

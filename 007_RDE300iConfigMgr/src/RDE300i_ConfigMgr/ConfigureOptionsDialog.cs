@@ -53,14 +53,12 @@ namespace RDE300i_ConfigMgr
                     //override unit's option if necessary
                     if (ConfigUpdates.ContainsKey((int)cOption.Register))
                     {
-                        // A pending update replaces the cell value only when it differs from the
-                        // unit's value as converted by getModbusResult. Keys are register
-                        // addresses cast to int.
+                        // A pending update replaces the option's value only when it differs from
+                        // that value as converted by getModbusResult. Keys are register addresses
+                        // cast to int. loadCurrentOptions then shows it in the cell.
                         if (ConfigUpdates[(int)cOption.Register] != cOption.getModbusResult(cOption.Value))
                         {
-                            // The cell is not in the grid yet, so this assignment raises no
-                            // CellValueChanged.
-                            cell.Value = ConfigUpdates[(int)cOption.Register];
+                            configToDisplay.updateConfigValue((int)cOption.Register, ConfigUpdates[(int)cOption.Register]);
                         }
                     }
 
@@ -139,11 +137,12 @@ namespace RDE300i_ConfigMgr
 
         /// <summary>
         /// Rebuilds every row from the stored config, dropping edits that are still only in the
-        /// grid.
+        /// grid, and the invalid marks of the dropped cells.
         /// </summary>
         private void buttonCancelConfigChanges_Click(object sender, EventArgs e)
         {
             //cancel the changes  in "Configurations" Tab
+            invalidCells.Clear();
             setupConfigUI(config);
         }
 
