@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -85,6 +86,12 @@ namespace RDE300iConfigMgr.Tests
                 window.Click("buttonApply_Click");
                 Assert.True(window.Pump(() => window.Control<Label>("labelCommSettingsStatus").Text == "Settings successfully updated!"));
                 Assert.Equal("115200 8-N-2", window.Control<ComboBox>("cbBaudRateCurrent").Text + " " + window.Control<ComboBox>("cbDataFormat").Text);
+                // A device that answers the ping with another value is not taken as reconnected.
+                var write = window.Control<Rde300iPresenter>("presenter").UpdateSettings(new Dictionary<int, float> { { 50201, 1234 } });
+                window.Pump(() => write.IsCompleted);
+                window.Click("buttonApply_Click");
+                Assert.True(window.Pump(() => window.Control<Label>("labelCommSettingsStatus").Text == "Error updating Modbus Settings"));
+                Assert.False(window.Form.Connected);
             }
         }
 

@@ -23,6 +23,14 @@ namespace RDE300iConfigMgr.Tests
             return window.Control<TextBox>("textBoxGetValue").Text;
         }
 
+        // Writes values as the Engineering tab's Set button does and gives the write's result.
+        private static bool Write(MainWindow window, Dictionary<int, float> values)
+        {
+            var write = window.Control<Rde300iPresenter>("presenter").UpdateSettings(values);
+            window.Pump(() => write.IsCompleted);
+            return write.Result;
+        }
+
         [Fact]
         public void FirmwareUpdateRefusesAnInvalidFileThenLoadsBothSidesOfAPackage()
         {
@@ -174,6 +182,10 @@ namespace RDE300iConfigMgr.Tests
                 float sweep = float.Parse(Read(window, 1055));
                 window.Click("buttonTrigger_Click");
                 Assert.True(window.Pump(() => float.Parse(Read(window, 1055)) == sweep + 1));
+                // A negative value read back as written is a good write; a write that the device,
+                // sent to pass mode by the one before, leaves unanswered is not.
+                Assert.True(Write(window, new Dictionary<int, float> { { 51319, -0.29f } }));
+                Assert.False(Write(window, new Dictionary<int, float> { { 50805, RDE300iKeys.LOCK_KEY }, { 60001, 1 } }));
             }
             using (var window = new MainWindow())
             {

@@ -306,21 +306,18 @@ namespace RDE300i_ConfigMgr
             }
 
             // The one-float ping reply spans two registers. The loop starts only when it equals
-            // the key exactly.
+            // the key exactly; any other reply disconnects.
             List<float> val = _client.ReadRegister<float>((ushort)RDE300iRegisters.RegisterAddress.PingResponse, 2);
-            if (val != null && val.Count == 1)
+            if (val != null && val.Count == 1 && val[0] == RDE300iKeys.PING_RESPONSE)
             {
-                if (val[0] == RDE300iKeys.PING_RESPONSE)
-                {
-                    WriteRegister((ushort)RDE300iRegisters.RegisterAddress.IoRefresh, BitConverter.GetBytes(1.0f));
-                    // The configuration is read before the loop starts, because readOutputs and
-                    // readDeviceSettings branch on it.
-                    readConfiguration();
-                    Connected = true;
-                    // The token here only stops the task from starting if it is already cancelled.
-                    // Once running, the loop polls _cts.Token itself.
-                    liveData = Task.Run(() => { loadAllData(); }, _cts.Token);
-                }
+                WriteRegister((ushort)RDE300iRegisters.RegisterAddress.IoRefresh, BitConverter.GetBytes(1.0f));
+                // The configuration is read before the loop starts, because readOutputs and
+                // readDeviceSettings branch on it.
+                readConfiguration();
+                Connected = true;
+                // The token here only stops the task from starting if it is already cancelled.
+                // Once running, the loop polls _cts.Token itself.
+                liveData = Task.Run(() => { loadAllData(); }, _cts.Token);
             } else
             {
                 DisconnectRDE300i();
@@ -803,6 +800,7 @@ namespace RDE300i_ConfigMgr
             {
                 rtn = false;
                 rtn = WriteRegister((ushort)rnv.Key,ModbusFrame.RdeGetBytes(rnv.Value));
+                wrtRtn &= rtn;
                 if (rtn)
                 {
                     List<float> val;
@@ -813,8 +811,8 @@ namespace RDE300i_ConfigMgr
                     if (val != null && val.Count == 1)
                     {
                         // A read-back passes within 1% of the written value. Writing 200 accepts
-                        // 198 to 202, and writing 0 needs an exact 0.
-                        float err = rnv.Value * 0.01f; //calc 1% of the write value
+                        // 198 to 202, -200 accepts -202 to -198, and writing 0 needs an exact 0.
+                        float err = Math.Abs(rnv.Value * 0.01f); //calc 1% of the write value
                         wrtRtn &= (rnv.Value <= val[0]+err && rnv.Value >= val[0]-err);
                     }
                 } 
@@ -878,7 +876,7 @@ namespace RDE300i_ConfigMgr
                     //Check the new readings against the written values to make sure the write didn't fail.
                     for (int i = 0; i < writeBuffer.Length; i++)
                     {
-                        float err = writeBuffer[i] * 0.01f; //calc 1% of the write value
+                        float err = Math.Abs(writeBuffer[i] * 0.01f); //calc 1% of the write value
                         float val = getDataCacheValue(regAddress);
                         regAddress += 2;
 
