@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using Fenmelin.Modbus;
 using Fenmelin.UI_Library;
 using RDE300i_ConfigMgr;
 using Xunit;
@@ -44,7 +47,8 @@ namespace RDE300iConfigMgr.Tests
         [Fact]
         public void LiveTableHasSectionColoursAnIVChartAutoRefreshAndHelp()
         {
-            using (var window = OnTab(MainWindow.Connected(device.PortName), 4))
+            using (var fresh = new DeviceFixture())
+            using (var window = OnTab(MainWindow.Connected(Store(fresh.PortName, 50131, 2)), 4))
             {
                 var grid = window.Control<DataGridView>("dataGridView2");
                 Assert.True(window.Pump(() => Row(grid, "RC22 1") != null && window.Form.chartList.Count == 1));
@@ -55,6 +59,10 @@ namespace RDE300iConfigMgr.Tests
                 // What the device reports now reaches the table without a click on Refresh.
                 Presenter(window).UpdateSettings(new Dictionary<int, float> { { 1001, 1 } });
                 Assert.True(window.Pump(() => Row(grid, "Status").Cells[1].Value.ToString().StartsWith("1.000")));
+                // Of two RC22s with the first one's flag (digit 0) set, the second shows OK.
+                var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 53433, 1 } });
+                Assert.True(window.Pump(() => write.IsCompleted && Status(grid, "RC22 1") == "2.000"));
+                Assert.Equal("0.000", Status(grid, "RC22 2"));
 
                 var seen = new List<string>();
                 using (Answer(seen))
@@ -108,7 +116,8 @@ namespace RDE300iConfigMgr.Tests
         [Fact]
         public void PerformanceIndexResetEndsSuccessful()
         {
-            using (var window = OnTab(MainWindow.Connected(device.PortName), 4))
+            using (var fresh = new DeviceFixture())
+            using (var window = OnTab(MainWindow.Connected(fresh.PortName), 4))
             {
                 window.Control<CheckBox>("checkBoxAutoRefresh").Checked = false;
                 var seen = new List<string>();
@@ -119,6 +128,20 @@ namespace RDE300iConfigMgr.Tests
                 }
                 Assert.Matches("(?s)^Performance Index Reset: .*Reset Successful!", seen[0]);
                 Assert.Equal(1, Presenter(window).getRegisterResult(51329));
+                // A follower it cannot write (follower 1 answers at 30, this leader's address)
+                // fails the reset, though the Mars reset that the reset also asks for succeeds.
+                var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50127, 1 }, { 50129, 1 } });
+                window.Pump(() => write.IsCompleted);
+                window.Click("buttonDisconnect_Click");
+                window.Click("buttonComUpdate_Click");
+                OnTab(window, 4);
+                Assert.True(window.Pump(() => window.Form.NumRDE300iFollowers == 1 && window.Form.NumMars == 1));
+                using (Answer(seen))
+                {
+                    window.Click("buttonPerfIdxRst_Click");
+                    Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControl1").Enabled));
+                }
+                Assert.Matches("(?s)^Performance Index Reset: .*Reset Failed", seen[1]);
                 // Leaving the tab stops auto refresh, which would draw onto the Module tab.
                 window.Control<TabControl>("tabControl1").SelectedIndex = 3;
                 Assert.False(window.Control<Timer>("autoUpdateValues").Enabled);
@@ -148,6 +171,41 @@ namespace RDE300iConfigMgr.Tests
                 Assert.Matches("(?s)^Success: .*RDE300i has successfully normalized!", seen[1]);
                 Assert.Matches("(?s)^Normalization: .*This unit is configured as Solo.", seen[2]);
             }
+        }
+
+        [Fact]
+        public void NormalizationSavesTheFactorsOfTheLeaderAndOfEachFollower()
+        {
+            using (var fresh = new DeviceFixture())
+            {
+                // A leader at address 12 with factors of its own, its two followers at 30 and 31.
+                Store(fresh.PortName, 50127, 2);
+                Store(fresh.PortName, 51329, 0.5f, 0.25f);
+                using (var window = MainWindow.Connected(Store(fresh.PortName, 50001, 12), 12))
+                {
+                    var read = (Task<List<float>>)typeof(Rde300iPresenter).GetMethod("getNormFtor", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Presenter(window), new object[] { 2 });
+                    Assert.True(window.Pump(() => read.IsCompleted));
+                    Assert.Equal(new List<float> { 0.5f, 0.25f, 0.00306f, 0.115f, 0.00306f, 0.115f }, read.Result);
+                }
+            }
+        }
+
+        // Stores values from register on in the device stand-in on port, as a device set up before
+        // the program connects; gives port.
+        private static string Store(string port, int register, params float[] values)
+        {
+            var client = new ModbusRTUClient(30, port, 57600, ModbusRTUClient.RtuDataFormat.DF_8n1);
+            client.Connect(30);
+            client.WriteRegister((ushort)register, values);
+            client.Disconnect();
+            return port;
+        }
+
+        // The Status row of the live table's section titled section.
+        private static string Status(DataGridView grid, string section)
+        {
+            var rows = grid.Rows.Cast<DataGridViewRow>().SkipWhile(row => !section.Equals(row.Cells[0].Value));
+            return rows.FirstOrDefault(row => "Status".Equals(row.Cells[0].Value))?.Cells[1].Value.ToString();
         }
 
         // Waits for the connected window's device values and the return to the first tab that

@@ -1423,11 +1423,10 @@ namespace RDE300i_ConfigMgr
                 }
             }
             /// if successful, reset mars to fix t-loss
-            if (rstMarsTloss)
+            if (valid && rstMarsTloss)
             {
-                // Runs whenever rstMarsTloss is set, whatever the follower writes did. valid is
-                // reassigned here, so the return value then reflects the Mars reset and the
-                // reconnect.
+                // Runs only once the follower writes succeeded. valid is reassigned here, so the
+                // return value then reflects the Mars reset and the reconnect.
                 int tries = 0;
                 valid = false;
                 // The Mars unit is addressed at 16, its base address in auxDeviceInfo.
@@ -1447,7 +1446,7 @@ namespace RDE300i_ConfigMgr
                     while (!valid && tries < 5)
                     {
                         List<float> listF = RDE300i_LowSideCommand.Client.ReadRegister<float>((ushort)1);
-                        valid = listF.Count == 1 && HelperFunctions.fCompare(listF[0], 0F);
+                        valid = listF != null && listF.Count == 1 && HelperFunctions.fCompare(listF[0], 0F);
                         tries++;
                     }
                 }
@@ -1484,14 +1483,15 @@ namespace RDE300i_ConfigMgr
                 CommSettings.getBaudRateIndex(modbusSession.BaudRate),
                 modbusSession.DataFormat);
             // The low-side client starts at address 30; each read below switches the RTU address
-            // first.
+            // first: the leader at its own address, follower i + 1 at 30 + i as in
+            // setFollowerNormFtor.
             coms.Address = 30;
 
             RDE300i_LowSideCommand.CommSettings = coms;
             await Task.Delay(200);
             RDE300i_LowSideCommand.Connect(coms);
             //leader normfactors
-            RDE300i_LowSideCommand.Client.setRTUaddress(30);
+            RDE300i_LowSideCommand.Client.setRTUaddress(modbusSession.ModbusAddress);
             List<float> res = RDE300i_LowSideCommand.Client.ReadRegister<float>((UInt16)RDE300iRegisters.CommRegisters.MEAS_LIM_NORM_FTOR_PMAX, 4);
             if (res != null && res.Count == 2)
             {
@@ -1661,8 +1661,9 @@ namespace RDE300i_ConfigMgr
                 row["Name"] = "Status";
                 // Decimal digit deviceOffset of the cached status value: 0 shows "0.000", anything
                 // else "2.000", the same numbers as the tree's green and red. E.g. value 10 at
-                // offset 1 gives 10 / 10 = 1, 1 % 10 = 1, so "2.000".
-                row["Value"] = (Rde300i_HW.getDataCacheValue(deviceStatusRegister) / Math.Pow(10, OutputsIndexer.deviceOffset) % 10 == 0) ?
+                // offset 1 gives 10 / 10 = 1, 1 % 10 = 1, so "2.000"; value 1 there gives 0.1,
+                // cut to 0, so "0.000".
+                row["Value"] = ((int)(Rde300i_HW.getDataCacheValue(deviceStatusRegister) / Math.Pow(10, OutputsIndexer.deviceOffset)) % 10 == 0) ?
                     string.Format("{0:0.000}", 0f) :
                     string.Format("{0:0.000}", 2f);
                 table.Rows.Add(row);
