@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Fenmelin.RDE300i_Library;
@@ -34,18 +35,28 @@ namespace RDE300iConfigMgr.Tests
             File.WriteAllBytes(Path.Combine(parts, "500101_v7700.bin"), new byte[] { 1, 2, 3, 4 });
             // EFM8 frames: '$', length, command, address, data: write two bytes at 0, then run.
             File.WriteAllBytes(Path.Combine(parts, "500102_v120.efm8"), new byte[] { 0x24, 5, 0x33, 0, 0, 0xAB, 0xCD, 0x24, 1, 0x36 });
-            var files = new Queue<string>(new[] { Path.Combine(dir, "notes.RDE300i"), Path.Combine(dir, "500108_v7700.RDE300i") });
+            // A package that is no zip is refused as well, and keeps its name.
+            string corrupt = Path.Combine(dir, "500108_v7699.RDE300i"), package = Path.Combine(dir, "500108_v7700.RDE300i"), efm8 = Path.Combine(parts, "500102_v120.efm8");
+            var files = new Queue<string>(new[] { Path.Combine(dir, "notes.RDE300i"), corrupt, package, efm8 });
             File.WriteAllText(files.First(), "");
-            ZipFile.CreateFromDirectory(parts, files.Last());
+            File.WriteAllText(corrupt, "");
+            ZipFile.CreateFromDirectory(parts, package);
+            var loaded = new List<string>();
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Connected(device.PortName))
-            using (MainWindow.Answer(seen, form => MainWindow.Reply(form, form is FenmelinMessageForm ? null : files.Dequeue(), DialogResult.Yes)))
+            using (MainWindow.Answer(seen, form => MainWindow.Reply(form, form is FenmelinMessageForm || form is FenmelinHelpBox ? null : files.Dequeue(), DialogResult.Yes)))
             {
+                // The package's high side fails to load once; the retry picks that part alone.
+                var load = window.Control<Func<BootloadEventArgs, Task<bool>>>("deviceBootloader");
+                window.Form.GetType().GetField("deviceBootloader", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(window.Form,
+                    new Func<BootloadEventArgs, Task<bool>>(bea => { loaded.Add(bea.bootFile); return loaded.Count == 2 ? Task.FromResult(false) : load(bea); }));
                 MainWindow.Setting("BOOTLOAD", "true");
                 window.Click("buttonBoot_Click");
                 MainWindow.Setting("BOOTLOAD", null);
                 Assert.True(window.Pump(() => seen.Any(s => s.Contains("Firmware successfully updated!")), 120000), string.Join("\n", seen));
-                Assert.Contains(seen, s => s.Contains("Invalid Firmware file"));
+                Assert.Equal(2, seen.Count(s => s.Contains("Invalid Firmware file")));
+                Assert.True(File.Exists(corrupt));
+                Assert.Equal(new[] { "500101_v7700.bin", "500102_v120.efm8", efm8 }, loaded.Select((f, i) => i < 2 ? Path.GetFileName(f) : f));
                 Assert.True(window.Pump(() => window.Control<Label>("lowSideFwLabel").Text == "7700"));
             }
             Directory.Delete(dir, true);

@@ -65,6 +65,8 @@ namespace RDE300i_ConfigMgr
                     Connect?.Invoke(this, new ConnectEventArgs(false));  // Attempt to connect
 
                 tryAgain = false;
+                // Parts found in an earlier pass's package are not queued again.
+                lsFwPath = lsFwFile = hsFwPath = hsFwFile = string.Empty;
 
                 // reset the system progress bar and listen for the cancel
                 // and clean up the token source
@@ -122,33 +124,52 @@ namespace RDE300i_ConfigMgr
                         // The extraction folder is named after the package, so the same package
                         // always maps to the same temp folder. Because of the Directory.Exists
                         // check below, a folder left from an earlier pass is reused as it is, not
-                        // extracted again.
-                        unzippedDirectory = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(bootFile.FileName));
+                        // extracted again; one of another package is deleted first.
+                        var packageDirectory = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(bootFile.FileName));
+                        if (unzippedDirectory != string.Empty && unzippedDirectory != packageDirectory)
+                        {
+                            try { Directory.Delete(unzippedDirectory, true); } catch (Exception) { }
+                        }
+                        unzippedDirectory = packageDirectory;
                         var zip = Path.ChangeExtension(bootFile.FileName, ".zip");
                         // The selected package is renamed to .zip for extraction and renamed back
-                        // afterwards. Its original name is restored only once ExtractToDirectory
-                        // has returned.
-                        File.Move(bootFile.FileName, zip);
-                        if (!Directory.Exists(unzippedDirectory))
+                        // afterwards, also when the extraction fails. A package that cannot be
+                        // renamed or extracted queues no part, so it is refused as an invalid file,
+                        // and what it left extracted is deleted.
+                        try
                         {
-                            ZipFile.ExtractToDirectory(zip, unzippedDirectory);
-                        }
-                        File.Move(zip, bootFile.FileName);
+                            File.Move(bootFile.FileName, zip);
+                            try
+                            {
+                                if (!Directory.Exists(unzippedDirectory))
+                                {
+                                    ZipFile.ExtractToDirectory(zip, unzippedDirectory);
+                                }
+                            }
+                            finally
+                            {
+                                File.Move(zip, bootFile.FileName);
+                            }
 
-                        var binFiles = Directory.GetFiles(unzippedDirectory, "*.bin");
-                        // A part is taken from the package only when exactly one file of that type
-                        // is present. With zero or several, its path stays empty and that part is
-                        // not queued.
-                        if (binFiles.Length == 1)
-                        {
-                            lsFwPath = binFiles[0];
-                            lsFwFile = Path.GetFileName(lsFwPath);
+                            var binFiles = Directory.GetFiles(unzippedDirectory, "*.bin");
+                            // A part is taken from the package only when exactly one file of that
+                            // type is present. With zero or several, its path stays empty and that
+                            // part is not queued.
+                            if (binFiles.Length == 1)
+                            {
+                                lsFwPath = binFiles[0];
+                                lsFwFile = Path.GetFileName(lsFwPath);
+                            }
+                            var efm8Files = Directory.GetFiles(unzippedDirectory, "*.efm8");
+                            if (efm8Files.Length == 1)
+                            {
+                                hsFwPath = efm8Files[0];
+                                hsFwFile = Path.GetFileName(hsFwPath);
+                            }
                         }
-                        var efm8Files = Directory.GetFiles(unzippedDirectory, "*.efm8");
-                        if (efm8Files.Length == 1)
+                        catch (Exception)
                         {
-                            hsFwPath = efm8Files[0];
-                            hsFwFile = Path.GetFileName(hsFwPath);
+                            try { Directory.Delete(unzippedDirectory, true); } catch (Exception) { }
                         }
                     }
 
