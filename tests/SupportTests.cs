@@ -178,6 +178,13 @@ namespace RDE300iConfigMgr.Tests
                 Assert.True(window.Pump(() => window.Control<Label>("labelOverrideStatus").Text != ""));
                 Assert.Equal("9753.247", Read(window, 50903));
                 window.Control<TextBox>("textBoxEngReg").Text = "50155";
+                // An empty value is refused with a message.
+                var seen = new List<string>();
+                using (MainWindow.Answer(seen, form => form.Close()))
+                {
+                    window.Click("buttonEngSetReg_Click");
+                }
+                Assert.Contains(seen, s => s.Contains("Invalid register or value"));
                 window.Control<TextBox>("textBoxEngValue").Text = "600";
                 window.Click("buttonEngSetReg_Click");
                 Assert.True(window.Pump(() => Read(window, 50155) == "600"));

@@ -913,7 +913,12 @@ namespace RDE300i_ConfigMgr
             DataEventArgs dea = new DataEventArgs();
             dea.dataValuesToUpdate = new Dictionary<int, float>();
             // Both text boxes must hold numbers in the current culture's format.
-            dea.dataValuesToUpdate.Add(Int32.Parse(textBoxEngReg.Text), float.Parse(textBoxEngValue.Text));
+            if (!Int32.TryParse(textBoxEngReg.Text, out var register) || !float.TryParse(textBoxEngValue.Text, out var value))
+            {
+                FenmelinMessageBox.Show("Invalid register or value", "Input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            dea.dataValuesToUpdate.Add(register, value);
 
             await presenter.UpdateSettings(dea.dataValuesToUpdate);
         }
