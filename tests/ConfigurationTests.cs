@@ -33,6 +33,14 @@ namespace RDE300iConfigMgr.Tests
                 // The leader's status register turns to a warning on the device.
                 Presenter(window).UpdateSettings(new Dictionary<int, float> { { 1001, 1 } });
                 Assert.True(window.Pump(() => Tree(window).Any(node => node.StartsWith("Leader|") && node.EndsWith("Status: Warning (1)"))));
+
+                // A node with children of its own shows them besides all other nodes.
+                object rc22 = window.Control<Panel>("panelAuxNetwork").Controls.Cast<Control>().Select(panel => panel.Tag).First(node => "RC22 #1".Equals(Node(node, "nodeTitle")));
+                var rows = (System.Collections.IList)rc22.GetType().GetField("children", Hidden).GetValue(rc22);
+                var row = (System.Collections.IList)Activator.CreateInstance(rows.GetType().GetGenericArguments()[0]);
+                row.Add(Activator.CreateInstance(rc22.GetType(), rc22.GetType().GetField("nodeDevice", Hidden).GetValue(rc22), "Spare", ""));
+                rows.Add(row);
+                Assert.True(window.Pump(() => new[] { "Leader|", "RC22 #1|", "Spare|" }.All(title => Tree(window).Any(node => node.StartsWith(title)))));
             }
         }
 

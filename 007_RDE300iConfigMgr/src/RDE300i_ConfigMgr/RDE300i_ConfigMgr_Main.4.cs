@@ -386,8 +386,12 @@ namespace RDE300i_ConfigMgr
 
         private void attachAuxTreeNodePanels(Control parent, AuxTreeNode root, int level)
         {
-            RemoveControlChildren(parent);
-            parent.Height = 0;
+            // Only the top level starts the container afresh; a branch's children are added to it.
+            if (level == 0)
+            {
+                RemoveControlChildren(parent);
+                parent.Height = 0;
+            }
 
             AuxTreePanel levelPanel;
             // Docked controls are arranged from the highest index downwards. Adding children in
@@ -410,10 +414,9 @@ namespace RDE300i_ConfigMgr
                     // Each panel adds a fixed 130 px. This matches the row height assumed by
                     // auxTree_Paint.
                     parent.Height += 130;
-                    if (branch.children != null && branch.children.Count > i)
+                    if (branch.children != null && branch.children.Count > 0)
                     {
-                        root = branch.children[i][j];
-                        attachAuxTreeNodePanels(parent, root, level + 1);
+                        attachAuxTreeNodePanels(parent, branch, level + 1);
                     }
                 }
             }
