@@ -499,8 +499,9 @@ namespace RDE300i_ConfigMgr
             {
                 // Checked only when the web information was obtained. Both version strings are
                 // parsed as floats under the current culture, and list index 1 is the
-                // Configuration Manager entry.
-                if(float.Parse(_cfgMgrVersion) < float.Parse(sfrInfoList[1].ReleaseRev))
+                // Configuration Manager entry. A program version that is no number (a file
+                // version not of four parts) offers no update.
+                if(float.TryParse(_cfgMgrVersion, out var cfgMgrVersion) && cfgMgrVersion < float.Parse(sfrInfoList[1].ReleaseRev))
                 {
                     FenmelinMessageBox.Show("RDE300i Configuration Manager update available.\n\nNavigate to the \"Support\" tab for more information.", "Config Manager Update", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
