@@ -112,6 +112,7 @@ namespace RDE300i_ConfigMgr
             // Blocks until the high-side form closes. Its FormClosed handler then restores Modbus
             // mode and re-enables the button.
             highUI.ShowDialog();
+            highUI.Dispose();
         }
 
         private async void Engineering_HighSideUI(Object sender, EventArgs e)
@@ -454,6 +455,7 @@ namespace RDE300i_ConfigMgr
             e.Graphics.DrawImage(e.tree.stateImages.Images[auxTreeNode.stateImageIndex], stateImagePos);
             e.Graphics.DrawString(auxTreeNode.nodeInfo, e.tree.font ?? defaultFont, System.Drawing.SystemBrushes.WindowText, nodeInfoPos);
             e.Graphics.DrawString(auxTreeNode.nodeEvent, e.tree.font ?? defaultFont, System.Drawing.SystemBrushes.WindowText, nodeEventPos);
+            defaultFont.Dispose();
 
         }
         private int BeginAuxTreeUpdate()
@@ -699,7 +701,7 @@ namespace RDE300i_ConfigMgr
                 EventCodeForm.ShowDialog();
                 dataHelpBoxTim.Stop();
                 if (EventCodeForm != null)
-                    EventCodeForm.Close();
+                    EventCodeForm.Dispose();
             }
             else
             {
