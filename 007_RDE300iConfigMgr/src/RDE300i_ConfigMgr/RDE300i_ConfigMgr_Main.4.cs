@@ -112,6 +112,7 @@ namespace RDE300i_ConfigMgr
             // Blocks until the high-side form closes. Its FormClosed handler then restores Modbus
             // mode and re-enables the button.
             highUI.ShowDialog();
+            highUI.Dispose();
         }
 
         private async void Engineering_HighSideUI(Object sender, EventArgs e)
@@ -386,8 +387,12 @@ namespace RDE300i_ConfigMgr
 
         private void attachAuxTreeNodePanels(Control parent, AuxTreeNode root, int level)
         {
-            RemoveControlChildren(parent);
-            parent.Height = 0;
+            // Only the top level starts the container afresh; a branch's children are added to it.
+            if (level == 0)
+            {
+                RemoveControlChildren(parent);
+                parent.Height = 0;
+            }
 
             AuxTreePanel levelPanel;
             // Docked controls are arranged from the highest index downwards. Adding children in
@@ -410,10 +415,9 @@ namespace RDE300i_ConfigMgr
                     // Each panel adds a fixed 130 px. This matches the row height assumed by
                     // auxTree_Paint.
                     parent.Height += 130;
-                    if (branch.children != null && branch.children.Count > i)
+                    if (branch.children != null && branch.children.Count > 0)
                     {
-                        root = branch.children[i][j];
-                        attachAuxTreeNodePanels(parent, root, level + 1);
+                        attachAuxTreeNodePanels(parent, branch, level + 1);
                     }
                 }
             }
@@ -451,6 +455,7 @@ namespace RDE300i_ConfigMgr
             e.Graphics.DrawImage(e.tree.stateImages.Images[auxTreeNode.stateImageIndex], stateImagePos);
             e.Graphics.DrawString(auxTreeNode.nodeInfo, e.tree.font ?? defaultFont, System.Drawing.SystemBrushes.WindowText, nodeInfoPos);
             e.Graphics.DrawString(auxTreeNode.nodeEvent, e.tree.font ?? defaultFont, System.Drawing.SystemBrushes.WindowText, nodeEventPos);
+            defaultFont.Dispose();
 
         }
         private int BeginAuxTreeUpdate()
@@ -496,8 +501,9 @@ namespace RDE300i_ConfigMgr
             {
                 // Checked only when the web information was obtained. Both version strings are
                 // parsed as floats under the current culture, and list index 1 is the
-                // Configuration Manager entry.
-                if(float.Parse(_cfgMgrVersion) < float.Parse(sfrInfoList[1].ReleaseRev))
+                // Configuration Manager entry. A program version that is no number (a file
+                // version not of four parts) offers no update.
+                if(float.TryParse(_cfgMgrVersion, out var cfgMgrVersion) && cfgMgrVersion < float.Parse(sfrInfoList[1].ReleaseRev))
                 {
                     FenmelinMessageBox.Show("RDE300i Configuration Manager update available.\n\nNavigate to the \"Support\" tab for more information.", "Config Manager Update", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
@@ -695,7 +701,7 @@ namespace RDE300i_ConfigMgr
                 EventCodeForm.ShowDialog();
                 dataHelpBoxTim.Stop();
                 if (EventCodeForm != null)
-                    EventCodeForm.Close();
+                    EventCodeForm.Dispose();
             }
             else
             {
