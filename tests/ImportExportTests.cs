@@ -32,51 +32,70 @@ namespace RDE300iConfigMgr.Tests
 
         // Driven as a user would: the open dialog is given the file and accepted, and the result
         // box the worker shows is read and closed. The device clears command 50309 after acting,
-        // so that value fails the read-back; an ignored register is not written.
+        // so that value fails the read-back; an ignored register is not written; an entry for no
+        // register counts as an error.
         [Theory]
         [InlineData(50141, false, 2f, "Import Successfully Completed")]
         [InlineData(50309, false, 0f, "Import completed with 1 error(s)")]
         [InlineData(50141, true, 0f, "Writing to the following registers is not permitted during imports: External Trigger ")]
+        [InlineData(12345, false, 0f, "Import completed with 1 error(s)")]
         public void ImportWritesEachValueAndChecksItByReadingBack(int address, bool ignored, float after, string result)
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, "<registers><register address=\"" + address + "\" value=\"2\" /></registers>");
             var ignore = new Dictionary<int, string>();
             if (ignored) ignore[address] = "External Trigger";
-            string text = null;
+            var seen = new List<string>();
             using (var device = new DeviceFixture())
-            using (var timer = new System.Windows.Forms.Timer { Interval = 200 })
             {
                 var client = new ModbusRTUClient(30, device.PortName, 57600, ModbusRTUClient.RtuDataFormat.DF_8n1);
                 Assert.Equal("", client.Connect(30));
-                timer.Tick += (sender, e) =>
+                using (Answer(file, seen, form => form.Text == "Import Completed"))
                 {
-                    foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
-                    {
-                        if (form.GetType().Name == "DialogForm")
-                        {
-                            form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                            ((Button)form.AcceptButton).PerformClick();
-                        }
-                        else if (form.Text == "Import Completed" && text == null)
-                        {
-                            text = (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
-                            form.BeginInvoke(new Action(form.Close));
-                        }
-                    }
-                };
-                timer.Start();
-                new ImportExport(client) { registers = RDE300iRegisters.Registers }.import(new ImportRegisters(RDE300iRegisters.Registers), new ImportRegistersIgnore(ignore));
-                for (var clock = Stopwatch.StartNew(); text == null && clock.ElapsedMilliseconds < 15000; Thread.Sleep(20))
-                {
-                    Application.DoEvents();
+                    new ImportExport(client) { registers = RDE300iRegisters.Registers }.import(new ImportRegisters(RDE300iRegisters.Registers), new ImportRegistersIgnore(ignore));
+                    Pump(() => seen.Count == 1 && Application.OpenForms.Cast<Form>().All(form => !form.Visible));
                 }
-                timer.Stop();
-                Assert.StartsWith(result, text);
+                Assert.StartsWith("Import Completed: " + result, seen.Single());
                 Assert.Equal(after, client.ReadRegister<float>((ushort)address, 2)[0]);
                 client.Disconnect();
             }
             File.Delete(file);
+        }
+
+        // While it lives, answers as a user would about every 200 ms: a file dialog is given file
+        // and accepted; a message box is read into seen ("title: text"); a window or box is closed
+        // when close says so.
+        private static System.Windows.Forms.Timer Answer(string file, List<string> seen, Func<Form, bool> close)
+        {
+            var read = new HashSet<Form>();
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Visible && form.IsHandleCreated).ToArray())
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    if (form.GetType().Name == "DialogForm")
+                    {
+                        form.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        ((Button)form.AcceptButton).PerformClick();
+                    }
+                    else
+                    {
+                        if (form.GetType().Name.Contains("Message") && read.Add(form)) seen.Add(form.Text + ": " + (text != null ? text.GetValue(form) : string.Join(" ", form.Controls.OfType<Label>().Select(c => c.Text))));
+                        if (close(form)) form.BeginInvoke(new Action(form.Close));
+                    }
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        private static void Pump(Func<bool> done, int timeoutMs = 30000)
+        {
+            for (var clock = Stopwatch.StartNew(); !done() && clock.ElapsedMilliseconds < timeoutMs; Thread.Sleep(20))
+            {
+                Application.DoEvents();
+            }
         }
     }
 }

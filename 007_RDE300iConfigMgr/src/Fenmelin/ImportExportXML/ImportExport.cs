@@ -317,197 +317,206 @@ namespace Fenmelin.ImportExportXML
             {
                 foreach (XmlNode node in nodes)
                 {
-                    var importRegTuple = ImportValue(node, imp);
+                    // An entry that cannot be read, written or read back counts as an error, and
+                    // the import goes on with the next one.
+                    try
+                    {
+                        var importRegTuple = ImportValue(node, imp);
 
 
-                    // A value that could not be converted counts as an error. Progress still
-                    // advances so the bar reaches the node count.
-                    if (importRegTuple.Item2 == null)
+                        // A value that could not be converted counts as an error. Progress still
+                        // advances so the bar reaches the node count.
+                        if (importRegTuple.Item2 == null)
+                        {
+                            errors++;
+                            progressBar.Invoke(new Action(() => progressBar.UpdateProgress()));
+                            continue;
+
+                        }
+                        else if (ignoreMap.ContainsKey(importRegTuple.Item1.Address))
+                        {
+                            warn = true;
+                            ignoredRegs += ignoreMap[importRegTuple.Item1.Address] + ", ";
+                            progressBar.Invoke(new Action(() => progressBar.UpdateProgress()));
+
+                            continue;
+                        }
+                        // Every type follows the same steps: write the value, read it back, and count
+                        // an error on a wrong reply count or a mismatch.
+                        Type regType = importRegTuple.Item1.DefaultValue.GetType();
+                        var reg = (ushort)importRegTuple.Item1.Address;
+
+                        switch (regType.ToString())
+                        {
+                            case "System.String":
+                                var strVal = (byte[])importRegTuple.Item2;
+                                client.WriteRegister<byte[]>(reg, strVal);
+                                var strRes = client.ReadRegister<byte[]>(reg, (ushort)importRegTuple.Item1.Length);
+                                if (strRes.Count != 1)
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                byte[] wroteStr = strRes[0];
+
+
+                                // The read-back is reversed and cut at the first non-printable
+                                // character, so padding left in the device's registers is not treated
+                                // as a mismatch.
+                                var writtenString = Encoding.ASCII.GetString((byte[])importRegTuple.Item2);
+                                var readString = getCleanString(Encoding.ASCII.GetString(wroteStr.Reverse().ToArray()));
+
+                                if (writtenString != readString)
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.Single":
+                                var singleVal = (Single)importRegTuple.Item2;
+                                client.WriteRegister(reg, singleVal);
+                                // Single and 32-bit values take two registers; 16-bit and byte values
+                                // take one.
+                                var singleRes = client.ReadRegister<Single>(reg, 2);
+                                if (singleRes.Count != 1)
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                var wroteSingle = singleRes[0];
+
+                                // Both values are scaled until their magnitude reaches 1000 and the
+                                // floors are compared. For example, 1.23456 becomes 1234.56 and
+                                // compares as 1234, so differences beyond about four significant
+                                // digits are accepted. A NaN on either side is never counted as an
+                                // error.
+                                if (Math.Floor(getPreciseNum(wroteSingle)) != Math.Floor(getPreciseNum(singleVal)) &&
+                                    (!Single.IsNaN(wroteSingle) && !Single.IsNaN(singleVal)))
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.Int16":
+                                var shortVal = (Int16)importRegTuple.Item2;
+                                client.WriteRegister(reg, shortVal);
+                                var shortRes = client.ReadRegister<Int16>(reg, 1);
+                                if (shortRes.Count == 1)
+                                {
+                                    var wroteShort = shortRes[0];
+                                    if (wroteShort != shortVal)
+                                    {
+                                        errors++;
+                                        break;
+                                    }
+
+                                }
+                                else
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.UInt16":
+                                var UshortVal = (UInt16)importRegTuple.Item2;
+                                client.WriteRegister(reg, UshortVal);
+                                var UshortRes = client.ReadRegister<UInt16>(reg, 1);
+                                if (UshortRes.Count == 1)
+                                {
+                                    var wroteShort = UshortRes[0];
+                                    if (wroteShort != UshortVal)
+                                    {
+                                        errors++;
+                                        break;
+                                    }
+
+                                }
+                                else
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.UInt32":
+                                var UintVal = (UInt32)importRegTuple.Item2;
+                                client.WriteRegister(reg, UintVal);
+                                var UintRes = client.ReadRegister<UInt32>(reg, 2);
+                                if (UintRes.Count == 1)
+                                {
+                                    var wroteUint = UintRes[0];
+                                    if (wroteUint != UintVal)
+                                    {
+                                        errors++;
+                                        break;
+                                    }
+
+                                }
+                                else
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.Int32":
+                                var intVal = (Int32)importRegTuple.Item2;
+                                client.WriteRegister(reg, intVal);
+                                var intRes = client.ReadRegister<Int32>(reg, 2);
+                                if (intRes.Count == 1)
+                                {
+                                    var wroteInt = intRes[0];
+                                    if (wroteInt != intVal)
+                                    {
+                                        errors++;
+                                        break;
+                                    }
+
+                                }
+                                else
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.Byte[]":
+                                var byteArrVal = (byte[])importRegTuple.Item2;
+                                client.WriteRegister(reg, byteArrVal);
+                                var byteArrRes = client.ReadRegister<byte[]>(reg, (ushort)importRegTuple.Item1.Length);
+                                if (byteArrRes.Count != 1)
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                var wroteByte = byteArrRes[0];
+                                if (!byteArrVal.SequenceEqual(wroteByte))
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                            case "System.Byte":
+                                var byteVal = (Byte)importRegTuple.Item2;
+                                client.WriteRegister(reg, byteVal);
+                                var byteRes = client.ReadRegister<Byte>(reg, 1);
+                                if (byteRes.Count == 1)
+                                {
+                                    var wroteByte2 = byteRes[0];
+                                    if (wroteByte2 != byteVal)
+                                    {
+                                        errors++;
+                                        break;
+                                    }
+                                }
+                                else
+                                {
+                                    errors++;
+                                    break;
+                                }
+                                break;
+                        }
+                    }
+                    catch (Exception)
                     {
                         errors++;
-                        progressBar.Invoke(new Action(() => progressBar.UpdateProgress()));
-                        continue;
-
-                    }
-                    else if (ignoreMap.ContainsKey(importRegTuple.Item1.Address))
-                    {
-                        warn = true;
-                        ignoredRegs += ignoreMap[importRegTuple.Item1.Address] + ", ";
-                        progressBar.Invoke(new Action(() => progressBar.UpdateProgress()));
-
-                        continue;
-                    }
-                    // Every type follows the same steps: write the value, read it back, and count
-                    // an error on a wrong reply count or a mismatch.
-                    Type regType = importRegTuple.Item1.DefaultValue.GetType();
-                    var reg = (ushort)importRegTuple.Item1.Address;
-
-                    switch (regType.ToString())
-                    {
-                        case "System.String":
-                            var strVal = (byte[])importRegTuple.Item2;
-                            client.WriteRegister<byte[]>(reg, strVal);
-                            var strRes = client.ReadRegister<byte[]>(reg, (ushort)importRegTuple.Item1.Length);
-                            if (strRes.Count != 1)
-                            {
-                                errors++;
-                                break;
-                            }
-                            byte[] wroteStr = strRes[0];
-
-
-                            // The read-back is reversed and cut at the first non-printable
-                            // character, so padding left in the device's registers is not treated
-                            // as a mismatch.
-                            var writtenString = Encoding.ASCII.GetString((byte[])importRegTuple.Item2);
-                            var readString = getCleanString(Encoding.ASCII.GetString(wroteStr.Reverse().ToArray()));
-
-                            if (writtenString != readString)
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.Single":
-                            var singleVal = (Single)importRegTuple.Item2;
-                            client.WriteRegister(reg, singleVal);
-                            // Single and 32-bit values take two registers; 16-bit and byte values
-                            // take one.
-                            var singleRes = client.ReadRegister<Single>(reg, 2);
-                            if (singleRes.Count != 1)
-                            {
-                                errors++;
-                                break;
-                            }
-                            var wroteSingle = singleRes[0];
-
-                            // Both values are scaled until their magnitude reaches 1000 and the
-                            // floors are compared. For example, 1.23456 becomes 1234.56 and
-                            // compares as 1234, so differences beyond about four significant
-                            // digits are accepted. A NaN on either side is never counted as an
-                            // error.
-                            if (Math.Floor(getPreciseNum(wroteSingle)) != Math.Floor(getPreciseNum(singleVal)) &&
-                                (!Single.IsNaN(wroteSingle) && !Single.IsNaN(singleVal)))
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.Int16":
-                            var shortVal = (Int16)importRegTuple.Item2;
-                            client.WriteRegister(reg, shortVal);
-                            var shortRes = client.ReadRegister<Int16>(reg, 1);
-                            if (shortRes.Count == 1)
-                            {
-                                var wroteShort = shortRes[0];
-                                if (wroteShort != shortVal)
-                                {
-                                    errors++;
-                                    break;
-                                }
-
-                            }
-                            else
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.UInt16":
-                            var UshortVal = (UInt16)importRegTuple.Item2;
-                            client.WriteRegister(reg, UshortVal);
-                            var UshortRes = client.ReadRegister<UInt16>(reg, 1);
-                            if (UshortRes.Count == 1)
-                            {
-                                var wroteShort = UshortRes[0];
-                                if (wroteShort != UshortVal)
-                                {
-                                    errors++;
-                                    break;
-                                }
-
-                            }
-                            else
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.UInt32":
-                            var UintVal = (UInt32)importRegTuple.Item2;
-                            client.WriteRegister(reg, UintVal);
-                            var UintRes = client.ReadRegister<UInt32>(reg, 2);
-                            if (UintRes.Count == 1)
-                            {
-                                var wroteUint = UintRes[0];
-                                if (wroteUint != UintVal)
-                                {
-                                    errors++;
-                                    break;
-                                }
-
-                            }
-                            else
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.Int32":
-                            var intVal = (Int32)importRegTuple.Item2;
-                            client.WriteRegister(reg, intVal);
-                            var intRes = client.ReadRegister<Int32>(reg, 2);
-                            if (intRes.Count == 1)
-                            {
-                                var wroteInt = intRes[0];
-                                if (wroteInt != intVal)
-                                {
-                                    errors++;
-                                    break;
-                                }
-
-                            }
-                            else
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.Byte[]":
-                            var byteArrVal = (byte[])importRegTuple.Item2;
-                            client.WriteRegister(reg, byteArrVal);
-                            var byteArrRes = client.ReadRegister<byte[]>(reg, (ushort)importRegTuple.Item1.Length);
-                            if (byteArrRes.Count != 1)
-                            {
-                                errors++;
-                                break;
-                            }
-                            var wroteByte = byteArrRes[0];
-                            if (!byteArrVal.SequenceEqual(wroteByte))
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
-                        case "System.Byte":
-                            var byteVal = (Byte)importRegTuple.Item2;
-                            client.WriteRegister(reg, byteVal);
-                            var byteRes = client.ReadRegister<Byte>(reg, 1);
-                            if (byteRes.Count == 1)
-                            {
-                                var wroteByte2 = byteRes[0];
-                                if (wroteByte2 != byteVal)
-                                {
-                                    errors++;
-                                    break;
-                                }
-                            }
-                            else
-                            {
-                                errors++;
-                                break;
-                            }
-                            break;
                     }
 
                     // Cancel is checked after the current register is written and verified, so
