@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -59,6 +60,33 @@ namespace RDE300iConfigMgr.Tests
                 Assert.Equal(after, client.ReadRegister<float>((ushort)address, 2)[0]);
                 client.Disconnect();
             }
+            File.Delete(file);
+        }
+
+        // Export reads each register into the file the save dialog is given. Closing the progress
+        // window cancels it: nothing is saved, also while the user leaves the cancel box open.
+        [Theory]
+        [InlineData(false, "Export Completed: Export Successfully Completed")]
+        [InlineData(true, "Export Status: Export canceled")]
+        public void ExportSavesEachRegisterAndACancelSavesNothing(bool cancel, string result)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var seen = new List<string>();
+            Stopwatch held = null;
+            using (var device = new DeviceFixture())
+            {
+                var client = new ModbusRTUClient(30, device.PortName, 57600, ModbusRTUClient.RtuDataFormat.DF_8n1);
+                Assert.Equal("", client.Connect(30));
+                using (Answer(file, seen, form => form.Text == "Export Completed" || cancel && form.Text == "Export Progress" || form.Text == "Export Status" && (held = held ?? Stopwatch.StartNew()).ElapsedMilliseconds > 4000))
+                {
+                    new ImportExport(client).export(new ExportRegisters(RDE300iRegisters.Registers.Take(cancel ? 150 : 2).ToList()));
+                    Pump(() => seen.Count == 1 && Application.OpenForms.Cast<Form>().All(form => !form.Visible));
+                }
+                client.Disconnect();
+            }
+            Assert.Equal(result, seen.Single());
+            Assert.Equal(!cancel, File.Exists(file));
+            if (!cancel) Assert.Equal(2, Regex.Matches(File.ReadAllText(file), "<register ").Count);
             File.Delete(file);
         }
 

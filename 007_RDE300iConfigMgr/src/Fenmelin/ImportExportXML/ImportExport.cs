@@ -245,6 +245,11 @@ namespace Fenmelin.ImportExportXML
 
 
             });
+            // The form's handle is made before the worker starts, so the worker's Invoke calls find
+            // it even before ShowDialog shows the form. The worker starts before the thread that
+            // watches it, which would otherwise find it not yet alive and stop at once.
+            var handle = progressBar.Handle;
+            backgroundThread.Start();
             // This thread polls the progress form for as long as the worker is alive. It only
             // raises the flag, and the worker stops at its next register.
             new Thread(() =>
@@ -255,14 +260,13 @@ namespace Fenmelin.ImportExportXML
                 {
                     if (progressBar.cancelPending())
                     {
-                        MessageBox.Show("Export canceled", "Export Status", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         canceled = true;
+                        MessageBox.Show("Export canceled", "Export Status", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                         return;
                     };
 
                 }
             }).Start();
-            backgroundThread.Start();
             // ShowDialog blocks the caller until the worker closes the form.
             progressBar.ShowDialog();
         }
