@@ -90,6 +90,23 @@ namespace RDE300iConfigMgr.Tests
             File.Delete(file);
         }
 
+        // The program's float export of a list so short that it ends before its progress window
+        // shows still closes that window, saves the file and says so.
+        [Fact]
+        public void FloatExportOfAShortListSavesTheFile()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            var seen = new List<string>();
+            using (Answer(file, seen, form => form.Text == "Export Completed"))
+            {
+                RDE300i_ConfigMgr.RDE300i_ConfigMgr_Main.exportFloatRegisters(RDE300iRegisters.Registers.Take(2).ToList());
+                Pump(() => seen.Count == 1 && Application.OpenForms.Cast<Form>().All(form => !form.Visible));
+            }
+            Assert.StartsWith("Export Completed: Export Successfully Completed", seen.Single());
+            Assert.Equal(2, Regex.Matches(File.ReadAllText(file), "<register ").Count);
+            File.Delete(file);
+        }
+
         // While it lives, answers as a user would about every 200 ms: a file dialog is given file
         // and accepted; a message box is read into seen ("title: text"); a window or box is closed
         // when close says so.

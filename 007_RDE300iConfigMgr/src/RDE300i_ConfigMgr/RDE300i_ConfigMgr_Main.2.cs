@@ -378,6 +378,9 @@ namespace RDE300i_ConfigMgr
                 {
                 }
             }));
+            // The form's handle is made before the export thread starts, so its Invoke finds it even
+            // before ShowDialog shows the form.
+            var handle = progressBar.Handle;
             monitorThread.Start();
             backgroundThread.Start();
             // ShowDialog blocks the caller until the export thread closes the form.
