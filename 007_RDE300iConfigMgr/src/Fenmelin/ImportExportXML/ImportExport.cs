@@ -99,6 +99,11 @@ namespace Fenmelin.ImportExportXML
                                         errors++;
                                     }
                                 }
+                                else
+                                {
+                                    val = "NaN";
+                                    errors++;
+                                }
                                 break;
                             case "System.Single":
                                 var res0 = client.ReadRegister<float>((ushort)reg.Address, (ushort)reg.Length);
