@@ -496,7 +496,8 @@ namespace Fenmelin.ImportExportXML
                                     break;
                                 }
                                 var wroteByte = byteArrRes[0];
-                                if (!byteArrVal.SequenceEqual(wroteByte))
+                                // The read-back is reversed, as for strings, before comparing.
+                                if (!byteArrVal.SequenceEqual(wroteByte.Reverse()))
                                 {
                                     errors++;
                                     break;
@@ -625,7 +626,8 @@ namespace Fenmelin.ImportExportXML
                     break;
 
                 case "System.Byte[]":
-                    parsedVal = xmlVal.ToCharArray();
+                    // Export writes dash-separated hex pairs, for example "0A-1B".
+                    parsedVal = xmlVal.Split('-').Select(h => Convert.ToByte(h, 16)).ToArray();
                     break;
                 case "System.Int16":
                     // A value that does not parse gives null, which callers treat as an error.
