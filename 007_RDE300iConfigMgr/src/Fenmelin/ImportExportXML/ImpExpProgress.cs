@@ -9,6 +9,7 @@ namespace Fenmelin.ImportExportXML
     {
         private ProgressBar progressBarImpExp;
         public bool cancelOp = false;
+        private bool unknownTotal;
         private IContainer components = null;
 
         public ImpExpProgress(int max)
@@ -16,8 +17,8 @@ namespace Fenmelin.ImportExportXML
             InitializeComponent();
 
             progressBarImpExp.Minimum = 0;
-            // A max of 0 or 1 becomes 100, which UpdateProgress treats as an unknown total, as it
-            // also does a real total of 100.
+            // A max of 0 or 1 is an unknown total and becomes 100.
+            unknownTotal = max <= 1;
             progressBarImpExp.Maximum = max > 1 ? max : 100;
             progressBarImpExp.Value = 0;
 
@@ -28,7 +29,7 @@ namespace Fenmelin.ImportExportXML
 
         public void UpdateProgress()
         {
-            if(progressBarImpExp.Maximum == 100)
+            if(unknownTotal)
             {
                 // Stepping down and back up shows the full bar at once instead of animating toward
                 // it.
