@@ -302,7 +302,7 @@ namespace RDE300i_ConfigMgr
 
             dataGridView2.Refresh();
             dataGridView2.ClearSelection();
-            if (scrollIdx < dataGridView2.Rows.Count)
+            if (scrollIdx >= 0 && scrollIdx < dataGridView2.Rows.Count)
                 dataGridView2.FirstDisplayedScrollingRowIndex = scrollIdx;
             EndControlUpdate(parentControl);
             dataGridView2.Focus();
@@ -434,11 +434,13 @@ namespace RDE300i_ConfigMgr
                 {
                     try
                     {
-                        if (!fixInvalidValues(ivCurves[ivName].V) && !fixInvalidValues(ivCurves[ivName].I))
-                        {
-                            Ylist.AddRange(ivCurves[ivName].V);
-                            Xlist.AddRange(ivCurves[ivName].I);
-                        }
+                        // V and I give new arrays, so the fixed copies are the ones charted.
+                        float[] v = ivCurves[ivName].V;
+                        float[] i = ivCurves[ivName].I;
+                        fixInvalidValues(v);
+                        fixInvalidValues(i);
+                        Ylist.AddRange(v);
+                        Xlist.AddRange(i);
                     }
                     catch { }
                 }
