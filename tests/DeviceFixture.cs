@@ -30,7 +30,13 @@ namespace RDE300iConfigMgr.Tests
                 string candidate = Path.Combine(dir, "stubs", "device.sh");
                 if (File.Exists(candidate)) script = candidate;
             }
-            ProcessStartInfo start = new ProcessStartInfo("bash", script + " " + args)
+            return Output("bash", script + " " + args);
+        }
+
+        // What program, run with arguments, writes to its standard output.
+        public static string Output(string program, string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(program, arguments)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true

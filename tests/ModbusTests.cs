@@ -133,17 +133,8 @@ namespace RDE300iConfigMgr.Tests
         // This process's open files that are the line behind port (a pty that port links to).
         private static string[] OpenFiles(string port)
         {
-            var find = new ProcessStartInfo("sh", "-c \"find /proc/" + Process.GetCurrentProcess().Id + "/fd -lname $(readlink -f " + port + ")\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            };
-            using (Process process = Process.Start(find))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            }
+            string output = DeviceFixture.Output("sh", "-c \"find /proc/" + Process.GetCurrentProcess().Id + "/fd -lname $(readlink -f " + port + ")\"");
+            return output.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         }
 
         [Theory]
