@@ -79,7 +79,7 @@ namespace RDE300iConfigMgr.Tests
                 Assert.Equal("", client.Connect(30));
                 using (Answer(file, seen, form => form.Text == "Export Completed" || cancel && form.Text == "Export Progress" || form.Text == "Export Status" && (held = held ?? Stopwatch.StartNew()).ElapsedMilliseconds > 4000))
                 {
-                    new ImportExport(client).export(new ExportRegisters(RDE300iRegisters.Registers.Take(cancel ? 150 : 2).ToList()));
+                    new ImportExport(client).export(new ExportRegisters(RDE300iRegisters.Registers.Take(cancel ? 600 : 2).ToList()));
                     Pump(() => seen.Count == 1 && Application.OpenForms.Cast<Form>().All(form => !form.Visible));
                 }
                 client.Disconnect();
