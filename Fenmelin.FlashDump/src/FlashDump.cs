@@ -147,7 +147,7 @@ namespace Fenmelin.FlashDump
         /// </summary>
         public static ushort convertCrc(byte crcLo, byte crcHi)
         {
-            return (ushort)(((ushort)crcLo) | (ushort)(crcHi << 8));
+            return (ushort)(crcLo | (crcHi << 8));
         }
 
         /// <summary>
