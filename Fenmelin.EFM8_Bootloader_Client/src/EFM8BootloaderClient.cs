@@ -147,7 +147,7 @@ namespace Fenmelin.EFM8_Bootloader_Client
         {
             // Closing happens only after all frames are sent or one fails, so the port and file
             // stay open from Connect and setupCodeFile until then.
-            var fileSendingStatus = await sendFrame();
+            var fileSendingStatus = await sendFrames();
 
             binReader.Close();
             _client.Close();
@@ -191,7 +191,7 @@ namespace Fenmelin.EFM8_Bootloader_Client
         /// Send each frame of the file via the serial port,
         /// waiting for a response after each one
         /// </summary>
-        private async Task<EFM8_status> sendFrame()
+        private async Task<EFM8_status> sendFrames()
         {
             var status = EFM8_status.GOOD;
 
@@ -218,7 +218,7 @@ namespace Fenmelin.EFM8_Bootloader_Client
                 if (frameHeader[0] != 0x24 || (frameHeader[1] != (frame.Length - 2 /* exclude header */)))
                 {
                     // Returning here leaves the reader and the port open, because sendFile closes
-                    // them only after sendFrame returns.
+                    // them only after sendFrames returns.
                     return EFM8_status.BAD_RECORD_HEADER;
                 }
 
