@@ -51,13 +51,13 @@ namespace Fenmelin.CmdLine
             p.StartInfo.RedirectStandardOutput = true;
             StringBuilder stdOut = new StringBuilder();
 
-            AutoResetEvent stdOutHandler = new AutoResetEvent(false);
+            AutoResetEvent stdOutWaitHandle = new AutoResetEvent(false);
 
             p.OutputDataReceived += (send, ev) =>
             {
                 if (ev.Data == null)
                 {
-                    stdOutHandler.Set();
+                    stdOutWaitHandle.Set();
                 }
                 else
                 {
@@ -68,13 +68,13 @@ namespace Fenmelin.CmdLine
             p.StartInfo.RedirectStandardError = true;
             StringBuilder stdErr = new StringBuilder();
 
-            AutoResetEvent stdErrHandler = new AutoResetEvent(false);
+            AutoResetEvent stdErrWaitHandle = new AutoResetEvent(false);
 
             p.ErrorDataReceived += (sender, ev) =>
             {
                 if (ev.Data == null)
                 {
-                    stdErrHandler.Set();
+                    stdErrWaitHandle.Set();
                 }
                 else
                 {
@@ -91,8 +91,8 @@ namespace Fenmelin.CmdLine
             // end of stream, so both builders are complete when it returns.
             p.WaitForExit();
 
-            stdOutHandler.Dispose();
-            stdErrHandler.Dispose();
+            stdOutWaitHandle.Dispose();
+            stdErrWaitHandle.Dispose();
             p.Dispose();
 
             // The result is stdout followed by all of stderr as one extra block.
@@ -220,15 +220,15 @@ namespace Fenmelin.CmdLine
 
             proc.StartInfo = procInfo;
 
-            AutoResetEvent resHandler = new AutoResetEvent(false);
+            AutoResetEvent outputWaitHandle = new AutoResetEvent(false);
             AutoResetEvent errorWaitHandle = new AutoResetEvent(false);
             
             proc.OutputDataReceived += (send, ev) =>
             {
                 if (ev.Data == null)
                 {
-                    resHandler.Set();
-                    resHandler.Dispose();
+                    outputWaitHandle.Set();
+                    outputWaitHandle.Dispose();
                 }
                 else
                 {
