@@ -58,16 +58,16 @@ namespace Fenmelin.FlashDump
         {
             byte[] recPassword = new byte[password.Length];
             sendPassWord();
-            statusCodes rReq = await ReceivePacket(recPassword) ;
-            if (rReq != statusCodes.GOOD)
+            statusCodes status = await ReceivePacket(recPassword) ;
+            if (status != statusCodes.GOOD)
             {
-                return rReq;
+                return status;
             }
             if (!recPassword.SequenceEqual(password))
             {
                 return statusCodes.TX_ERR;
             }
-            return rReq;
+            return status;
         }
         public void Disconnect()
         {
