@@ -58,16 +58,16 @@ namespace Fenmelin.FlashDump
         {
             byte[] recPassword = new byte[password.Length];
             sendPassWord();
-            statusCodes rReq = await ReceivePacket(recPassword) ;
-            if (rReq != statusCodes.GOOD)
+            statusCodes status = await ReceivePacket(recPassword) ;
+            if (status != statusCodes.GOOD)
             {
-                return rReq;
+                return status;
             }
             if (!recPassword.SequenceEqual(password))
             {
                 return statusCodes.TX_ERR;
             }
-            return rReq;
+            return status;
         }
         public void Disconnect()
         {
@@ -147,7 +147,7 @@ namespace Fenmelin.FlashDump
         /// </summary>
         public static ushort convertCrc(byte crcLo, byte crcHi)
         {
-            return (ushort)(((ushort)crcLo) | (ushort)(crcHi << 8));
+            return (ushort)(crcLo | (crcHi << 8));
         }
 
         /// <summary>
