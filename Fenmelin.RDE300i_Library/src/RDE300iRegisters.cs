@@ -4279,7 +4279,7 @@ namespace Fenmelin.RDE300i_Library
             /// </summary>
             sn_4                            = 15005,
 
-            // Names the program reads, each standing for a register above (GAPS.md 6.1). Empty
+            // Names the program reads, each standing for a register above. Empty
             // stands for a name with no register in this map.
             CFG_CONFIG = DeviceConfig,
             Configuration = DeviceConfig,
