@@ -61,7 +61,7 @@ namespace Fenmelin.RDE300i_Library
             }
 
             // Two 16-bit registers come back as one float, so a valid reply has Count == 1.
-            List<float> regval = _client.ReadRegister<float>(50201, 2);
+            List<float> regval = _client.ReadRegister<float>((ushort)RDE300iRegisters.RegisterAddress.Ping, 2);
 
             if (regval != null && regval.Count == 1 && HelperFunctions.fCompare(regval[0], RDE300iKeys.PING_RESPONSE, 0.0001f))
             {
@@ -81,7 +81,7 @@ namespace Fenmelin.RDE300i_Library
         {
             // 50805, 50809 and 50813 each take LOCK_KEY. Success means the write returned 1, and
             // null counts as failure. The 100 ms delay comes after the write result is known.
-            int? res = _client.WriteRegister<float>(50805, RDE300iKeys.LOCK_KEY);
+            int? res = _client.WriteRegister<float>((ushort)RDE300iRegisters.RegisterAddress.PassCommsHighSide, RDE300iKeys.LOCK_KEY);
             await Task.Delay(100);
             return (res ?? 0) == 1;
         }
@@ -102,7 +102,7 @@ namespace Fenmelin.RDE300i_Library
         /// <returns></returns>
         public static async Task<bool> EnterPassModeAux()
         {
-            int? res = _client.WriteRegister<float>(50809, RDE300iKeys.LOCK_KEY);
+            int? res = _client.WriteRegister<float>((ushort)RDE300iRegisters.RegisterAddress.PassCommsAux, RDE300iKeys.LOCK_KEY);
             await Task.Delay(100);
             return (res ?? 0) == 1;
         }
@@ -113,7 +113,7 @@ namespace Fenmelin.RDE300i_Library
         /// <returns></returns>
         public static async Task<bool> EnterExtFlashDumpMode()
         {
-            int? res = _client.WriteRegister<float>(50813, RDE300iKeys.LOCK_KEY);
+            int? res = _client.WriteRegister<float>((ushort)RDE300iRegisters.RegisterAddress.DumpMemory, RDE300iKeys.LOCK_KEY);
             await Task.Delay(100);
             return (res ?? 0) == 1;
         }
@@ -140,11 +140,11 @@ namespace Fenmelin.RDE300i_Library
                 (state) ? RDE300iKeys.TEST_OVERRIDE_KEY : 0
             };
 
-            _client.WriteRegister<float[]>(50901, payload);
+            _client.WriteRegister<float[]>((ushort)RDE300iRegisters.RegisterAddress.Unlock, payload);
 
             while(!status && tries < 3)
             {
-                List<float> readres = _client.ReadRegister<float>(50903, 2);
+                List<float> readres = _client.ReadRegister<float>((ushort)RDE300iRegisters.RegisterAddress.TestOverride, 2);
                 if (readres != null && readres.Count == 1)
                 {
                     // Any nonzero float reads as true.
@@ -172,7 +172,7 @@ namespace Fenmelin.RDE300i_Library
                 return RDE3000iCmdStatus.COM_ERR;
             }
 
-            int? res = _client.WriteRegister<float>(50717, RDE300iKeys.TEST_OVERRIDE_KEY);
+            int? res = _client.WriteRegister<float>((ushort)RDE300iRegisters.RegisterAddress.UnlockHighSideCalTable, RDE300iKeys.TEST_OVERRIDE_KEY);
             if (!res.HasValue)
             {
                 return RDE3000iCmdStatus.COM_ERR;
@@ -191,7 +191,7 @@ namespace Fenmelin.RDE300i_Library
                 return RDE3000iCmdStatus.COM_ERR;
             }
 
-            _client.WriteRegister<float>(50725, RDE300iKeys.TEST_OVERRIDE_KEY);
+            _client.WriteRegister<float>((ushort)RDE300iRegisters.RegisterAddress.WriteHighSideCalTable, RDE300iKeys.TEST_OVERRIDE_KEY);
 
             Thread.Sleep(300);
 
@@ -211,7 +211,7 @@ namespace Fenmelin.RDE300i_Library
             {
                 Thread.Sleep(500);
 
-                List<float> attemptList = _client.ReadRegister<float>(50729);
+                List<float> attemptList = _client.ReadRegister<float>((ushort)RDE300iRegisters.RegisterAddress.TestOverrideCmdStatus);
                 if (attemptList != null && attemptList.Count == 1)
                 {
                     float attempt = attemptList[0];
