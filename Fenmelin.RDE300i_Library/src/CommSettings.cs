@@ -186,11 +186,11 @@ namespace Fenmelin.RDE300i_Library
         }
 
         /// <summary>
-        /// Takes an index despite the parameter name. An unknown index gives 57600.
+        /// An unknown index gives 57600.
         /// </summary>
-        public static int getBaudRateFromIdx(int rate)
+        public static int getBaudRateFromIdx(int index)
         {
-            switch(rate)
+            switch(index)
             {
                 case (int)baudindices.b9600:
                     return 9600;
