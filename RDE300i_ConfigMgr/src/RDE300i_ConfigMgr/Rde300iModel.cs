@@ -44,9 +44,9 @@ namespace RDE300i_ConfigMgr
         public Dictionary<int, ModbusRegisterResult<float> > dataCache = new Dictionary<int, ModbusRegisterResult<float> >();
 
         Dictionary<int, List<ModbusReadArray>> OutputsDict = new Dictionary<int, List<ModbusReadArray>>() {
-            { 0, new List<ModbusReadArray>(){ new ModbusReadArray(1001, 21)} },
-            { 1, new List<ModbusReadArray>(){ new ModbusReadArray(1001, 21)} },
-            { 2, new List<ModbusReadArray>(){ new ModbusReadArray(1001, 21), new ModbusReadArray(2001, 21)} }
+            { 0, new List<ModbusReadArray>(){ new ModbusReadArray((int)RDE300iRegisters.RegisterAddress.Status_Me, 21)} },
+            { 1, new List<ModbusReadArray>(){ new ModbusReadArray((int)RDE300iRegisters.RegisterAddress.Status_Me, 21)} },
+            { 2, new List<ModbusReadArray>(){ new ModbusReadArray((int)RDE300iRegisters.RegisterAddress.Status_Me, 21), new ModbusReadArray((int)RDE300iRegisters.RegisterAddress.Status_F1, 21)} }
         };
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace RDE300i_ConfigMgr
         /// Read as they stand into the "Cell Wash 1" section. The addresses step by two, the same
         /// stride AuxErrCntHelper uses between consecutive float counters.
         /// </summary>
-        List<int> cellWashRegisters = new List<int> { 16001, 16003, 16005, 16007, 16009 };
+        List<int> cellWashRegisters = new List<int> { (int)RDE300iRegisters.RegisterAddress.Status_CellWash, (int)RDE300iRegisters.RegisterAddress.EvCode_CellWash, (int)RDE300iRegisters.RegisterAddress.WaterLvlLow_CellWash, (int)RDE300iRegisters.RegisterAddress.TSLWP1_CellWash, (int)RDE300iRegisters.RegisterAddress.TSLWP2_CellWash };
         int outputsDvcOffset = 0;
 
         /// Serial Comms
@@ -73,9 +73,9 @@ namespace RDE300i_ConfigMgr
         /// </summary>
         private Dictionary<ATONODEVICES, AuxDeviceInfo> auxDeviceInfo = new Dictionary<ATONODEVICES, AuxDeviceInfo>
         {
-            {ATONODEVICES.RDE300I, new AuxDeviceInfo(30, (RDE300iRegisters.RegisterAddress)55007, "RDE300i") },
-            {ATONODEVICES.MARS, new AuxDeviceInfo(16, (RDE300iRegisters.RegisterAddress)55807, "Mars") },
-            {ATONODEVICES.RC22, new AuxDeviceInfo(22, (RDE300iRegisters.RegisterAddress)56007, "RC22") },
+            {ATONODEVICES.RDE300I, new AuxDeviceInfo(30, RDE300iRegisters.RegisterAddress.SN_Fwr1, "RDE300i") },
+            {ATONODEVICES.MARS, new AuxDeviceInfo(16, RDE300iRegisters.RegisterAddress.SN_Mars_1, "Mars") },
+            {ATONODEVICES.RC22, new AuxDeviceInfo(22, RDE300iRegisters.RegisterAddress.SN_RC22_1, "RC22") },
             {ATONODEVICES.CELLWASH, new AuxDeviceInfo(10, 0, "Cell Wash") }
         };
 
@@ -489,8 +489,8 @@ namespace RDE300i_ConfigMgr
             {
                 bool imOkay = true;
                 List<int> addrs = RDE300iRegisters.DeviceRegisters[i].Select(mr => (int)mr).ToList();
-                addrs.Add(1001 + 1000 * i);
-                addrs.Add(1003 + 1000 * i);
+                addrs.Add((int)RDE300iRegisters.RegisterAddress.Status_Me + 1000 * i);
+                addrs.Add((int)RDE300iRegisters.RegisterAddress.EventCode_Me + 1000 * i);
                 if (i>0)
                 {
                     // Follower i uses the event-active register at offset i - 1, so follower 1
@@ -903,7 +903,7 @@ namespace RDE300i_ConfigMgr
         {
             await Task.Run(() => {
                 // Writing 1 to register 101 requests a sweep. The write result is not passed back.
-                Rde300i_HW.writeRegisters(new Dictionary<int, float>() { { 101, 1 } });
+                Rde300i_HW.writeRegisters(new Dictionary<int, float>() { { (int)RDE300iRegisters.RegisterAddress.IvTrigger, 1 } });
             });
         }
 
@@ -952,9 +952,9 @@ namespace RDE300i_ConfigMgr
                     float[] buffer = new float[3];
                     // Buffer order is 50001, 50003, 50005. A missing key throws inside the task
                     // and surfaces at the await.
-                    buffer[0] = dea.dataValuesToUpdate[50001];
-                    buffer[1] = dea.dataValuesToUpdate[50003];
-                    buffer[2] = dea.dataValuesToUpdate[50005];
+                    buffer[0] = dea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Address];
+                    buffer[1] = dea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_BaudRate];
+                    buffer[2] = dea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Data_Format];
                     worked = Rde300i_HW.updateUserComSettings(buffer);
                 });
                 view.Connected = worked;
@@ -1391,7 +1391,7 @@ namespace RDE300i_ConfigMgr
                         if (valid)
                         {
                             /// unlock register and write follower normfactors
-                            RDE300i_LowSideCommand.Client.WriteRegister<float>((UInt16)50901,
+                            RDE300i_LowSideCommand.Client.WriteRegister<float>((UInt16)RDE300iRegisters.CommRegisters.COMM_CAL_UNLOCK,
                                 RDE300iKeys.LOCK_KEY); //unlock calibration register
                             // Write the Pmax and Isc factors together, unlocking calibration
                             // first.
@@ -1653,7 +1653,7 @@ namespace RDE300i_ConfigMgr
             // Only Mars and RC22 sections get a status row.
             if (OutputsIndexer.tabDevice == ATONODEVICES.RC22 || OutputsIndexer.tabDevice == ATONODEVICES.MARS)
             {
-                RDE300iRegisters.RegisterAddress deviceStatusRegister = (OutputsIndexer.tabDevice == ATONODEVICES.CELLWASH) ? (RDE300iRegisters.RegisterAddress)16001 :
+                RDE300iRegisters.RegisterAddress deviceStatusRegister = (OutputsIndexer.tabDevice == ATONODEVICES.CELLWASH) ? RDE300iRegisters.RegisterAddress.Status_CellWash :
                     (OutputsIndexer.tabDevice == ATONODEVICES.RC22 ?
                     RDE300iRegisters.RegisterAddress.SYS_EVENT_RC22_DVC_FLAGS :
                     RDE300iRegisters.RegisterAddress.SYS_EVENT_MARS_DVC_STATUS);
