@@ -379,7 +379,7 @@ namespace RDE300i_ConfigMgr
                 // describes the failure.
                 if (ex.InnerException != null)
                 {
-                    view.Status = ex.InnerException.Message.ToString();
+                    view.Status = ex.InnerException.Message;
                 }
                 else
                 {

@@ -190,7 +190,7 @@ namespace RDE300i_ConfigMgr.Configurations {
         /// consecutive.
         /// </summary>
         internal void SetNetworkDevices(ATONODEVICES dvc, int prevNum, int newNum) {
-            int idx = (int)AuxTree.DisplayOrderDict[dvc];
+            int idx = AuxTree.DisplayOrderDict[dvc];
             string label = string.Empty;
             switch (dvc) {
                 case ATONODEVICES.RDE300I:
@@ -281,7 +281,7 @@ namespace RDE300i_ConfigMgr.Configurations {
         private void addAuxTreeNodes(ATONODEVICES dvc, int numDevices, string name) {
             for(int i = 0; i < numDevices; i++) {
                 AuxTreeNode node = new AuxTreeNode(dvc, name ?? "", "");
-                root.children[(int)AuxTree.DisplayOrderDict[dvc]].Add(node);                
+                root.children[AuxTree.DisplayOrderDict[dvc]].Add(node);                
             }
         }
 
