@@ -943,9 +943,7 @@ namespace RDE300i_ConfigMgr
 
         private bool unlockRegisters()
         {
-            bool rtn = (_client.WriteRegister((ushort)RDE300iRegisters.RegisterAddress.TesterOverrideLock, RDE300iKeys.LOCK_KEY) ?? 0) == 1;
-
-            return rtn;
+            return (_client.WriteRegister((ushort)RDE300iRegisters.RegisterAddress.TesterOverrideLock, RDE300iKeys.LOCK_KEY) ?? 0) == 1;
         }
 
         /* setTestOverride - return values

@@ -146,8 +146,7 @@ namespace Fenmelin.ImportExportXML
                                 var res3 = client.ReadRegister<UInt32>((ushort)reg.Address, (ushort)reg.Length);
                                 if (res3.Count == 1)
                                 {
-                                    var val3 = res3[0];
-                                    val = val3.ToString();
+                                    val = res3[0].ToString();
                                 }
                                 else
                                 {
@@ -159,8 +158,7 @@ namespace Fenmelin.ImportExportXML
                                 var res4 = client.ReadRegister<Int32>((ushort)reg.Address, (ushort)reg.Length);
                                 if (res4.Count == 1)
                                 {
-                                    var val4 = res4[0];
-                                    val = val4.ToString();
+                                    val = res4[0].ToString();
                                 }
                                 else
                                 {
