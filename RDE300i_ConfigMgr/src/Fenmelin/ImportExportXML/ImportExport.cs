@@ -78,10 +78,10 @@ namespace Fenmelin.ImportExportXML
                         switch (reg.DefaultValue.GetType().ToString())
                         {
                             case "System.String":
-                                var res = client.ReadRegister<byte[]>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res.Count == 1)
+                                var strRes = client.ReadRegister<byte[]>((ushort)reg.Address, (ushort)reg.Length);
+                                if (strRes.Count == 1)
                                 {
-                                    byte[] regBuffer = res[0];
+                                    byte[] regBuffer = strRes[0];
                                     // Each Modbus register holds two bytes, so 8 registers must
                                     // return 16 bytes. Any other length is exported as "NaN" and
                                     // counted as an error.
@@ -106,10 +106,10 @@ namespace Fenmelin.ImportExportXML
                                 }
                                 break;
                             case "System.Single":
-                                var res0 = client.ReadRegister<float>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res0.Count == 1)
+                                var singleRes = client.ReadRegister<float>((ushort)reg.Address, (ushort)reg.Length);
+                                if (singleRes.Count == 1)
                                 {
-                                    val = res0[0].ToString();
+                                    val = singleRes[0].ToString();
                                 }
                                 else
                                 {
@@ -118,10 +118,10 @@ namespace Fenmelin.ImportExportXML
                                 }
                                 break;
                             case "System.Int16":
-                                var res1 = client.ReadRegister<Int16>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res1.Count == 1)
+                                var shortRes = client.ReadRegister<Int16>((ushort)reg.Address, (ushort)reg.Length);
+                                if (shortRes.Count == 1)
                                 {
-                                    val = res1[0].ToString();
+                                    val = shortRes[0].ToString();
                                 }
                                 else
                                 {
@@ -130,10 +130,10 @@ namespace Fenmelin.ImportExportXML
                                 }
                                 break;
                             case "System.UInt16":
-                                var res2 = client.ReadRegister<ushort>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res2.Count == 1)
+                                var ushortRes = client.ReadRegister<ushort>((ushort)reg.Address, (ushort)reg.Length);
+                                if (ushortRes.Count == 1)
                                 {
-                                    val = res2[0].ToString();
+                                    val = ushortRes[0].ToString();
                                 }
                                 else
                                 {
@@ -143,10 +143,10 @@ namespace Fenmelin.ImportExportXML
                                 break;
                             case "System.UInt32":
 
-                                var res3 = client.ReadRegister<UInt32>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res3.Count == 1)
+                                var uintRes = client.ReadRegister<UInt32>((ushort)reg.Address, (ushort)reg.Length);
+                                if (uintRes.Count == 1)
                                 {
-                                    val = res3[0].ToString();
+                                    val = uintRes[0].ToString();
                                 }
                                 else
                                 {
@@ -155,10 +155,10 @@ namespace Fenmelin.ImportExportXML
                                 }
                                 break;
                             case "System.Int32":
-                                var res4 = client.ReadRegister<Int32>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res4.Count == 1)
+                                var intRes = client.ReadRegister<Int32>((ushort)reg.Address, (ushort)reg.Length);
+                                if (intRes.Count == 1)
                                 {
-                                    val = res4[0].ToString();
+                                    val = intRes[0].ToString();
                                 }
                                 else
                                 {
@@ -169,12 +169,12 @@ namespace Fenmelin.ImportExportXML
                             case "System.Byte[]":
 
 
-                                var res5 = client.ReadRegister<byte[]>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res5.Count == 1)
+                                var byteArrRes = client.ReadRegister<byte[]>((ushort)reg.Address, (ushort)reg.Length);
+                                if (byteArrRes.Count == 1)
                                 {
                                     // Written as dash-separated hex pairs, for example "0A-1B",
                                     // after the same byte reversal.
-                                    val = BitConverter.ToString(res5[0].Reverse().ToArray());
+                                    val = BitConverter.ToString(byteArrRes[0].Reverse().ToArray());
                                 }
                                 else
                                 {
@@ -183,10 +183,10 @@ namespace Fenmelin.ImportExportXML
                                 }
                                 break;
                             case "System.Byte":
-                                var res6 = client.ReadRegister<Byte>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res6.Count == 1)
+                                var byteRes = client.ReadRegister<Byte>((ushort)reg.Address, (ushort)reg.Length);
+                                if (byteRes.Count == 1)
                                 {
-                                    val = res6[0].ToString();
+                                    val = byteRes[0].ToString();
                                 }
                                 else
                                 {
@@ -195,10 +195,10 @@ namespace Fenmelin.ImportExportXML
                                 }
                                 break;
                             default:
-                                var res7 = client.ReadRegister<float>((ushort)reg.Address, (ushort)reg.Length);
-                                if (res7.Count == 1)
+                                var floatRes = client.ReadRegister<float>((ushort)reg.Address, (ushort)reg.Length);
+                                if (floatRes.Count == 1)
                                 {
-                                    val = res7[0].ToString();
+                                    val = floatRes[0].ToString();
                                 }
                                 else
                                 {
@@ -493,9 +493,9 @@ namespace Fenmelin.ImportExportXML
                                     errors++;
                                     break;
                                 }
-                                var wroteByte = byteArrRes[0];
+                                var wroteBytes = byteArrRes[0];
                                 // The read-back is reversed, as for strings, before comparing.
-                                if (!byteArrVal.SequenceEqual(wroteByte.Reverse()))
+                                if (!byteArrVal.SequenceEqual(wroteBytes.Reverse()))
                                 {
                                     errors++;
                                     break;
@@ -507,8 +507,8 @@ namespace Fenmelin.ImportExportXML
                                 var byteRes = client.ReadRegister<Byte>(reg, 1);
                                 if (byteRes.Count == 1)
                                 {
-                                    var wroteByte2 = byteRes[0];
-                                    if (wroteByte2 != byteVal)
+                                    var wroteByte = byteRes[0];
+                                    if (wroteByte != byteVal)
                                     {
                                         errors++;
                                         break;
