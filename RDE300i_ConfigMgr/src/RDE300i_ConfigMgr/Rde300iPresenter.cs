@@ -941,7 +941,7 @@ namespace RDE300i_ConfigMgr
         /// The data loop is stopped before the comm settings change, so no polling runs across the
         /// change.
         /// </summary>
-        private async Task ModbusSession_UpdateModbusSettings(Fenmelin.Modbus.ModbusEventArgs dea)
+        private async Task ModbusSession_UpdateModbusSettings(Fenmelin.Modbus.ModbusEventArgs mea)
         {
             if (Rde300i_HW.Connected)
             {
@@ -952,9 +952,9 @@ namespace RDE300i_ConfigMgr
                     float[] buffer = new float[3];
                     // Buffer order is 50001, 50003, 50005. A missing key throws inside the task
                     // and surfaces at the await.
-                    buffer[0] = dea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Address];
-                    buffer[1] = dea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_BaudRate];
-                    buffer[2] = dea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Data_Format];
+                    buffer[0] = mea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Address];
+                    buffer[1] = mea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_BaudRate];
+                    buffer[2] = mea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Data_Format];
                     worked = Rde300i_HW.updateUserComSettings(buffer);
                 });
                 view.Connected = worked;
