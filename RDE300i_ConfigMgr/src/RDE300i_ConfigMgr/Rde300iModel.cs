@@ -392,7 +392,7 @@ namespace RDE300i_ConfigMgr
             int loopCount = 1;
             // With configuration 2, one extra settings block is read per MARS unit, plus the
             // module and RC22 info blocks. Any other value reads only the first block.
-            bool isMarsSystem = (int)getDataCacheValue(RDE300iRegisters.RegisterAddress.Configuration) == 2;
+            bool isMarsSystem = (int)getDataCacheValue(RDE300iRegisters.RegisterAddress.Configuration) == (int)DeviceConfigEnum.RDE300I_LEADER;
             if (isMarsSystem)
             {
                 loopCount += (int)Math.Round(getDataCacheValue(RDE300iRegisters.RegisterAddress.NumMARS));
@@ -456,8 +456,8 @@ namespace RDE300i_ConfigMgr
             var val = getDataCacheValue(RDE300iRegisters.RegisterAddress.Configuration);
             // After a good read, a NaN or out-of-range configuration (outside 0 to 2) is forced to
             // 1, so later branches treat it as configuration 1.
-            if(resp && (float.IsNaN(val) || val < 0 || val > 2))
-                updateDataCacheValue(RDE300iRegisters.RegisterAddress.Configuration, 1);
+            if(resp && (float.IsNaN(val) || val < 0 || val > RDE300iConstants.MaxConfigs))
+                updateDataCacheValue(RDE300iRegisters.RegisterAddress.Configuration, RDE300iConstants.DefaultConfig);
 
             return resp;
         }
@@ -592,7 +592,7 @@ namespace RDE300i_ConfigMgr
         public bool loadData(DataEventArgs dea)
         {
             float config = getConfiguration();
-            config = float.IsNaN(config) ? 1 : config;
+            config = float.IsNaN(config) ? RDE300iConstants.DefaultConfig : config;
 
             readOutputs();
 
@@ -684,7 +684,7 @@ namespace RDE300i_ConfigMgr
             int config = (int)Math.Round(getDataCacheValue(RDE300iRegisters.RegisterAddress.Configuration));
             chkFlag = readFloatRegisters((UInt16)RDE300iRegisters.RegisterAddress.FreqHz, 30); //30 regs
 
-            if (config == 2)
+            if (config == (int)DeviceConfigEnum.RDE300I_LEADER)
             {
                 ushort maxDvcs = (ushort)Math.Round(getDataCacheValue(RDE300iRegisters.RegisterAddress.NumMARS));
                 OutputsHelper(maxDvcs, (ushort)RDE300iRegisters.RegisterAddress.OutputsMars1Abs_nA, 28);  //MARS Outputs

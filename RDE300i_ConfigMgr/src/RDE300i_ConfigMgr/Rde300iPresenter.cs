@@ -363,7 +363,7 @@ namespace RDE300i_ConfigMgr
                     // After the retries, a negative value falls back to configuration 1. The
                     // optional delay from ConnectEventArgs only applies after a successful
                     // connect.
-                    view.Configuration = Convert.ToInt32(configVal < 0 ? 1 : configVal);
+                    view.Configuration = Convert.ToInt32(configVal < 0 ? RDE300iConstants.DefaultConfig : configVal);
                     if (e != null && e.Delay > 0)
                     {
                         System.Threading.Thread.Sleep(e.Delay);
@@ -454,7 +454,7 @@ namespace RDE300i_ConfigMgr
                     {
                         /// Num Devices
                         int numRde300i = 1;
-                        if (view.Configuration == 2)
+                        if (view.Configuration == (int)DeviceConfigEnum.RDE300I_LEADER)
                         {
                             view.NumRDE300iFollowers = (int)Math.Round(Rde300i_HW.getDataCacheValue(RDE300iRegisters.RegisterAddress.CFG_NUM_RDE300i_DEVICES));
                             numRde300i += view.NumRDE300iFollowers;
@@ -721,7 +721,7 @@ namespace RDE300i_ConfigMgr
         private void View_UpdateAuxErrCnt()
         {
             StringBuilder sb;
-            bool validConfig2 = view.Configuration == 2;
+            bool validConfig2 = view.Configuration == (int)DeviceConfigEnum.RDE300I_LEADER;
             if (validConfig2)
             {
                 sb = new StringBuilder();
@@ -1058,7 +1058,7 @@ namespace RDE300i_ConfigMgr
             OutputsIndexer.deviceOffset = 0;
             OutputsIndexer.tabDevice = ATONODEVICES.RDE300I;
             OutputsIndexer.isMe = true;
-            bool isConfig2 = config == 2;
+            bool isConfig2 = config == (int)DeviceConfigEnum.RDE300I_LEADER;
 
             // One more than the cached follower count, so the leader is included.
             int numRDE300i = (int)Math.Round(Rde300i_HW.getDataCacheValue(RDE300iRegisters.RegisterAddress.CFG_NUM_RDE300i_DEVICES)) + 1;
