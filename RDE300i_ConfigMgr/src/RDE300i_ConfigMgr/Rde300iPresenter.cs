@@ -517,7 +517,7 @@ namespace RDE300i_ConfigMgr
                 if (i > 0) eventArr = (int)(devInfo[9] / Math.Pow(10, i - 1));
                 if (i > 0 && !Single.IsNaN(eventArr) && eventArr % 10 == 1)
                 {
-                    view.RootNode.children[0][i].stateImageIndex = 2; // Check Status (2)
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].stateImageIndex = 2; // Check Status (2)
                     strStatus = strStatus = "Error (2)";
                     // Forced to 300 so the event line below shows "No communication" from
                     // eventMap.
@@ -543,31 +543,31 @@ namespace RDE300i_ConfigMgr
                         {
                             strStatus = string.Format("Error ({0})", devInfo[7]);
                         }
-                        view.RootNode.children[0][i].stateImageIndex = (int)Math.Round(devInfo[7]); //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].stateImageIndex = (int)Math.Round(devInfo[7]); //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
                     else
                     {
                         strStatus = "Booting Up";
-                        view.RootNode.children[0][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                         imOkay = false;
                     }
-                    view.RootNode.children[0][i].nodeEvent = string.Empty;
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeEvent = string.Empty;
                 }
                 // The suffix is printed after "-0", e.g. PN 1234 with suffix 5 shows "1234-05". A
                 // device that is not okay shows empty fields and only its status.
-                view.RootNode.children[0][i].nodeInfo = imOkay ?
+                view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeInfo = imOkay ?
                     string.Format("PN: {0}-0{1}\nSN: {2}\nFW: {3}\nStatus: {4}", devInfo[0], devInfo[1], devInfo[3], resultFW, strStatus) :
                     "PN:\nSN:\nFW:\nStatus: " + strStatus;
                 if (!Single.IsNaN(devInfo[8]))
                 {
                     if (eventMap.ContainsKey((int)devInfo[8]))
                     {
-                        view.RootNode.children[0][i].nodeEvent = ((int)devInfo[8]) != 0 ?
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeEvent = ((int)devInfo[8]) != 0 ?
                             string.Format("Event Code {0}: {1}", devInfo[8], eventMap[(int)devInfo[8]]) : "";
                     }
                     else
                     {
-                        view.RootNode.children[0][i].nodeEvent = ((int)devInfo[8]) != 0 ?
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeEvent = ((int)devInfo[8]) != 0 ?
                             string.Format("Event Code {0}", devInfo[8]) : "";
                     }
                 }
@@ -615,9 +615,9 @@ namespace RDE300i_ConfigMgr
                 int eventArr = (int)(devInfo[5] / Math.Pow(10, i));
                 if (imOkay && !Single.IsNaN(eventArr) && eventArr % 10 == 1)
                 {
-                    view.RootNode.children[2][i].stateImageIndex = 2; // Check Status (2)
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].stateImageIndex = 2; // Check Status (2)
                     strStatus = strStatus = "Error (2)";
-                    view.RootNode.children[2][i].nodeEvent = "Event Code 300: No Communication";
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].nodeEvent = "Event Code 300: No Communication";
                     Rde300i_HW.LoadingSettings = true;
                 }
                 else //No comm porblems w/ this device detected
@@ -625,19 +625,19 @@ namespace RDE300i_ConfigMgr
                     if (imOkay)
                     {
                         strStatus = "OK";
-                        view.RootNode.children[2][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
                     else // have to get device info for this RC22 device but its still booting cause doesnt have proper comms yet
                     {
                         strStatus = "Booting Up";
-                        view.RootNode.children[2][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
-                    view.RootNode.children[2][i].nodeEvent = string.Empty;
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].nodeEvent = string.Empty;
                 }
-                view.RootNode.children[2][i].nodeInfo = imOkay ?
+                view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].nodeInfo = imOkay ?
                    string.Format("PN: {0}-0{1}\nSN: {2}\nFW: {3}\nStatus: {4}", devInfo[0], devInfo[1], devInfo[3], resultFW, strStatus) :
                    "PN:\nSN:\nFW:\nStatus: " + strStatus;
-                AuxTreeNode node = view.RootNode.children[2][i];
+                AuxTreeNode node = view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i];
                 // && binds tighter than ||. The front-wash flag marks RC22 #1 and the rear-wash
                 // flag marks #2 and #3.
                 node.nodeTitle = (string.Format("RC22 #{0}{1}",
@@ -675,25 +675,25 @@ namespace RDE300i_ConfigMgr
                 int eventArr = (int)(devInfo[5] / Math.Pow(10, i));
                 if (imOkay && eventArr % 10 == 1)
                 {
-                    view.RootNode.children[1][i].stateImageIndex = 2; // Check Status (2)
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].stateImageIndex = 2; // Check Status (2)
                     strStatus = strStatus = "Error (2)";
-                    view.RootNode.children[1][i].nodeEvent = "Event Code 300: No Communication";
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].nodeEvent = "Event Code 300: No Communication";
                 }
                 else //No comm porblems w/ this device detected
                 {
                     if (imOkay)
                     {
                         strStatus = "OK";
-                        view.RootNode.children[1][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
                     else // have to get device info for this Mars but its still booting cause doesnt have proper comms yet
                     {
                         strStatus = "Booting Up";
-                        view.RootNode.children[1][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
-                    view.RootNode.children[1][i].nodeEvent = string.Empty;
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].nodeEvent = string.Empty;
                 }
-                view.RootNode.children[1][i].nodeInfo = imOkay ?
+                view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].nodeInfo = imOkay ?
                      string.Format("PN: {0}-0{1}\nSN: {2}\nFW: {3}\nStatus: {4}", devInfo[0], devInfo[1], devInfo[3], resultFW, strStatus) :
                      "PN:\nSN:\nFW:\nStatus: " + strStatus;
                 addrs.Clear();

@@ -324,7 +324,7 @@ namespace RDE300i_ConfigMgr.Configurations {
             var node = new AuxTreeNode(ATONODEVICES.RDE300I, "Follower", "");
             // A single row at index 0 holding the one Follower node.
             root.children.Add(new List<AuxTreeNode>());
-            root.children[0].Add(node);
+            root.children[(int)DeviceTreeDisplayOrder.RDE300I].Add(node);
         }
 
         /// <summary>
@@ -372,7 +372,7 @@ namespace RDE300i_ConfigMgr.Configurations {
         private void createAuxTreeFrame() {
             var node = new AuxTreeNode(ATONODEVICES.RDE300I, "Solo", "");
             root.children.Add(new List<AuxTreeNode>());
-            root.children[0].Add(node);
+            root.children[(int)DeviceTreeDisplayOrder.RDE300I].Add(node);
         }
         /// <summary>
         /// Solo: counts are locked but the follower option stays editable, matching the "Solo:
