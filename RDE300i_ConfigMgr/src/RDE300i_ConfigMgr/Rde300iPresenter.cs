@@ -53,7 +53,7 @@ namespace RDE300i_ConfigMgr
         /// Read as they stand into the "Cell Wash 1" section. The addresses step by two, the same
         /// stride AuxErrCntHelper uses between consecutive float counters.
         /// </summary>
-        List<int> cellWashRegisters = new List<int> { 16001, 16003, 16005, 16007, 16009 };
+        List<int> cellWashRegisters = new List<int> { (int)RDE300iRegisters.RegisterAddress.Status_CellWash, (int)RDE300iRegisters.RegisterAddress.EvCode_CellWash, (int)RDE300iRegisters.RegisterAddress.WaterLvlLow_CellWash, (int)RDE300iRegisters.RegisterAddress.TSLWP1_CellWash, (int)RDE300iRegisters.RegisterAddress.TSLWP2_CellWash };
         int outputsDvcOffset = 0;
 
         /// Serial Comms
@@ -73,9 +73,9 @@ namespace RDE300i_ConfigMgr
         /// </summary>
         private Dictionary<ATONODEVICES, AuxDeviceInfo> auxDeviceInfo = new Dictionary<ATONODEVICES, AuxDeviceInfo>
         {
-            {ATONODEVICES.RDE300I, new AuxDeviceInfo(30, (RDE300iRegisters.RegisterAddress)55007, "RDE300i") },
-            {ATONODEVICES.MARS, new AuxDeviceInfo(16, (RDE300iRegisters.RegisterAddress)55807, "Mars") },
-            {ATONODEVICES.RC22, new AuxDeviceInfo(22, (RDE300iRegisters.RegisterAddress)56007, "RC22") },
+            {ATONODEVICES.RDE300I, new AuxDeviceInfo(30, RDE300iRegisters.RegisterAddress.SN_Fwr1, "RDE300i") },
+            {ATONODEVICES.MARS, new AuxDeviceInfo(16, RDE300iRegisters.RegisterAddress.SN_Mars_1, "Mars") },
+            {ATONODEVICES.RC22, new AuxDeviceInfo(22, RDE300iRegisters.RegisterAddress.SN_RC22_1, "RC22") },
             {ATONODEVICES.CELLWASH, new AuxDeviceInfo(10, 0, "Cell Wash") }
         };
 
@@ -363,7 +363,7 @@ namespace RDE300i_ConfigMgr
                     // After the retries, a negative value falls back to configuration 1. The
                     // optional delay from ConnectEventArgs only applies after a successful
                     // connect.
-                    view.Configuration = Convert.ToInt32(configVal < 0 ? 1 : configVal);
+                    view.Configuration = Convert.ToInt32(configVal < 0 ? RDE300iConstants.DefaultConfig : configVal);
                     if (e != null && e.Delay > 0)
                     {
                         System.Threading.Thread.Sleep(e.Delay);
@@ -379,7 +379,7 @@ namespace RDE300i_ConfigMgr
                 // describes the failure.
                 if (ex.InnerException != null)
                 {
-                    view.Status = ex.InnerException.Message.ToString();
+                    view.Status = ex.InnerException.Message;
                 }
                 else
                 {
@@ -454,7 +454,7 @@ namespace RDE300i_ConfigMgr
                     {
                         /// Num Devices
                         int numRde300i = 1;
-                        if (view.Configuration == 2)
+                        if (view.Configuration == (int)DeviceConfigEnum.RDE300I_LEADER)
                         {
                             view.NumRDE300iFollowers = (int)Math.Round(Rde300i_HW.getDataCacheValue(RDE300iRegisters.RegisterAddress.CFG_NUM_RDE300i_DEVICES));
                             numRde300i += view.NumRDE300iFollowers;
@@ -489,8 +489,8 @@ namespace RDE300i_ConfigMgr
             {
                 bool imOkay = true;
                 List<int> addrs = RDE300iRegisters.DeviceRegisters[i].Select(mr => (int)mr).ToList();
-                addrs.Add(1001 + 1000 * i);
-                addrs.Add(1003 + 1000 * i);
+                addrs.Add((int)RDE300iRegisters.RegisterAddress.Status_Me + 1000 * i);
+                addrs.Add((int)RDE300iRegisters.RegisterAddress.EventCode_Me + 1000 * i);
                 if (i>0)
                 {
                     // Follower i uses the event-active register at offset i - 1, so follower 1
@@ -517,7 +517,7 @@ namespace RDE300i_ConfigMgr
                 if (i > 0) eventArr = (int)(devInfo[9] / Math.Pow(10, i - 1));
                 if (i > 0 && !Single.IsNaN(eventArr) && eventArr % 10 == 1)
                 {
-                    view.RootNode.children[0][i].stateImageIndex = 2; // Check Status (2)
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].stateImageIndex = 2; // Check Status (2)
                     strStatus = strStatus = "Error (2)";
                     // Forced to 300 so the event line below shows "No communication" from
                     // eventMap.
@@ -543,31 +543,31 @@ namespace RDE300i_ConfigMgr
                         {
                             strStatus = string.Format("Error ({0})", devInfo[7]);
                         }
-                        view.RootNode.children[0][i].stateImageIndex = (int)Math.Round(devInfo[7]); //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].stateImageIndex = (int)Math.Round(devInfo[7]); //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
                     else
                     {
                         strStatus = "Booting Up";
-                        view.RootNode.children[0][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                         imOkay = false;
                     }
-                    view.RootNode.children[0][i].nodeEvent = string.Empty;
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeEvent = string.Empty;
                 }
                 // The suffix is printed after "-0", e.g. PN 1234 with suffix 5 shows "1234-05". A
                 // device that is not okay shows empty fields and only its status.
-                view.RootNode.children[0][i].nodeInfo = imOkay ?
+                view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeInfo = imOkay ?
                     string.Format("PN: {0}-0{1}\nSN: {2}\nFW: {3}\nStatus: {4}", devInfo[0], devInfo[1], devInfo[3], resultFW, strStatus) :
                     "PN:\nSN:\nFW:\nStatus: " + strStatus;
                 if (!Single.IsNaN(devInfo[8]))
                 {
                     if (eventMap.ContainsKey((int)devInfo[8]))
                     {
-                        view.RootNode.children[0][i].nodeEvent = ((int)devInfo[8]) != 0 ?
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeEvent = ((int)devInfo[8]) != 0 ?
                             string.Format("Event Code {0}: {1}", devInfo[8], eventMap[(int)devInfo[8]]) : "";
                     }
                     else
                     {
-                        view.RootNode.children[0][i].nodeEvent = ((int)devInfo[8]) != 0 ?
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RDE300I][i].nodeEvent = ((int)devInfo[8]) != 0 ?
                             string.Format("Event Code {0}", devInfo[8]) : "";
                     }
                 }
@@ -615,9 +615,9 @@ namespace RDE300i_ConfigMgr
                 int eventArr = (int)(devInfo[5] / Math.Pow(10, i));
                 if (imOkay && !Single.IsNaN(eventArr) && eventArr % 10 == 1)
                 {
-                    view.RootNode.children[2][i].stateImageIndex = 2; // Check Status (2)
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].stateImageIndex = 2; // Check Status (2)
                     strStatus = strStatus = "Error (2)";
-                    view.RootNode.children[2][i].nodeEvent = "Event Code 300: No Communication";
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].nodeEvent = "Event Code 300: No Communication";
                     Rde300i_HW.LoadingSettings = true;
                 }
                 else //No comm porblems w/ this device detected
@@ -625,19 +625,19 @@ namespace RDE300i_ConfigMgr
                     if (imOkay)
                     {
                         strStatus = "OK";
-                        view.RootNode.children[2][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
                     else // have to get device info for this RC22 device but its still booting cause doesnt have proper comms yet
                     {
                         strStatus = "Booting Up";
-                        view.RootNode.children[2][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
-                    view.RootNode.children[2][i].nodeEvent = string.Empty;
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].nodeEvent = string.Empty;
                 }
-                view.RootNode.children[2][i].nodeInfo = imOkay ?
+                view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i].nodeInfo = imOkay ?
                    string.Format("PN: {0}-0{1}\nSN: {2}\nFW: {3}\nStatus: {4}", devInfo[0], devInfo[1], devInfo[3], resultFW, strStatus) :
                    "PN:\nSN:\nFW:\nStatus: " + strStatus;
-                AuxTreeNode node = view.RootNode.children[2][i];
+                AuxTreeNode node = view.RootNode.children[(int)DeviceTreeDisplayOrder.RC22][i];
                 // && binds tighter than ||. The front-wash flag marks RC22 #1 and the rear-wash
                 // flag marks #2 and #3.
                 node.nodeTitle = (string.Format("RC22 #{0}{1}",
@@ -675,25 +675,25 @@ namespace RDE300i_ConfigMgr
                 int eventArr = (int)(devInfo[5] / Math.Pow(10, i));
                 if (imOkay && eventArr % 10 == 1)
                 {
-                    view.RootNode.children[1][i].stateImageIndex = 2; // Check Status (2)
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].stateImageIndex = 2; // Check Status (2)
                     strStatus = strStatus = "Error (2)";
-                    view.RootNode.children[1][i].nodeEvent = "Event Code 300: No Communication";
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].nodeEvent = "Event Code 300: No Communication";
                 }
                 else //No comm porblems w/ this device detected
                 {
                     if (imOkay)
                     {
                         strStatus = "OK";
-                        view.RootNode.children[1][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].stateImageIndex = 0; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
                     else // have to get device info for this Mars but its still booting cause doesnt have proper comms yet
                     {
                         strStatus = "Booting Up";
-                        view.RootNode.children[1][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
+                        view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].stateImageIndex = 1; //0==Green, 1=>Yellow, 2:=Red, 3:=Grey, 4:=MIA
                     }
-                    view.RootNode.children[1][i].nodeEvent = string.Empty;
+                    view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].nodeEvent = string.Empty;
                 }
-                view.RootNode.children[1][i].nodeInfo = imOkay ?
+                view.RootNode.children[(int)DeviceTreeDisplayOrder.MARS][i].nodeInfo = imOkay ?
                      string.Format("PN: {0}-0{1}\nSN: {2}\nFW: {3}\nStatus: {4}", devInfo[0], devInfo[1], devInfo[3], resultFW, strStatus) :
                      "PN:\nSN:\nFW:\nStatus: " + strStatus;
                 addrs.Clear();
@@ -721,7 +721,7 @@ namespace RDE300i_ConfigMgr
         private void View_UpdateAuxErrCnt()
         {
             StringBuilder sb;
-            bool validConfig2 = view.Configuration == 2;
+            bool validConfig2 = view.Configuration == (int)DeviceConfigEnum.RDE300I_LEADER;
             if (validConfig2)
             {
                 sb = new StringBuilder();
@@ -903,7 +903,7 @@ namespace RDE300i_ConfigMgr
         {
             await Task.Run(() => {
                 // Writing 1 to register 101 requests a sweep. The write result is not passed back.
-                Rde300i_HW.writeRegisters(new Dictionary<int, float>() { { 101, 1 } });
+                Rde300i_HW.writeRegisters(new Dictionary<int, float>() { { (int)RDE300iRegisters.RegisterAddress.IvTrigger, 1 } });
             });
         }
 
@@ -941,7 +941,7 @@ namespace RDE300i_ConfigMgr
         /// The data loop is stopped before the comm settings change, so no polling runs across the
         /// change.
         /// </summary>
-        private async Task ModbusSession_UpdateModbusSettings(Fenmelin.Modbus.ModbusEventArgs dea)
+        private async Task ModbusSession_UpdateModbusSettings(Fenmelin.Modbus.ModbusEventArgs mea)
         {
             if (Rde300i_HW.Connected)
             {
@@ -952,9 +952,9 @@ namespace RDE300i_ConfigMgr
                     float[] buffer = new float[3];
                     // Buffer order is 50001, 50003, 50005. A missing key throws inside the task
                     // and surfaces at the await.
-                    buffer[0] = dea.dataValuesToUpdate[50001];
-                    buffer[1] = dea.dataValuesToUpdate[50003];
-                    buffer[2] = dea.dataValuesToUpdate[50005];
+                    buffer[0] = mea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Address];
+                    buffer[1] = mea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_BaudRate];
+                    buffer[2] = mea.dataValuesToUpdate[(int)RDE300iRegisters.RegisterAddress.RTU_Data_Format];
                     worked = Rde300i_HW.updateUserComSettings(buffer);
                 });
                 view.Connected = worked;
@@ -1058,7 +1058,7 @@ namespace RDE300i_ConfigMgr
             OutputsIndexer.deviceOffset = 0;
             OutputsIndexer.tabDevice = ATONODEVICES.RDE300I;
             OutputsIndexer.isMe = true;
-            bool isConfig2 = config == 2;
+            bool isConfig2 = config == (int)DeviceConfigEnum.RDE300I_LEADER;
 
             // One more than the cached follower count, so the leader is included.
             int numRDE300i = (int)Math.Round(Rde300i_HW.getDataCacheValue(RDE300iRegisters.RegisterAddress.CFG_NUM_RDE300i_DEVICES)) + 1;
@@ -1391,7 +1391,7 @@ namespace RDE300i_ConfigMgr
                         if (valid)
                         {
                             /// unlock register and write follower normfactors
-                            RDE300i_LowSideCommand.Client.WriteRegister<float>((UInt16)50901,
+                            RDE300i_LowSideCommand.Client.WriteRegister<float>((UInt16)RDE300iRegisters.CommRegisters.COMM_CAL_UNLOCK,
                                 RDE300iKeys.LOCK_KEY); //unlock calibration register
                             // Write the Pmax and Isc factors together, unlocking calibration
                             // first.
@@ -1653,7 +1653,7 @@ namespace RDE300i_ConfigMgr
             // Only Mars and RC22 sections get a status row.
             if (OutputsIndexer.tabDevice == ATONODEVICES.RC22 || OutputsIndexer.tabDevice == ATONODEVICES.MARS)
             {
-                RDE300iRegisters.RegisterAddress deviceStatusRegister = (OutputsIndexer.tabDevice == ATONODEVICES.CELLWASH) ? (RDE300iRegisters.RegisterAddress)16001 :
+                RDE300iRegisters.RegisterAddress deviceStatusRegister = (OutputsIndexer.tabDevice == ATONODEVICES.CELLWASH) ? RDE300iRegisters.RegisterAddress.Status_CellWash :
                     (OutputsIndexer.tabDevice == ATONODEVICES.RC22 ?
                     RDE300iRegisters.RegisterAddress.SYS_EVENT_RC22_DVC_FLAGS :
                     RDE300iRegisters.RegisterAddress.SYS_EVENT_MARS_DVC_STATUS);
