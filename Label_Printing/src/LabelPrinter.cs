@@ -19,7 +19,7 @@ public class LabelPrinter {
   /// Draws the stored snapshot at the page's top-left; HasMorePages stays false, so only one page
   /// is printed.
   /// </summary>
-  private void BeforePrint (object sender, PrintPageEventArgs e) {
+  private void PrintPage (object sender, PrintPageEventArgs e) {
     // The page's Graphics belongs to the print controller, which disposes it after the page.
     e.Graphics.DrawImage(bitmap, 0, 0);
   }
@@ -52,7 +52,7 @@ public class LabelPrinter {
       pd.PrinterSettings.PrintFileName = fileName;
     }
 
-    pd.PrintPage += new PrintPageEventHandler(BeforePrint);
+    pd.PrintPage += new PrintPageEventHandler(PrintPage);
     pd.Print();
   }
 
