@@ -93,7 +93,7 @@ namespace RDE300iConfigMgr.Tests
                 window.Control<ComboBox>("cbRdeFwrs").SelectedItem = "2";
                 window.Control<ComboBox>("cbRC22").SelectedItem = "3";
                 Save(window);
-                window.Control<TabControl>("tabControl1").SelectedIndex = 2;
+                window.Control<TabControl>("tabControlMain").SelectedIndex = 2;
                 Assert.True(window.Pump(() => Tree(window).Any(node => node.StartsWith("RC22 #3|"))));
                 var view = window.Control<Panel>("panel1");
                 var tree = window.Control<Panel>("panelAuxNetwork");
@@ -179,14 +179,14 @@ namespace RDE300iConfigMgr.Tests
 
                 var link = window.Control<LinkLabel>("linkLabel3");
                 typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
-                Assert.Equal(3, window.Control<TabControl>("tabControl1").SelectedIndex);
+                Assert.Equal(3, window.Control<TabControl>("tabControlMain").SelectedIndex);
             }
         }
 
         private static MainWindow OnSystemTab(string port)
         {
             var window = MainWindow.Connected(port);
-            window.Control<TabControl>("tabControl1").SelectedIndex = 2;
+            window.Control<TabControl>("tabControlMain").SelectedIndex = 2;
             window.Pump(() => window.Control<ComboBox>("comboBoxConfigurations").SelectedItem != null && Tree(window).Any(node => node.Contains("SN: ")));
             // The loads started by the connection and by the tab end too.
             window.Pump(() => false, 2000);
@@ -203,7 +203,7 @@ namespace RDE300iConfigMgr.Tests
         {
             window.Click("buttonSaveConfigChanges_ClickAsync");
             window.Pump(() => false, 500);
-            Assert.True(window.Pump(() => window.Control<TabControl>("tabControl1").Enabled, 60000));
+            Assert.True(window.Pump(() => window.Control<TabControl>("tabControlMain").Enabled, 60000));
         }
 
         // "title|info" of each node panel of the aux-device tree.

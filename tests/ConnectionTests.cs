@@ -79,7 +79,7 @@ namespace RDE300iConfigMgr.Tests
             using (var fresh = new DeviceFixture())
             using (var window = MainWindow.Connected(fresh.PortName))
             {
-                window.Control<TabControl>("tabControl1").SelectedIndex = 1;
+                window.Control<TabControl>("tabControlMain").SelectedIndex = 1;
                 window.Control<NumericUpDown>("updateModbusAddress").Value = 12;
                 window.Control<ComboBox>("updateBaudRateCB").SelectedIndex = 4;
                 window.Control<ComboBox>("updateDataFormatCB").SelectedIndex = 1;

@@ -104,7 +104,7 @@ namespace RDE300iConfigMgr.Tests
             {
                 var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50141, 1 } });
                 window.Pump(() => write.IsCompleted);
-                window.Control<TabControl>("tabControl1").SelectedIndex = 4;
+                window.Control<TabControl>("tabControlMain").SelectedIndex = 4;
                 Assert.True(window.Control<Button>("buttonTrigger").Visible);
                 var grid = window.Control<DataGridView>("dataGridView2");
                 object current = Row(grid, "Module Current (A)").Cells[1].Value;
@@ -124,7 +124,7 @@ namespace RDE300iConfigMgr.Tests
                 using (Answer(seen))
                 {
                     window.Click("buttonPerfIdxRst_Click");
-                    Assert.True(window.Pump(() => seen.Count == 1 && window.Control<TabControl>("tabControl1").Enabled));
+                    Assert.True(window.Pump(() => seen.Count == 1 && window.Control<TabControl>("tabControlMain").Enabled));
                 }
                 Assert.Matches("(?s)^Performance Index Reset: .*Reset Successful!", seen[0]);
                 Assert.Equal(1, Presenter(window).getRegisterResult(51329));
@@ -139,11 +139,11 @@ namespace RDE300iConfigMgr.Tests
                 using (Answer(seen))
                 {
                     window.Click("buttonPerfIdxRst_Click");
-                    Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControl1").Enabled));
+                    Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControlMain").Enabled));
                 }
                 Assert.Matches("(?s)^Performance Index Reset: .*Reset Failed", seen[1]);
                 // Leaving the tab stops auto refresh, which would draw onto the Module tab.
-                window.Control<TabControl>("tabControl1").SelectedIndex = 3;
+                window.Control<TabControl>("tabControlMain").SelectedIndex = 3;
                 Assert.False(window.Control<Timer>("autoUpdateValues").Enabled);
             }
         }
@@ -158,21 +158,21 @@ namespace RDE300iConfigMgr.Tests
                 using (Answer(seen))
                 {
                     window.Click("normalization_Click_1");
-                    Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControl1").Enabled, 90000));
+                    Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControlMain").Enabled, 90000));
                     // Mono does not close a disabled form: the program's progress bar stays open.
                     foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
                     // A warning whose code can't be read is reported as lost communication.
                     window.Click("normalization_Click_1");
                     window.Pump(() => Presenter(window).getRegisterResult(50607) == 4, 60000);
                     var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 1701, 3 }, { 1703, float.NaN } });
-                    Assert.True(window.Pump(() => seen.Count == 4 && write.IsCompleted && window.Control<TabControl>("tabControl1").Enabled, 90000));
+                    Assert.True(window.Pump(() => seen.Count == 4 && write.IsCompleted && window.Control<TabControl>("tabControlMain").Enabled, 90000));
                     foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
                     // The unit made solo ignores the trigger; the program, still holding it a
                     // leader, reports that, and refuses it once connected to it again.
                     write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50123, 0 } });
                     window.Pump(() => write.IsCompleted);
                     window.Click("normalization_Click_1");
-                    Assert.True(window.Pump(() => seen.Count == 6 && window.Control<TabControl>("tabControl1").Enabled));
+                    Assert.True(window.Pump(() => seen.Count == 6 && window.Control<TabControl>("tabControlMain").Enabled));
                     foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
                     window.Click("buttonDisconnect_Click");
                     window.Click("buttonComUpdate_Click");
@@ -226,7 +226,7 @@ namespace RDE300iConfigMgr.Tests
         {
             window.Pump(() => !float.IsNaN(Presenter(window).getRegisterResult(51331)));
             window.Pump(() => false, 500);
-            window.Control<TabControl>("tabControl1").SelectedIndex = tab;
+            window.Control<TabControl>("tabControlMain").SelectedIndex = tab;
             return window;
         }
 

@@ -146,9 +146,9 @@ namespace RDE300iConfigMgr.Tests
                 Assert.Contains(seen, s => s.Contains("Default settings restored!"));
                 Assert.Equal(30, window.Control<NumericUpDown>("currentModbusAddress").Value);
                 window.Click("button2_Click");
-                Assert.False(window.Control<TabControl>("tabControl1").Enabled);
+                Assert.False(window.Control<TabControl>("tabControlMain").Enabled);
                 var bar = Application.OpenForms.OfType<ProgBar>().Single(b => b.Visible);
-                Assert.True(window.Pump(() => window.Control<TabControl>("tabControl1").Enabled));
+                Assert.True(window.Pump(() => window.Control<TabControl>("tabControlMain").Enabled));
                 Assert.True(bar.IsDisposed);
                 Assert.Equal("RDE300i Connected", window.Status);
             }
@@ -181,7 +181,7 @@ namespace RDE300iConfigMgr.Tests
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Engineering(device.PortName))
             {
-                Assert.Contains(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControl1").TabPages.Cast<TabPage>());
+                Assert.Contains(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControlMain").TabPages.Cast<TabPage>());
                 window.Click("buttonTestOvrEn_Click");
                 Assert.True(window.Pump(() => window.Control<Label>("labelOverrideStatus").Text != ""));
                 Assert.Equal("9753.247", Read(window, 50903));
@@ -207,7 +207,7 @@ namespace RDE300iConfigMgr.Tests
             }
             using (var window = new MainWindow())
             {
-                Assert.DoesNotContain(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControl1").TabPages.Cast<TabPage>());
+                Assert.DoesNotContain(window.Control<TabPage>("EngineeringPage"), window.Control<TabControl>("tabControlMain").TabPages.Cast<TabPage>());
             }
         }
 

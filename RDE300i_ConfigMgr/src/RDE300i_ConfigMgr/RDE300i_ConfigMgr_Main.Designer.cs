@@ -15,7 +15,7 @@ namespace RDE300i_ConfigMgr
 
         private void InitializeComponent()
         {
-            this.tabControl1 = new TabControl();
+            this.tabControlMain = new TabControl();
             this.ConnectPage = new TabPage();
             this.tabPageComm = new TabPage();
             this.ConfigurePage = new TabPage();
@@ -145,18 +145,18 @@ namespace RDE300i_ConfigMgr
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewModule)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView2)).BeginInit();
             this.SuspendLayout();
-            // tabControl1
-            this.tabControl1.Controls.Add(this.ConnectPage);
-            this.tabControl1.Controls.Add(this.tabPageComm);
-            this.tabControl1.Controls.Add(this.ConfigurePage);
-            this.tabControl1.Controls.Add(this.ModulePage);
-            this.tabControl1.Controls.Add(this.OutputsPage);
-            this.tabControl1.Controls.Add(this.SupportPage);
-            this.tabControl1.Controls.Add(this.EngineeringPage);
-            this.tabControl1.Dock = DockStyle.Fill;
-            this.tabControl1.SelectedIndexChanged += new System.EventHandler(this.tabControl1_TabIndexChangedAsync);
-            this.tabControl1.Selecting += new TabControlCancelEventHandler(this.tabControl1_Selecting_1);
-            this.tabControl1.Deselecting += new TabControlCancelEventHandler(this.tabControl1_Deselecting);
+            // tabControlMain
+            this.tabControlMain.Controls.Add(this.ConnectPage);
+            this.tabControlMain.Controls.Add(this.tabPageComm);
+            this.tabControlMain.Controls.Add(this.ConfigurePage);
+            this.tabControlMain.Controls.Add(this.ModulePage);
+            this.tabControlMain.Controls.Add(this.OutputsPage);
+            this.tabControlMain.Controls.Add(this.SupportPage);
+            this.tabControlMain.Controls.Add(this.EngineeringPage);
+            this.tabControlMain.Dock = DockStyle.Fill;
+            this.tabControlMain.SelectedIndexChanged += new System.EventHandler(this.tabControlMain_SelectedIndexChanged);
+            this.tabControlMain.Selecting += new TabControlCancelEventHandler(this.tabControlMain_Selecting);
+            this.tabControlMain.Deselecting += new TabControlCancelEventHandler(this.tabControlMain_Deselecting);
             // ConnectPage
             this.ConnectPage.Controls.Add(this.pictureBoxLogo);
             this.ConnectPage.Controls.Add(this.groupBox1);
@@ -679,7 +679,7 @@ namespace RDE300i_ConfigMgr
             this.buttonModbusEnable.Click += new System.EventHandler(this.buttonModbusEnable_Click);
             // RDE300i_ConfigMgr_Main
             this.ClientSize = new Size(1280, 800);
-            this.Controls.Add(this.tabControl1);
+            this.Controls.Add(this.tabControlMain);
             this.Font = new Font("Microsoft Sans Serif", 12F);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Load += new System.EventHandler(this.RDE300i_ConfigMgr_Main_Load);

@@ -40,7 +40,7 @@ namespace RDE300i_ConfigMgr
             var unzippedDirectory = string.Empty;
             List<BootloadEventArgs> bootFiles = new List<BootloadEventArgs>();
 
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
 
             if (!Connected)
             {
@@ -53,7 +53,7 @@ namespace RDE300i_ConfigMgr
 
                 if (noCnxDialog == DialogResult.Cancel)
                 {
-                    tabControl1.Enabled = true;
+                    tabControlMain.Enabled = true;
                     return;
                 }
             }
@@ -337,7 +337,7 @@ namespace RDE300i_ConfigMgr
                 catch (Exception) { }
             }
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
 
         }
 
@@ -383,7 +383,7 @@ namespace RDE300i_ConfigMgr
                 FlashDumpEventArgs fda = new FlashDumpEventArgs();
                 try
                 {
-                    tabControl1.Enabled = false;
+                    tabControlMain.Enabled = false;
                     bar.Show();
                     // If the version text does not parse, fwv stays 0 and that is what chooses the
                     // record size.
@@ -425,7 +425,7 @@ namespace RDE300i_ConfigMgr
                     }
 
                     Connect?.Invoke(null, new ConnectEventArgs(false));
-                    tabControl1.Enabled = true;
+                    tabControlMain.Enabled = true;
                 }
             }
             else
@@ -558,7 +558,7 @@ namespace RDE300i_ConfigMgr
             updateModbusAddress.Value = (int)nudModbusAddressCurrent.Value;
         }
 
-        private void tabControl1_TabIndexChangedAsync(object sender, EventArgs e)
+        private void tabControlMain_SelectedIndexChanged(object sender, EventArgs e)
         {
             // when we leave the Measurements tab, disable auto refresh
             checkBoxAutoRefresh.Checked = false;
@@ -566,7 +566,7 @@ namespace RDE300i_ConfigMgr
             auxTreeTim.Stop();
 
             //update the screen here
-            switch (tabControl1.SelectedIndex)
+            switch (tabControlMain.SelectedIndex)
             {
                 case 1:
                     loadCommSettings();
@@ -579,14 +579,14 @@ namespace RDE300i_ConfigMgr
                     break;
                 case 3:
                     ReadModuleCalibration.Invoke(this, new EventArgs());
-                    displayModuleCalibrationData(tabControl1.TabPages[tabControl1.SelectedIndex]);
+                    displayModuleCalibrationData(tabControlMain.TabPages[tabControlMain.SelectedIndex]);
                     break;
                 case 4:
                     DataEventArgs dea = new DataEventArgs();
                     dea.displayEngineering = _viewEngineering;
 
                     LoadData.Invoke(this, dea);
-                    displayMeasurementData(tabControl1.TabPages[tabControl1.SelectedIndex], measurementData);
+                    displayMeasurementData(tabControlMain.TabPages[tabControlMain.SelectedIndex], measurementData);
                     // Checking the box raises checkBoxAutoRefresh_CheckedChanged, which starts
                     // autoUpdateValues. Since it was unchecked on entry, only the Measurements tab
                     // leaves the timer running.
@@ -614,7 +614,7 @@ namespace RDE300i_ConfigMgr
         }
         
 
-        private void tabControl1_Deselecting(object sender, TabControlCancelEventArgs e)
+        private void tabControlMain_Deselecting(object sender, TabControlCancelEventArgs e)
         {
             if (Connected && ConfigUpdates.Count != 0)
             {
@@ -631,7 +631,7 @@ namespace RDE300i_ConfigMgr
                 }
             }
         }
-        private void tabControl1_Selecting_1(object sender, TabControlCancelEventArgs e)
+        private void tabControlMain_Selecting(object sender, TabControlCancelEventArgs e)
         {
             // locked out all tabs except for the System/Device Status (index = 0) and the tabs at index 5 and 6, if
             // not connected or if firmware update is required
@@ -766,7 +766,7 @@ namespace RDE300i_ConfigMgr
             // create a new combobox
             var cb = new ComboBox();
             cb.Tag = cfgOpts;
-            cb.Parent = tabControl1.TabPages[2];
+            cb.Parent = tabControlMain.TabPages[2];
             cb.Location = location;
             cb.Size = new Size(50, 16);
             // SelectedIndex is set before the SelectedIndexChanged handler is attached, so showing
@@ -791,7 +791,7 @@ namespace RDE300i_ConfigMgr
         {
             // create a new combobox
             var cb = new ComboBox();
-            cb.Parent = tabControl1.TabPages[2];
+            cb.Parent = tabControlMain.TabPages[2];
             cb.Location = location;
             cb.Size = new Size(75, 16);
             cb.Items.AddRange(new string[] { "1st", "2nd", "3rd", "4th" });
@@ -925,7 +925,7 @@ namespace RDE300i_ConfigMgr
 
         private void linkLabel3_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            tabControl1.SelectedIndex = 3;
+            tabControlMain.SelectedIndex = 3;
         }
 
         private void checkBoxAutoRefresh_CheckedChanged(object sender, EventArgs e)

@@ -547,7 +547,7 @@ namespace RDE300i_ConfigMgr
             if (areValidCfgUpdates || (isFollowerNow && followerNumChanged))
             {
                 // Disable tab navigation
-                tabControl1.Enabled = false;
+                tabControlMain.Enabled = false;
 
                 // Stop time
                 auxTreeTim.Stop();
@@ -675,7 +675,7 @@ namespace RDE300i_ConfigMgr
                 buttonCfgRefresh_Click(null, null);
 
                 // Allow tab navigation
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
             }
         }
 
@@ -728,12 +728,12 @@ namespace RDE300i_ConfigMgr
             if (hardwareConnected)
             {
                 LoadData(this, args);
-                displayMeasurementData(tabControl1.TabPages[tabControl1.SelectedIndex], measurementData);
+                displayMeasurementData(tabControlMain.TabPages[tabControlMain.SelectedIndex], measurementData);
             }
             else
             {
                 // Without hardware, this switches to tab page 1 instead of loading data.
-                tabControl1.SelectedIndex = 1;
+                tabControlMain.SelectedIndex = 1;
             }
 
         }
@@ -768,7 +768,7 @@ namespace RDE300i_ConfigMgr
             // Marshalled to the UI thread, which also returns the view to the first tab.
             BeginInvoke(new Action(() => {
                 UpdateConnectionStatus?.Invoke(null, null);
-                tabControl1.SelectedTab = tabControl1.TabPages[0];
+                tabControlMain.SelectedTab = tabControlMain.TabPages[0];
             }));
         }
 

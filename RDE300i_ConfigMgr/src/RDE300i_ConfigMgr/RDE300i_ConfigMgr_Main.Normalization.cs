@@ -103,7 +103,7 @@ namespace RDE300i_ConfigMgr
 
             autoUpdateValues.Stop(); //Temporarily stop polling
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
             ProgBar normProgBar = new ProgBar { Text = "Normalizing RDE300i Leader and Follower(s)", HideCancelButton = true };
@@ -249,7 +249,7 @@ namespace RDE300i_ConfigMgr
 
             presenter.resetTimeOut();
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             IgnoreConnectionUpdates?.Invoke(this, false);
 
             autoUpdateValues.Start();
@@ -263,7 +263,7 @@ namespace RDE300i_ConfigMgr
 
             autoUpdateValues.Stop(); //Temporarily stop polling
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
 
@@ -292,7 +292,7 @@ namespace RDE300i_ConfigMgr
             // they are suspended again for the rest of the run.
             IgnoreConnectionUpdates?.Invoke(this, true);
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             autoUpdateValues.Stop(); //Temporarily stop polling
             // Reset codes: 1 leader write failed, 2 follower write failed, 3 follower write failed
             // with Mars present, 12 flash erase failed. A later failure overwrites an earlier
@@ -302,7 +302,7 @@ namespace RDE300i_ConfigMgr
                 normProgBar.set(normProgBar.Max);
                 await Task.Delay(500);
                 this.Enabled = true;
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
                 IgnoreConnectionUpdates?.Invoke(this, false);
                 autoUpdateValues.Start();
                 normProgBar.Close();
@@ -346,7 +346,7 @@ namespace RDE300i_ConfigMgr
                 normProgBar.set(normProgBar.Max);
                 await Task.Delay(500);
                 this.Enabled = true;
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
                 IgnoreConnectionUpdates?.Invoke(this, false);
                 autoUpdateValues.Start();
                 normProgBar.Close();
@@ -360,7 +360,7 @@ namespace RDE300i_ConfigMgr
             nCode = await nfSet();
             IgnoreConnectionUpdates?.Invoke(this, true);
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             autoUpdateValues.Stop(); //Temporarily stop polling
             // Only codes 1 to 7 abort and restore the saved factors. Warning codes 8 and 9, and 12
             // from the flash erase, continue and end as a warning message.
@@ -369,7 +369,7 @@ namespace RDE300i_ConfigMgr
                 normProgBar.set(normProgBar.Max);
                 await Task.Delay(500);
                 this.Enabled = true;
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
                 IgnoreConnectionUpdates?.Invoke(this, false);
                 autoUpdateValues.Start();
                 normProgBar.Close();
@@ -400,7 +400,7 @@ namespace RDE300i_ConfigMgr
 
             normProgBar.set(normProgBar.Max);
             await Task.Delay(500);
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             IgnoreConnectionUpdates?.Invoke(this, false);
             autoUpdateValues.Start();
             normProgBar.Close();
@@ -463,7 +463,7 @@ namespace RDE300i_ConfigMgr
             int delayMs = 2000;
             int delayS = delayMs / 1000;
             autoUpdateValues.Stop(); //Temporarily stop polling
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
             // Factors of 1.0 take every unit back to a neutral state before new PIs are measured.
@@ -497,7 +497,7 @@ namespace RDE300i_ConfigMgr
                 }
             }
 
-            tabControl1.Enabled = true; //Enable tab controller
+            tabControlMain.Enabled = true; //Enable tab controller
             IgnoreConnectionUpdates?.Invoke(this, false);
             autoUpdateValues.Start(); //Resume polling
 
@@ -514,7 +514,7 @@ namespace RDE300i_ConfigMgr
 
             autoUpdateValues.Stop(); //Temporarily stop polling
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
 
@@ -600,7 +600,7 @@ namespace RDE300i_ConfigMgr
                 }
             }
 
-            tabControl1.Enabled = true; //Enable tab controller
+            tabControlMain.Enabled = true; //Enable tab controller
             IgnoreConnectionUpdates?.Invoke(this, false);
 
             autoUpdateValues.Start(); //Resume polling

@@ -272,7 +272,7 @@ namespace RDE300i_ConfigMgr
 
         private async void buttonApply_Click(object sender, EventArgs e)
         {
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             buttonApplyMb.Enabled = false;
             
             ModbusEventArgs mea = new ModbusEventArgs();
@@ -308,7 +308,7 @@ namespace RDE300i_ConfigMgr
             cbBaudRateCurrent.SelectedIndex = updateBaudRateCB.SelectedIndex;
             cbDataFormat.SelectedIndex = updateDataFormatCB.SelectedIndex;
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             buttonApplyMb.Enabled = true;
         }
         private void updateModbusAddress_Click(object sender, EventArgs e)
@@ -343,7 +343,7 @@ namespace RDE300i_ConfigMgr
             if (action == DialogResult.Cancel)
                 return;
 
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             buttonModSave.Enabled = false;
 
             DataEventArgs dea = new DataEventArgs();
@@ -381,7 +381,7 @@ namespace RDE300i_ConfigMgr
                 UpdateModuleCalibration?.Invoke(null, dea);
             }
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             buttonModSave.Enabled = true;
         }
 
@@ -483,7 +483,7 @@ namespace RDE300i_ConfigMgr
         {
             ReadModuleCalibration?.Invoke(this, new EventArgs());
             // Reads the calibration first, then fills the currently selected tab page with it.
-            displayModuleCalibrationData(tabControl1.TabPages[tabControl1.SelectedIndex]);
+            displayModuleCalibrationData(tabControlMain.TabPages[tabControlMain.SelectedIndex]);
         }
 
         private async void RDE300i_ConfigMgr_Main_Load(object sender, EventArgs e)
@@ -525,7 +525,7 @@ namespace RDE300i_ConfigMgr
 
         private async void button2_Click(object sender, EventArgs e)
         {
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             // The erase is started before the progress loop so the bar animates while it runs. 10
             // s / 200 ms gives 50 steps.
             Task eraseTask = presenter.EraseExtFlash(10000);
@@ -553,7 +553,7 @@ namespace RDE300i_ConfigMgr
             LabelUpdating.Visible = false;
             progbar.setMax(progbar.Max);
             progbar.Close();
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
         }
 
         private async void buttonPerfIdxRst_Click(object sender, EventArgs e)
@@ -562,7 +562,7 @@ namespace RDE300i_ConfigMgr
             // Polling and connection-state handling are paused so they do not interleave with the
             // reset writes. Both are resumed at the end on success and on failure.
             autoUpdateValues.Stop();
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             IgnoreConnectionUpdates?.Invoke(this, true);
             int numFwrs = NumRDE300iFollowers;
             int delayMs = 2000;
@@ -618,7 +618,7 @@ namespace RDE300i_ConfigMgr
                     "Reset Failed.\nEnsure connection to follower unit is stable. Please try again.", 
                     "Performance Index Reset", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             IgnoreConnectionUpdates?.Invoke(this, false);
             autoUpdateValues.Start();
         }

@@ -139,7 +139,7 @@ namespace RDE300i_ConfigMgr
         private TabPage SupportPage;
         private TabPage OutputsPage;
         private TabPage ConfigurePage;
-        private TabControl tabControl1;
+        private TabControl tabControlMain;
         private Button buttonConfigureSystem;
         private Button buttonRefreshOutputs;
         private DataGridView dataGridView2;
@@ -287,7 +287,7 @@ namespace RDE300i_ConfigMgr
             if (internalUserSetting == null || internalUserSetting.ToLower() != "letmein")
             {
                 _viewEngineering = false;
-                tabControl1.TabPages.Remove(EngineeringPage);
+                tabControlMain.TabPages.Remove(EngineeringPage);
             }
             else
                 _viewEngineering = true;
@@ -485,8 +485,8 @@ namespace RDE300i_ConfigMgr
                 if (fwv < 6388)
                 {
                     fwUpdateRequired = true;
-                    // Index 5 depends on the order of the pages in tabControl1.
-                    tabControl1.SelectedIndex = 5;
+                    // Index 5 depends on the order of the pages in tabControlMain.
+                    tabControlMain.SelectedIndex = 5;
                     FenmelinMessageBox.Show("Firmware update required. Please update firmware.", "Firmware Update", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 else
