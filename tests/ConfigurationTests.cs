@@ -177,7 +177,7 @@ namespace RDE300iConfigMgr.Tests
                 Assert.Contains("RC22 #1 COM Errors: 2", reports.First());
                 Assert.Contains("RC22 #1 COM Errors: 5", reports.Last());
 
-                var link = window.Control<LinkLabel>("linkLabel3");
+                var link = window.Control<LinkLabel>("linkLabelModuleCalibration");
                 typeof(LinkLabel).GetMethod("OnLinkClicked", Hidden).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
                 Assert.Equal(3, window.Control<TabControl>("tabControlMain").SelectedIndex);
             }

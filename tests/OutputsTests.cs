@@ -157,12 +157,12 @@ namespace RDE300iConfigMgr.Tests
                 var seen = new List<string>();
                 using (Answer(seen))
                 {
-                    window.Click("normalization_Click_1");
+                    window.Click("normalizeTrigButton_Click");
                     Assert.True(window.Pump(() => seen.Count == 2 && window.Control<TabControl>("tabControlMain").Enabled, 90000));
                     // Mono does not close a disabled form: the program's progress bar stays open.
                     foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
                     // A warning whose code can't be read is reported as lost communication.
-                    window.Click("normalization_Click_1");
+                    window.Click("normalizeTrigButton_Click");
                     window.Pump(() => Presenter(window).getRegisterResult(50607) == 4, 60000);
                     var write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 1701, 3 }, { 1703, float.NaN } });
                     Assert.True(window.Pump(() => seen.Count == 4 && write.IsCompleted && window.Control<TabControl>("tabControlMain").Enabled, 90000));
@@ -171,12 +171,12 @@ namespace RDE300iConfigMgr.Tests
                     // leader, reports that, and refuses it once connected to it again.
                     write = Presenter(window).UpdateSettings(new Dictionary<int, float> { { 50123, 0 } });
                     window.Pump(() => write.IsCompleted);
-                    window.Click("normalization_Click_1");
+                    window.Click("normalizeTrigButton_Click");
                     Assert.True(window.Pump(() => seen.Count == 6 && window.Control<TabControl>("tabControlMain").Enabled));
                     foreach (ProgBar bar in Application.OpenForms.OfType<ProgBar>().ToArray()) bar.Dispose();
                     window.Click("buttonDisconnect_Click");
                     window.Click("buttonComUpdate_Click");
-                    window.Click("normalization_Click_1");
+                    window.Click("normalizeTrigButton_Click");
                 }
                 Assert.Matches("(?s)^Success: .*RDE300i has successfully normalized!", seen[1]);
                 Assert.Matches("(?s)^Error: .*Could not communicate with RDE300i.", seen[3]);

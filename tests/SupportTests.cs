@@ -20,7 +20,7 @@ namespace RDE300iConfigMgr.Tests
         private static string Read(MainWindow window, int register)
         {
             window.Control<TextBox>("textBoxGetMbReg").Text = register.ToString();
-            window.Click("button1_Click");
+            window.Click("buttonEngGetReg_Click");
             return window.Control<TextBox>("textBoxGetValue").Text;
         }
 
@@ -142,10 +142,10 @@ namespace RDE300iConfigMgr.Tests
             using (MainWindow.Answer(seen, form => MainWindow.Reply(form, null, DialogResult.Yes)))
             {
                 window.Control<NumericUpDown>("currentModbusAddress").Value = 7;
-                window.Click("button3_Click");
+                window.Click("buttonDefaultSettingsReset_Click");
                 Assert.Contains(seen, s => s.Contains("Default settings restored!"));
                 Assert.Equal(30, window.Control<NumericUpDown>("currentModbusAddress").Value);
-                window.Click("button2_Click");
+                window.Click("buttonEraseExtFlash_Click");
                 Assert.False(window.Control<TabControl>("tabControlMain").Enabled);
                 var bar = Application.OpenForms.OfType<ProgBar>().Single(b => b.Visible);
                 Assert.True(window.Pump(() => window.Control<TabControl>("tabControlMain").Enabled));
@@ -160,7 +160,7 @@ namespace RDE300iConfigMgr.Tests
             using (var device = new DeviceFixture())
             using (var window = MainWindow.Engineering(device.PortName))
             {
-                window.Click("button4_Click");
+                window.Click("buttonResetInternalComms_Click");
                 Assert.True(window.Pump(() => window.Status == "RDE300i Not Connected"));
                 window.Pump(() => false, 2000);
                 window.Click("buttonComUpdate_Click");
@@ -232,7 +232,7 @@ namespace RDE300iConfigMgr.Tests
                 }
             }))
             {
-                window.Click("buttonEngUI_Click_1");
+                window.Click("buttonEngUI_Click");
                 Assert.True(window.Pump(() => reply != null && window.Control<Button>("buttonEngUI").Enabled));
                 Assert.Contains("#VF, 112", reply);
                 Assert.Equal("112", Read(window, 50113));
@@ -242,7 +242,7 @@ namespace RDE300iConfigMgr.Tests
                 window.Control<TextBox>("textBoxEngValue").Text = "1800.18";
                 window.Click("buttonEngSetReg_Click");
                 window.Click("buttonDisconnect_Click");
-                window.Click("button5_Click");
+                window.Click("buttonHighSideTerminal_Click");
                 var terminal = Application.OpenForms.OfType<RDE300i_HighSideUI>().Single(f => f.Visible);
                 log = Send(terminal, "Firmware Version");
                 Assert.True(window.Pump(() => log.Text.Contains("#VF, 112"), 20000));

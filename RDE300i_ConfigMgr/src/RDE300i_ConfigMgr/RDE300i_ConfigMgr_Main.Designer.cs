@@ -8,8 +8,8 @@ namespace RDE300i_ConfigMgr
     {
         private Button buttonPerfIdxRst;
         private Button buttonCancelConfigChanges;
-        private LinkLabel linkLabel3;
-        private Button button5;
+        private LinkLabel linkLabelModuleCalibration;
+        private Button buttonHighSideTerminal;
 
         #region Windows Form Designer generated code
 
@@ -102,7 +102,7 @@ namespace RDE300i_ConfigMgr
             this.buttonTrigger = new Button();
             this.buttonOutputsHelp = new Button();
             this.buttonSaveIV = new Button();
-            this.linkLabel3 = new LinkLabel();
+            this.linkLabelModuleCalibration = new LinkLabel();
             this.label20 = new Label();
             this.buttonPerfIdxRst = new Button();
             this.normalizeTrigButton = new Button();
@@ -116,10 +116,10 @@ namespace RDE300i_ConfigMgr
             this.label16 = new Label();
             this.buttonEventLog = new Button();
             this.label17 = new Label();
-            this.button3 = new Button();
-            this.button2 = new Button();
+            this.buttonDefaultSettingsReset = new Button();
+            this.buttonEraseExtFlash = new Button();
             this.supportHelpBtn = new Button();
-            this.linkLabel1 = new LinkLabel();
+            this.linkLabelSupport = new LinkLabel();
             this.pictureBox1 = new PictureBox();
             this.pictureBox2 = new PictureBox();
             this.pictureBox3 = new PictureBox();
@@ -129,7 +129,7 @@ namespace RDE300i_ConfigMgr
             this.solrizoBlueTextGroupBox3 = new SolrizoBlueTextGroupBox();
             this.label1 = new Label();
             this.textBoxGetMbReg = new TextBox();
-            this.button1 = new Button();
+            this.buttonEngGetReg = new Button();
             this.textBoxGetValue = new TextBox();
             this.solrizoBlueTextGroupBox2 = new SolrizoBlueTextGroupBox();
             this.label9 = new Label();
@@ -137,7 +137,7 @@ namespace RDE300i_ConfigMgr
             this.textBoxEngValue = new TextBox();
             this.buttonEngSetReg = new Button();
             this.buttonEngUI = new Button();
-            this.button5 = new Button();
+            this.buttonHighSideTerminal = new Button();
             this.buttonModbusEnable = new Button();
             ((System.ComponentModel.ISupportInitialize)(this.nudModbusAddressCurrent)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.currentModbusAddress)).BeginInit();
@@ -344,7 +344,7 @@ namespace RDE300i_ConfigMgr
             this.buttonResetInternalComms.Location = new Point(20, 260);
             this.buttonResetInternalComms.Size = new Size(250, 45);
             this.buttonResetInternalComms.Text = "Reset Internal Comms";
-            this.buttonResetInternalComms.Click += new System.EventHandler(this.button4_Click);
+            this.buttonResetInternalComms.Click += new System.EventHandler(this.buttonResetInternalComms_Click);
             // ConfigurePage (the code adds its aux device and follower combo boxes at fixed points)
             this.ConfigurePage.Controls.Add(this.label3);
             this.ConfigurePage.Controls.Add(this.comboBoxConfigurations);
@@ -478,7 +478,7 @@ namespace RDE300i_ConfigMgr
             this.OutputsPage.Controls.Add(this.buttonTrigger);
             this.OutputsPage.Controls.Add(this.buttonOutputsHelp);
             this.OutputsPage.Controls.Add(this.buttonSaveIV);
-            this.OutputsPage.Controls.Add(this.linkLabel3);
+            this.OutputsPage.Controls.Add(this.linkLabelModuleCalibration);
             this.OutputsPage.Controls.Add(this.label20);
             this.OutputsPage.Controls.Add(this.buttonPerfIdxRst);
             this.OutputsPage.Controls.Add(this.normalizeTrigButton);
@@ -519,10 +519,10 @@ namespace RDE300i_ConfigMgr
             this.buttonSaveIV.Text = "Export IV Curve";
             this.buttonSaveIV.Visible = false;
             this.buttonSaveIV.Click += new System.EventHandler(this.buttonSaveIV_Click);
-            this.linkLabel3.AutoSize = true;
-            this.linkLabel3.Location = new Point(300, 713);
-            this.linkLabel3.Text = "Module Calibration";
-            this.linkLabel3.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel3_LinkClicked);
+            this.linkLabelModuleCalibration.AutoSize = true;
+            this.linkLabelModuleCalibration.Location = new Point(300, 713);
+            this.linkLabelModuleCalibration.Text = "Module Calibration";
+            this.linkLabelModuleCalibration.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelModuleCalibration_LinkClicked);
             this.label20.AutoSize = true;
             this.label20.Location = new Point(1010, 667);
             this.label20.Text = "Performance Index:";
@@ -533,7 +533,7 @@ namespace RDE300i_ConfigMgr
             this.normalizeTrigButton.Location = new Point(1140, 705);
             this.normalizeTrigButton.Size = new Size(120, 38);
             this.normalizeTrigButton.Text = "Normalize";
-            this.normalizeTrigButton.Click += new System.EventHandler(this.normalization_Click_1);
+            this.normalizeTrigButton.Click += new System.EventHandler(this.normalizeTrigButton_Click);
             // SupportPage
             this.SupportPage.Controls.Add(this.solrizoBlueTextGroupBox6);
             this.SupportPage.Controls.Add(this.label15);
@@ -541,10 +541,10 @@ namespace RDE300i_ConfigMgr
             this.SupportPage.Controls.Add(this.label16);
             this.SupportPage.Controls.Add(this.buttonEventLog);
             this.SupportPage.Controls.Add(this.label17);
-            this.SupportPage.Controls.Add(this.button3);
-            this.SupportPage.Controls.Add(this.button2);
+            this.SupportPage.Controls.Add(this.buttonDefaultSettingsReset);
+            this.SupportPage.Controls.Add(this.buttonEraseExtFlash);
             this.SupportPage.Controls.Add(this.supportHelpBtn);
-            this.SupportPage.Controls.Add(this.linkLabel1);
+            this.SupportPage.Controls.Add(this.linkLabelSupport);
             this.SupportPage.Controls.Add(this.pictureBox1);
             this.SupportPage.Controls.Add(this.pictureBox2);
             this.SupportPage.Controls.Add(this.pictureBox3);
@@ -587,22 +587,22 @@ namespace RDE300i_ConfigMgr
             this.label17.AutoSize = true;
             this.label17.Location = new Point(20, 385);
             this.label17.Text = "Restore factory settings / erase data:";
-            this.button3.Location = new Point(420, 378);
-            this.button3.Size = new Size(240, 38);
-            this.button3.Text = "Default Settings Reset";
-            this.button3.Click += new System.EventHandler(this.button3_Click);
-            this.button2.Location = new Point(670, 378);
-            this.button2.Size = new Size(240, 38);
-            this.button2.Text = "Erase External Flash";
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.buttonDefaultSettingsReset.Location = new Point(420, 378);
+            this.buttonDefaultSettingsReset.Size = new Size(240, 38);
+            this.buttonDefaultSettingsReset.Text = "Default Settings Reset";
+            this.buttonDefaultSettingsReset.Click += new System.EventHandler(this.buttonDefaultSettingsReset_Click);
+            this.buttonEraseExtFlash.Location = new Point(670, 378);
+            this.buttonEraseExtFlash.Size = new Size(240, 38);
+            this.buttonEraseExtFlash.Text = "Erase External Flash";
+            this.buttonEraseExtFlash.Click += new System.EventHandler(this.buttonEraseExtFlash_Click);
             this.supportHelpBtn.Location = new Point(20, 440);
             this.supportHelpBtn.Size = new Size(140, 38);
             this.supportHelpBtn.Text = "Help";
             this.supportHelpBtn.Click += new System.EventHandler(this.supportHelpBtn_Click);
-            this.linkLabel1.AutoSize = true;
-            this.linkLabel1.Location = new Point(180, 448);
-            this.linkLabel1.Text = "Fenmelin Support";
-            this.linkLabel1.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.linkLabelSupport.AutoSize = true;
+            this.linkLabelSupport.Location = new Point(180, 448);
+            this.linkLabelSupport.Text = "Fenmelin Support";
+            this.linkLabelSupport.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabelSupport_LinkClicked);
             this.pictureBox1.Location = new Point(820, 20);
             this.pictureBox1.Size = new Size(100, 100);
             this.pictureBox2.Location = new Point(940, 20);
@@ -614,7 +614,7 @@ namespace RDE300i_ConfigMgr
             this.EngineeringPage.Controls.Add(this.solrizoBlueTextGroupBox3);
             this.EngineeringPage.Controls.Add(this.solrizoBlueTextGroupBox2);
             this.EngineeringPage.Controls.Add(this.buttonEngUI);
-            this.EngineeringPage.Controls.Add(this.button5);
+            this.EngineeringPage.Controls.Add(this.buttonHighSideTerminal);
             this.EngineeringPage.Controls.Add(this.buttonModbusEnable);
             this.EngineeringPage.Text = "Engineering";
             this.solrizoBlueTextGroupBox1.Controls.Add(this.buttonTestOvrEn);
@@ -630,7 +630,7 @@ namespace RDE300i_ConfigMgr
             this.labelOverrideStatus.Size = new Size(370, 80);
             this.solrizoBlueTextGroupBox3.Controls.Add(this.label1);
             this.solrizoBlueTextGroupBox3.Controls.Add(this.textBoxGetMbReg);
-            this.solrizoBlueTextGroupBox3.Controls.Add(this.button1);
+            this.solrizoBlueTextGroupBox3.Controls.Add(this.buttonEngGetReg);
             this.solrizoBlueTextGroupBox3.Controls.Add(this.textBoxGetValue);
             this.solrizoBlueTextGroupBox3.Location = new Point(440, 20);
             this.solrizoBlueTextGroupBox3.Size = new Size(400, 200);
@@ -640,10 +640,10 @@ namespace RDE300i_ConfigMgr
             this.label1.Text = "Register";
             this.textBoxGetMbReg.Location = new Point(150, 47);
             this.textBoxGetMbReg.Size = new Size(120, 35);
-            this.button1.Location = new Point(280, 44);
-            this.button1.Size = new Size(105, 45);
-            this.button1.Text = "Read";
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.buttonEngGetReg.Location = new Point(280, 44);
+            this.buttonEngGetReg.Size = new Size(105, 45);
+            this.buttonEngGetReg.Text = "Read";
+            this.buttonEngGetReg.Click += new System.EventHandler(this.buttonEngGetReg_Click);
             this.textBoxGetValue.Location = new Point(150, 110);
             this.textBoxGetValue.ReadOnly = true;
             this.textBoxGetValue.Size = new Size(235, 35);
@@ -668,11 +668,11 @@ namespace RDE300i_ConfigMgr
             this.buttonEngUI.Location = new Point(20, 250);
             this.buttonEngUI.Size = new Size(220, 40);
             this.buttonEngUI.Text = "High Side UI";
-            this.buttonEngUI.Click += new System.EventHandler(this.buttonEngUI_Click_1);
-            this.button5.Location = new Point(260, 250);
-            this.button5.Size = new Size(220, 40);
-            this.button5.Text = "High Side Terminal";
-            this.button5.Click += new System.EventHandler(this.button5_Click);
+            this.buttonEngUI.Click += new System.EventHandler(this.buttonEngUI_Click);
+            this.buttonHighSideTerminal.Location = new Point(260, 250);
+            this.buttonHighSideTerminal.Size = new Size(220, 40);
+            this.buttonHighSideTerminal.Text = "High Side Terminal";
+            this.buttonHighSideTerminal.Click += new System.EventHandler(this.buttonHighSideTerminal_Click);
             this.buttonModbusEnable.Location = new Point(500, 250);
             this.buttonModbusEnable.Size = new Size(220, 40);
             this.buttonModbusEnable.Text = "Modbus Mode Enable";

@@ -851,7 +851,7 @@ namespace RDE300i_ConfigMgr
             groupBoxOptions.Enabled = false;
         }
 
-        private void button5_Click(object sender, EventArgs e)
+        private void buttonHighSideTerminal_Click(object sender, EventArgs e)
         {
             RDE300i_HighSideUI highSideUI = new RDE300i_HighSideUI();
             highSideUI.transferCommSettings(new CommSettings(cbComPort.Text, cbBaudRateCurrent.SelectedIndex, cbDataFormat.SelectedIndex));
@@ -923,7 +923,7 @@ namespace RDE300i_ConfigMgr
             await presenter.UpdateSettings(dea.dataValuesToUpdate);
         }
 
-        private void linkLabel3_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelModuleCalibration_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             tabControlMain.SelectedIndex = 3;
         }

@@ -738,9 +738,9 @@ namespace RDE300i_ConfigMgr
 
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelSupport_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            linkLabel1.LinkVisited = true;
+            linkLabelSupport.LinkVisited = true;
 
             System.Diagnostics.Process.Start("https://support.fenmelin.com/support/home");
         }

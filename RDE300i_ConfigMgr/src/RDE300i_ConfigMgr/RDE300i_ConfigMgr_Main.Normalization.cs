@@ -15,7 +15,7 @@ namespace RDE300i_ConfigMgr
     {
         #region private methods
 
-        private void button4_Click(object sender, EventArgs e)
+        private void buttonResetInternalComms_Click(object sender, EventArgs e)
         {
             _commSettings = new CommSettings(cbComPort.Text, cbBaudRateCurrent.SelectedIndex, cbDataFormat.SelectedIndex);
             Application.UseWaitCursor = true;
@@ -50,7 +50,7 @@ namespace RDE300i_ConfigMgr
             Disconnect?.Invoke(this, EventArgs.Empty);
         }
 
-        private void normalization_Click_1(object sender, EventArgs e)
+        private void normalizeTrigButton_Click(object sender, EventArgs e)
         {
             // Register 50123 holds the unit role: 2 is Leader, 1 is Follower. Any other value,
             // including NaN from a failed read, gets the "Solo" message.

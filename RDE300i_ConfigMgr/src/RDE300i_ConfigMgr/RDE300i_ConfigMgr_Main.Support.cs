@@ -79,7 +79,7 @@ namespace RDE300i_ConfigMgr
             dataGridView2.ClearSelection();
         }
 
-        private async void buttonEngUI_Click_1(object sender, EventArgs e)
+        private async void buttonEngUI_Click(object sender, EventArgs e)
         {
             buttonEngUI.Enabled = false;
 
@@ -132,7 +132,7 @@ namespace RDE300i_ConfigMgr
             await presenter.TriggerSweep();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonEngGetReg_Click(object sender, EventArgs e)
         {
             UInt16 uintText;
             // On a failed parse uintText stays 0, so register address 0 is read.
@@ -523,7 +523,7 @@ namespace RDE300i_ConfigMgr
             dataHelpBoxTim.Stop();
         }
 
-        private async void button2_Click(object sender, EventArgs e)
+        private async void buttonEraseExtFlash_Click(object sender, EventArgs e)
         {
             tabControlMain.Enabled = false;
             // The erase is started before the progress loop so the bar animates while it runs. 10
@@ -629,7 +629,7 @@ namespace RDE300i_ConfigMgr
             buttonChkFwrUpdate.Enabled = true;
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void buttonDefaultSettingsReset_Click(object sender, EventArgs e)
         {
             DialogResult action = FenmelinMessageBox.Show("Are you sure you want to reset to default settings? This will erase your current configuration.",
                 "Reset to Default Settings", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);

@@ -148,7 +148,7 @@ namespace RDE300i_ConfigMgr
         private Button buttonBoot;
         private Button buttonExport;
         private Label label5;
-        private LinkLabel linkLabel1;
+        private LinkLabel linkLabelSupport;
         private PictureBox pictureBoxLogo;
         private PictureBox pictureBox2;
         private PictureBox pictureBox1;
@@ -194,7 +194,7 @@ namespace RDE300i_ConfigMgr
         private TextBox textBoxGetValue;
         private TextBox textBoxGetMbReg;
         private Label label1;
-        private Button button1;
+        private Button buttonEngGetReg;
         private Button buttonModbusEnable;
         private Button buttonAdvdConfgSettings;
         private Button buttonSaveConfigChanges;
@@ -232,12 +232,12 @@ namespace RDE300i_ConfigMgr
         private Button buttonAuxComStatus;
         private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox6;
         private Label label15;
-        private Button button2;
+        private Button buttonEraseExtFlash;
         private Label label16;
         private Button buttonChkFwrUpdate;
         private DoubleBufferedPanel panelAuxNetwork;
         private PictureBox pictureBoxCurrentConfig;
-        private Button button3;
+        private Button buttonDefaultSettingsReset;
         private Label label17;
         private Button supportHelpBtn;
         private Button buttonEventLog;
