@@ -95,7 +95,7 @@ namespace RDE300iConfigMgr.Tests
                 Save(window);
                 window.Control<TabControl>("tabControlMain").SelectedIndex = 2;
                 Assert.True(window.Pump(() => Tree(window).Any(node => node.StartsWith("RC22 #3|"))));
-                var view = window.Control<Panel>("panel1");
+                var view = window.Control<Panel>("panelAuxNetworkScroll");
                 var tree = window.Control<Panel>("panelAuxNetwork");
                 view.AutoScrollPosition = new Point(0, tree.Height);
                 // The tree is rebuilt about every 1.5 s.

@@ -50,7 +50,7 @@ namespace RDE300iConfigMgr.Tests
             using (var fresh = new DeviceFixture())
             using (var window = OnTab(MainWindow.Connected(Store(fresh.PortName, 50131, 2)), 4))
             {
-                var grid = window.Control<DataGridView>("dataGridView2");
+                var grid = window.Control<DataGridView>("dataGridViewOutputs");
                 Assert.True(window.Pump(() => Row(grid, "RC22 1") != null && window.Form.chartList.Count == 1));
                 Assert.Equal(FenmelinColors.FenmelinBlue, Row(grid, "Module 1").DefaultCellStyle.BackColor);
                 Assert.Equal(FenmelinColors.FenmelinBlue, Row(grid, "RC22 1").DefaultCellStyle.BackColor);
@@ -79,7 +79,7 @@ namespace RDE300iConfigMgr.Tests
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
             using (var window = OnTab(MainWindow.Engineering(device.PortName), 4))
             {
-                var grid = window.Control<DataGridView>("dataGridView2");
+                var grid = window.Control<DataGridView>("dataGridViewOutputs");
                 Assert.True(window.Pump(() => Row(grid, "Module 1 Engineering") != null));
                 Assert.True(window.Control<Button>("buttonSaveIV").Visible);
                 Assert.Equal(FenmelinColors.FenmelinOrange, Row(grid, "Module 1 Engineering").DefaultCellStyle.BackColor);
@@ -106,7 +106,7 @@ namespace RDE300iConfigMgr.Tests
                 window.Pump(() => write.IsCompleted);
                 window.Control<TabControl>("tabControlMain").SelectedIndex = 4;
                 Assert.True(window.Control<Button>("buttonTrigger").Visible);
-                var grid = window.Control<DataGridView>("dataGridView2");
+                var grid = window.Control<DataGridView>("dataGridViewOutputs");
                 object current = Row(grid, "Module Current (A)").Cells[1].Value;
                 window.Click("buttonTrigger_Click");
                 Assert.True(window.Pump(() => !Row(grid, "Module Current (A)").Cells[1].Value.Equals(current)));

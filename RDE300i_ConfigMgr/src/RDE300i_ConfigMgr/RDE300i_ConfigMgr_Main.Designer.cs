@@ -85,18 +85,18 @@ namespace RDE300i_ConfigMgr
             this.LabelUpdating = new SolrizoOrangeLabel();
             this.groupBox4 = new GroupBox();
             this.buttonAuxComStatus = new Button();
-            this.panel1 = new Panel();
+            this.panelAuxNetworkScroll = new Panel();
             this.panelAuxNetwork = new DoubleBufferedPanel();
             this.GroupBoxModule = new SolrizoBlueTextGroupBox();
             this.dataGridViewModule = new DataGridView();
-            this.dataGridViewTextBoxColumn1 = new DataGridViewTextBoxColumn();
-            this.dataGridViewTextBoxColumn2 = new DataGridViewTextBoxColumn();
+            this.columnModuleParameter = new DataGridViewTextBoxColumn();
+            this.columnModuleValue = new DataGridViewTextBoxColumn();
             this.buttonModRefresh = new Button();
             this.buttonModSave = new Button();
             this.buttonModHelp = new Button();
-            this.dataGridView2 = new DataGridView();
-            this.Column1 = new DataGridViewTextBoxColumn();
-            this.Column3 = new DataGridViewTextBoxColumn();
+            this.dataGridViewOutputs = new DataGridView();
+            this.columnOutputsName = new DataGridViewTextBoxColumn();
+            this.columnOutputsValue = new DataGridViewTextBoxColumn();
             this.buttonRefreshOutputs = new Button();
             this.checkBoxAutoRefresh = new CheckBox();
             this.buttonTrigger = new Button();
@@ -143,7 +143,7 @@ namespace RDE300i_ConfigMgr
             ((System.ComponentModel.ISupportInitialize)(this.currentModbusAddress)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.updateModbusAddress)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewModule)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewOutputs)).BeginInit();
             this.SuspendLayout();
             // tabControlMain
             this.tabControlMain.Controls.Add(this.ConnectPage);
@@ -424,7 +424,7 @@ namespace RDE300i_ConfigMgr
             this.LabelUpdating.Text = "Updating...";
             this.LabelUpdating.Visible = false;
             this.groupBox4.Controls.Add(this.buttonAuxComStatus);
-            this.groupBox4.Controls.Add(this.panel1);
+            this.groupBox4.Controls.Add(this.panelAuxNetworkScroll);
             this.groupBox4.Location = new Point(560, 55);
             this.groupBox4.Size = new Size(700, 690);
             this.groupBox4.Text = "System Status";
@@ -432,11 +432,11 @@ namespace RDE300i_ConfigMgr
             this.buttonAuxComStatus.Size = new Size(180, 35);
             this.buttonAuxComStatus.Text = "Aux COM Status";
             this.buttonAuxComStatus.Click += new System.EventHandler(this.buttonAuxComStatus_Click);
-            this.panel1.AutoScroll = true;
-            this.panel1.BorderStyle = BorderStyle.FixedSingle;
-            this.panel1.Controls.Add(this.panelAuxNetwork);
-            this.panel1.Location = new Point(15, 70);
-            this.panel1.Size = new Size(670, 605);
+            this.panelAuxNetworkScroll.AutoScroll = true;
+            this.panelAuxNetworkScroll.BorderStyle = BorderStyle.FixedSingle;
+            this.panelAuxNetworkScroll.Controls.Add(this.panelAuxNetwork);
+            this.panelAuxNetworkScroll.Location = new Point(15, 70);
+            this.panelAuxNetworkScroll.Size = new Size(670, 605);
             this.panelAuxNetwork.Size = new Size(648, 590);
             // ModulePage
             this.ModulePage.Controls.Add(this.GroupBoxModule);
@@ -450,15 +450,15 @@ namespace RDE300i_ConfigMgr
             this.GroupBoxModule.Text = "Module Calibration";
             this.dataGridViewModule.AllowUserToAddRows = false;
             this.dataGridViewModule.AllowUserToDeleteRows = false;
-            this.dataGridViewModule.Columns.AddRange(new DataGridViewColumn[] { this.dataGridViewTextBoxColumn1, this.dataGridViewTextBoxColumn2 });
+            this.dataGridViewModule.Columns.AddRange(new DataGridViewColumn[] { this.columnModuleParameter, this.columnModuleValue });
             this.dataGridViewModule.Location = new Point(5, 40);
             this.dataGridViewModule.RowHeadersVisible = false;
             this.dataGridViewModule.Size = new Size(1250, 590);
-            this.dataGridViewTextBoxColumn1.DataPropertyName = "Parameter";
-            this.dataGridViewTextBoxColumn1.HeaderText = "Parameter";
-            this.dataGridViewTextBoxColumn1.ReadOnly = true;
-            this.dataGridViewTextBoxColumn2.DataPropertyName = "Value";
-            this.dataGridViewTextBoxColumn2.HeaderText = "Value";
+            this.columnModuleParameter.DataPropertyName = "Parameter";
+            this.columnModuleParameter.HeaderText = "Parameter";
+            this.columnModuleParameter.ReadOnly = true;
+            this.columnModuleValue.DataPropertyName = "Value";
+            this.columnModuleValue.HeaderText = "Value";
             this.buttonModRefresh.Location = new Point(10, 665);
             this.buttonModRefresh.Size = new Size(150, 40);
             this.buttonModRefresh.Text = "Refresh";
@@ -472,7 +472,7 @@ namespace RDE300i_ConfigMgr
             this.buttonModHelp.Text = "Help";
             this.buttonModHelp.Click += new System.EventHandler(this.buttonModHelp_Click);
             // OutputsPage (the code lays IV charts over the grid's third column, x 500 to 1000)
-            this.OutputsPage.Controls.Add(this.dataGridView2);
+            this.OutputsPage.Controls.Add(this.dataGridViewOutputs);
             this.OutputsPage.Controls.Add(this.buttonRefreshOutputs);
             this.OutputsPage.Controls.Add(this.checkBoxAutoRefresh);
             this.OutputsPage.Controls.Add(this.buttonTrigger);
@@ -483,21 +483,21 @@ namespace RDE300i_ConfigMgr
             this.OutputsPage.Controls.Add(this.buttonPerfIdxRst);
             this.OutputsPage.Controls.Add(this.normalizeTrigButton);
             this.OutputsPage.Text = "Measurements";
-            this.dataGridView2.AllowUserToAddRows = false;
-            this.dataGridView2.AllowUserToDeleteRows = false;
-            this.dataGridView2.AllowUserToResizeRows = false;
-            this.dataGridView2.ColumnHeadersHeight = 26;
-            this.dataGridView2.Columns.AddRange(new DataGridViewColumn[] { this.Column1, this.Column3 });
-            this.dataGridView2.ReadOnly = true;
-            this.dataGridView2.RowHeadersVisible = false;
-            this.dataGridView2.RowTemplate.Height = 50;
-            this.dataGridView2.Size = new Size(1170, 650);
-            this.dataGridView2.Scroll += new ScrollEventHandler(this.dataGridView2_Scroll);
-            this.dataGridView2.SelectionChanged += new System.EventHandler(this.dataGridView2_SelectionChanged);
-            this.Column1.HeaderText = "Name";
-            this.Column1.Width = 300;
-            this.Column3.HeaderText = "Value";
-            this.Column3.Width = 150;
+            this.dataGridViewOutputs.AllowUserToAddRows = false;
+            this.dataGridViewOutputs.AllowUserToDeleteRows = false;
+            this.dataGridViewOutputs.AllowUserToResizeRows = false;
+            this.dataGridViewOutputs.ColumnHeadersHeight = 26;
+            this.dataGridViewOutputs.Columns.AddRange(new DataGridViewColumn[] { this.columnOutputsName, this.columnOutputsValue });
+            this.dataGridViewOutputs.ReadOnly = true;
+            this.dataGridViewOutputs.RowHeadersVisible = false;
+            this.dataGridViewOutputs.RowTemplate.Height = 50;
+            this.dataGridViewOutputs.Size = new Size(1170, 650);
+            this.dataGridViewOutputs.Scroll += new ScrollEventHandler(this.dataGridViewOutputs_Scroll);
+            this.dataGridViewOutputs.SelectionChanged += new System.EventHandler(this.dataGridViewOutputs_SelectionChanged);
+            this.columnOutputsName.HeaderText = "Name";
+            this.columnOutputsName.Width = 300;
+            this.columnOutputsValue.HeaderText = "Value";
+            this.columnOutputsValue.Width = 150;
             this.buttonRefreshOutputs.Location = new Point(5, 660);
             this.buttonRefreshOutputs.Size = new Size(110, 38);
             this.buttonRefreshOutputs.Text = "Refresh";
@@ -687,7 +687,7 @@ namespace RDE300i_ConfigMgr
             ((System.ComponentModel.ISupportInitialize)(this.currentModbusAddress)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.updateModbusAddress)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewModule)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dataGridViewOutputs)).EndInit();
             this.ResumeLayout(false);
         }
 

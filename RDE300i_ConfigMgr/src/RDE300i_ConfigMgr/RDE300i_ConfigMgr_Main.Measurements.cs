@@ -231,7 +231,7 @@ namespace RDE300i_ConfigMgr
             bool prevSectionHasIV = false;
             // The scroll position is read before the grid is rebuilt, and it is restored only if
             // that row still exists.
-            int scrollIdx = dataGridView2.FirstDisplayedScrollingRowIndex;
+            int scrollIdx = dataGridViewOutputs.FirstDisplayedScrollingRowIndex;
 
 
             BeginControlUpdate(parentControl);
@@ -241,7 +241,7 @@ namespace RDE300i_ConfigMgr
             cleanupDeviceData(); // preper for redrawing
 
 
-            dataGridView2.Columns.Clear();
+            dataGridViewOutputs.Columns.Clear();
             if (_viewEngineering)
             {
                 buttonSaveIV.Enabled = true;
@@ -254,13 +254,13 @@ namespace RDE300i_ConfigMgr
 
             // Column count is 3 here only when the table came in with two columns, because of the
             // blank column added above.
-            dataGridView2.DataSource = dt;
+            dataGridViewOutputs.DataSource = dt;
 
             if (dt.Columns.Count == 3)
             {
-                dataGridView2.Columns[0].Width = 300;
-                dataGridView2.Columns[1].Width = 150;
-                dataGridView2.Columns[2].Width = 700;
+                dataGridViewOutputs.Columns[0].Width = 300;
+                dataGridViewOutputs.Columns[1].Width = 150;
+                dataGridViewOutputs.Columns[2].Width = 700;
             }
 
             int i = 0;
@@ -273,8 +273,8 @@ namespace RDE300i_ConfigMgr
                 { // this is indeed a section break! Yay.
                     // The "Module 1 Engineering" header is drawn orange; every other header is
                     // blue.
-                    dataGridView2.Rows[i].DefaultCellStyle.BackColor = dr["Name"].ToString().Equals("Module 1 Engineering") ? FenmelinColors.FenmelinOrange : FenmelinColors.FenmelinBlue;
-                    dataGridView2.Rows[i].DefaultCellStyle.ForeColor = Color.White;
+                    dataGridViewOutputs.Rows[i].DefaultCellStyle.BackColor = dr["Name"].ToString().Equals("Module 1 Engineering") ? FenmelinColors.FenmelinOrange : FenmelinColors.FenmelinBlue;
+                    dataGridViewOutputs.Rows[i].DefaultCellStyle.ForeColor = Color.White;
 
 
 
@@ -300,12 +300,12 @@ namespace RDE300i_ConfigMgr
                     attachChartToControl(parentControl.Controls, last);
             }
 
-            dataGridView2.Refresh();
-            dataGridView2.ClearSelection();
-            if (scrollIdx >= 0 && scrollIdx < dataGridView2.Rows.Count)
-                dataGridView2.FirstDisplayedScrollingRowIndex = scrollIdx;
+            dataGridViewOutputs.Refresh();
+            dataGridViewOutputs.ClearSelection();
+            if (scrollIdx >= 0 && scrollIdx < dataGridViewOutputs.Rows.Count)
+                dataGridViewOutputs.FirstDisplayedScrollingRowIndex = scrollIdx;
             EndControlUpdate(parentControl);
-            dataGridView2.Focus();
+            dataGridViewOutputs.Focus();
         }
 
         private bool isIvValid(String name)
@@ -745,17 +745,17 @@ namespace RDE300i_ConfigMgr
             System.Diagnostics.Process.Start("https://support.fenmelin.com/support/home");
         }
 
-        private void dataGridView2_Scroll(object sender, ScrollEventArgs e)
+        private void dataGridViewOutputs_Scroll(object sender, ScrollEventArgs e)
         {
             if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if (dataGridView2.Rows.Count > 0)
+                if (dataGridViewOutputs.Rows.Count > 0)
                 {
                     foreach (Chart c in chartList)
                     {
                         // Charts follow the grid by whole rows. Scrolling down 2 rows gives a
                         // negative offset and moves each chart up by 2 row heights.
-                        int offset = (e.OldValue - e.NewValue) * dataGridView2.RowTemplate.Height;
+                        int offset = (e.OldValue - e.NewValue) * dataGridViewOutputs.RowTemplate.Height;
                         c.Location = new Point(c.Location.X, c.Location.Y + offset);
                     }
                 }

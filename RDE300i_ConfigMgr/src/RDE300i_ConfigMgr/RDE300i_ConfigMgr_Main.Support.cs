@@ -72,11 +72,11 @@ namespace RDE300i_ConfigMgr
             }
         }
 
-        private void dataGridView2_SelectionChanged(object sender, EventArgs e)
+        private void dataGridViewOutputs_SelectionChanged(object sender, EventArgs e)
         {
             // Clears every selection as soon as it is made, so this grid never shows a selected
             // row.
-            dataGridView2.ClearSelection();
+            dataGridViewOutputs.ClearSelection();
         }
 
         private async void buttonEngUI_Click(object sender, EventArgs e)
@@ -463,7 +463,7 @@ namespace RDE300i_ConfigMgr
             // The scroll position is returned so EndAuxTreeUpdate can restore it after the panels
             // are rebuilt. Every BeginAuxTreeUpdate must be paired with EndAuxTreeUpdate, or
             // redraw stays off.
-            int scrlPos = panel1.VerticalScroll.Value;
+            int scrlPos = panelAuxNetworkScroll.VerticalScroll.Value;
             BeginControlUpdate(panelAuxNetwork);
             panelAuxNetwork.AutoScroll = false;
             panelAuxNetwork.Visible = true;
@@ -472,9 +472,9 @@ namespace RDE300i_ConfigMgr
         }
         private void EndAuxTreeUpdate(int scrollPos)
         {
-            // The old offset is restored to panel1, the container that scrolls (panelAuxNetwork
+            // The old offset is restored to panelAuxNetworkScroll, the container that scrolls (panelAuxNetwork
             // grows to its content), then scrolling is re-enabled and redraw resumes.
-            panel1.VerticalScroll.Value = scrollPos;
+            panelAuxNetworkScroll.VerticalScroll.Value = scrollPos;
             panelAuxNetwork.AutoScroll = true;
             RDE300i_ConfigMgr_Main.EndControlUpdate(panelAuxNetwork);
         }

@@ -142,7 +142,7 @@ namespace RDE300i_ConfigMgr
         private TabControl tabControlMain;
         private Button buttonConfigureSystem;
         private Button buttonRefreshOutputs;
-        private DataGridView dataGridView2;
+        private DataGridView dataGridViewOutputs;
         private Label label4;
         private Label label3;
         private Button buttonBoot;
@@ -162,10 +162,10 @@ namespace RDE300i_ConfigMgr
         private NumericUpDown nudModbusAddressCurrent;
         private Label label8;
         private Button buttonComUpdate;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
-        private DataGridViewTextBoxColumn Column3;
-        private DataGridViewTextBoxColumn Column1;
+        private DataGridViewTextBoxColumn columnModuleParameter;
+        private DataGridViewTextBoxColumn columnModuleValue;
+        private DataGridViewTextBoxColumn columnOutputsValue;
+        private DataGridViewTextBoxColumn columnOutputsName;
         private Button buttonRefreshComPort;
         private ComboBox cbComPort;
         private PictureBox pictureBoxConfigKit;
@@ -225,7 +225,7 @@ namespace RDE300i_ConfigMgr
         private Label label14;
         private Button buttonApplyMb;
         private SolrizoOrangeLabel labelCommSettingsStatus;
-        private Panel panel1;
+        private Panel panelAuxNetworkScroll;
         private Label labelSupportFwv;
         private Label labelSupportFwvHs;
         private GroupBox groupBox4;
