@@ -201,9 +201,9 @@ namespace RDE300i_ConfigMgr
         {
             // Communication settings are locked while connected. Connecting also loads the device
             // configuration and starts the firmware version timer.
-            groupBox1.Enabled = !this.Connected;
-            groupBox2.Enabled = !this.Connected;
-            groupBox3.Enabled = !this.Connected;
+            groupBoxComPort.Enabled = !this.Connected;
+            groupBoxModbus.Enabled = !this.Connected;
+            groupBoxSerialSettings.Enabled = !this.Connected;
 
             buttonDisconnect.Visible = this.Connected;
             buttonComUpdate.Enabled = !this.Connected;
