@@ -35,7 +35,7 @@ namespace RDE300i_ConfigMgr
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle4 = new System.Windows.Forms.DataGridViewCellStyle();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConfigureOptionsDialog));
-            this.label1 = new System.Windows.Forms.Label();
+            this.labelTitle = new System.Windows.Forms.Label();
             this.dataGridViewConfigOptions = new System.Windows.Forms.DataGridView();
             this.Setting = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Options = new System.Windows.Forms.DataGridViewCheckBoxColumn();
@@ -45,16 +45,16 @@ namespace RDE300i_ConfigMgr
             ((System.ComponentModel.ISupportInitialize)(this.dataGridViewConfigOptions)).BeginInit();
             this.SuspendLayout();
             // 
-            // label1
+            // labelTitle
             // 
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 20F);
-            this.label1.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(20)))), ((int)(((byte)(110)))));
-            this.label1.Location = new System.Drawing.Point(14, 47);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(747, 36);
-            this.label1.TabIndex = 17;
-            this.label1.Text = "Advanced Configuration Options";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.labelTitle.Font = new System.Drawing.Font("Microsoft Sans Serif", 20F);
+            this.labelTitle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(0)))), ((int)(((byte)(20)))), ((int)(((byte)(110)))));
+            this.labelTitle.Location = new System.Drawing.Point(14, 47);
+            this.labelTitle.Name = "labelTitle";
+            this.labelTitle.Size = new System.Drawing.Size(747, 36);
+            this.labelTitle.TabIndex = 17;
+            this.labelTitle.Text = "Advanced Configuration Options";
+            this.labelTitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // dataGridViewConfigOptions
             // 
@@ -180,7 +180,7 @@ namespace RDE300i_ConfigMgr
             this.Controls.Add(this.buttonAdvHelp);
             this.Controls.Add(this.LabelUpdating);
             this.Controls.Add(this.dataGridViewConfigOptions);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.labelTitle);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "ConfigureOptionsDialog";
             this.Text = "Configuration Options";
@@ -194,7 +194,7 @@ namespace RDE300i_ConfigMgr
 
         #endregion
 
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label labelTitle;
         private System.Windows.Forms.DataGridView dataGridViewConfigOptions;
         private SolrizoOrangeLabel LabelUpdating;
         private System.Windows.Forms.Button buttonAdvHelp;
