@@ -601,7 +601,7 @@ namespace RDE300i_ConfigMgr
         private void getSweepMode()
         {
             // sweep mode register
-            if (presenter.getRegisterResult(50141) == 1.0f)
+            if (presenter.getRegisterResult((int)RegisterAddress.IvTriggerMode) == 1.0f)
             {
                 buttonTrigger.Enabled = true;
                 buttonTrigger.Show();
@@ -648,7 +648,7 @@ namespace RDE300i_ConfigMgr
             var s = (RDE300i_Config)comboBoxConfigurations.SelectedItem;
             s.setConfigOpts();
             // device configuration register
-            ConfigUpdatesHelper(50123, s.ConfigNumber);
+            ConfigUpdatesHelper((int)RegisterAddress.DeviceConfig, s.ConfigNumber);
             comboBoxConfigurations.SelectedItem = s;
             pictureBoxCurrentConfig.Image = s.ConfigImage;
             pictureBoxCurrentConfig.SizeMode = PictureBoxSizeMode.StretchImage;
@@ -881,7 +881,7 @@ namespace RDE300i_ConfigMgr
                 DataEventArgs mea = new DataEventArgs();
                 mea.dataValuesToUpdate = new Dictionary<int, float>();
                 // test override enable register
-                mea.dataValuesToUpdate.Add(50903, Fenmelin.RDE300i_Library.RDE300iKeys.TEST_OVERRIDE_KEY);
+                mea.dataValuesToUpdate.Add((int)RegisterAddress.TestOverride, Fenmelin.RDE300i_Library.RDE300iKeys.TEST_OVERRIDE_KEY);
 
                 if (updateSettings != null)
                 {

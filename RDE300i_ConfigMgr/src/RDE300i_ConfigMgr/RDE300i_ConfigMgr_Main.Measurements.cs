@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Fenmelin.UI_Library;
 using Fenmelin.Modbus;
 using Fenmelin;
+using Fenmelin.RDE300i_Library;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing;
 using System.Linq;
@@ -562,22 +563,22 @@ namespace RDE300i_ConfigMgr
                 // them. Index 0 is solo, 1 is follower and 2 is leader.
                 if (isFollowerNow | isLeaderNow)
                 {
-                    presenter.updateConfigShadowRegister(50141, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.IvTriggerMode, 0);
                 }
 
                 // Clears the follower, RC22 and Mars enables that only a leader uses.
                 if (isFollowerNow | isSoloNow)
                 {
-                    presenter.updateConfigShadowRegister(50127, 0);
-                    presenter.updateConfigShadowRegister(50131, 0);
-                    presenter.updateConfigShadowRegister(50129, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.CfgFiltRde, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.CfgFiltMars, 0);
                 }
 
                 buttonSaveConfigChanges.Enabled = false;
 
                 // FirmwareVersion must parse as an integer or this throws. Firmware below 6550
                 // with a pending change to register 50123 gets 10000 ms, otherwise 3000 ms.
-                int cfgDelayMs = (int.Parse(FirmwareVersion) < 6550 && ConfigUpdates.ContainsKey(50123)) ? 10000 : 3000;
+                int cfgDelayMs = (int.Parse(FirmwareVersion) < 6550 && ConfigUpdates.ContainsKey((int)RDE300iRegisters.RegisterAddress.DeviceConfig)) ? 10000 : 3000;
                 
                 cfgDelayMs = areValidCfgUpdates ? cfgDelayMs : 0; // wait if just changing address.
 
@@ -622,11 +623,11 @@ namespace RDE300i_ConfigMgr
                         delayS = 3;
                         ModbusEventArgs mea = new ModbusEventArgs();
                         mea.dataValuesToUpdate = new Dictionary<int, float>();
-                        mea.dataValuesToUpdate.Add(50001, updatedAddress);
+                        mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Address, updatedAddress);
                         // The value 3 is the same baud index that is written to the combo boxes
                         // below.
-                        mea.dataValuesToUpdate.Add(50003, 3); // 57600
-                        mea.dataValuesToUpdate.Add(50005, 0);
+                        mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_BaudRate, 3); // 57600
+                        mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Data_Format, 0);
                         labelCommSettingsStatus.Text = "Updating COM Settings...";
                         var mbTask = updateModbus?.Invoke(mea);
 
@@ -683,13 +684,13 @@ namespace RDE300i_ConfigMgr
         {
             // Leader Setup requires at least one follower or RC-22 to be enabled
             bool ok = true;
-            int powerupConfig = (int)Math.Round(presenter.getConfigShadowRegisterVal(50123)); // use the update value
+            int powerupConfig = (int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.DeviceConfig)); // use the update value
             if(powerupConfig == 2) //Leader
             {
-                int leaderFollowerEnables = (int)Math.Round(presenter.getConfigShadowRegisterVal(50127));
+                int leaderFollowerEnables = (int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRde));
                 // Only the low six bits count as RC22 enables, e.g. 0b0100_0001 gives 1.
-                int leaderRC22_Enables = ((int)Math.Round(presenter.getConfigShadowRegisterVal(50131))) & 0b0011_1111;
-                int leaderMarsEnable = (int)Math.Round(presenter.getConfigShadowRegisterVal(50129));
+                int leaderRC22_Enables = ((int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22))) & 0b0011_1111;
+                int leaderMarsEnable = (int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltMars));
                 // This sums the register values; it does not count bits. Mars alone gives 1 and
                 // passes this check, but the next check rejects it.
                 int enabledCount = leaderFollowerEnables + leaderRC22_Enables + leaderMarsEnable;

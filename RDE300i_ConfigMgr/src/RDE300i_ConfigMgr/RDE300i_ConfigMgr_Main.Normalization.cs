@@ -54,7 +54,7 @@ namespace RDE300i_ConfigMgr
         {
             // Register 50123 holds the unit role: 2 is Leader, 1 is Follower. Any other value,
             // including NaN from a failed read, gets the "Solo" message.
-            float status = presenter.getRegisterResult(50123);
+            float status = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.DeviceConfig);
 
             if (status != 2)
             {
@@ -327,7 +327,7 @@ namespace RDE300i_ConfigMgr
             // Because of short-circuit evaluation, piIsc is read only while piPmax is NaN, and the
             // wait ends once either register holds a number. Both are read again below before any
             // decision. normTime < 11 caps the wait at about 11 timer ticks.
-            while (float.IsNaN(piPmax = presenter.getRegisterResult(1007)) && float.IsNaN(piIsc = presenter.getRegisterResult(1009)) && normTime < 11)
+            while (float.IsNaN(piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me)) && float.IsNaN(piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me)) && normTime < 11)
             {
                 normProgBar.setLabelText("Stage 1: " + (10 - normTime).ToString() + " Min Left");
                 if (incrementProgBar)
@@ -339,8 +339,8 @@ namespace RDE300i_ConfigMgr
             }
 
             // addl. safety
-            piPmax = presenter.getRegisterResult(1007);
-            piIsc = presenter.getRegisterResult(1009);
+            piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me);
+            piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me);
             if (float.IsNaN(piPmax) || float.IsNaN(piIsc))
             {
                 normProgBar.set(normProgBar.Max);
@@ -387,7 +387,7 @@ namespace RDE300i_ConfigMgr
             normProgBar.set(normProgBar.Max / 2); //Jump the status bar along where we'll be now
             normTime = 0;  //Reset time tracking
 
-            while (float.IsNaN(piPmax = presenter.getRegisterResult(1007)) && float.IsNaN(piIsc = presenter.getRegisterResult(1009)) && normTime < 11)
+            while (float.IsNaN(piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me)) && float.IsNaN(piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me)) && normTime < 11)
             {
                 normProgBar.setLabelText("Stage 2: " + (10 - normTime).ToString() + " Min Left");
                 if (incrementProgBar)
@@ -406,8 +406,8 @@ namespace RDE300i_ConfigMgr
             normProgBar.Close();
             progTimer.Stop(); //Stop incrementing  time
 
-            piPmax = presenter.getRegisterResult(1007);
-            piIsc = presenter.getRegisterResult(1009);
+            piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me);
+            piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me);
             if (float.IsNaN(piPmax) || float.IsNaN(piIsc))
             {
                 await setOriginalNormFactors(normFtorListOriginal);

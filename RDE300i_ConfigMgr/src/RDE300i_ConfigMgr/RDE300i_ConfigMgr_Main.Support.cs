@@ -186,12 +186,12 @@ namespace RDE300i_ConfigMgr
             ConfigureOptionsDialog cfgOptDialog = new ConfigureOptionsDialog(selectedConfig, ConfigUpdates, _viewEngineering);
             if(selectedConfig.ConfigNumber == 2)
             {
-                ConfigOptions cfgOpts = RDE300i_Config.Options.Find(option => option.Register == (RDE300iRegisters.RegisterAddress)50159);
+                ConfigOptions cfgOpts = RDE300i_Config.Options.Find(option => option.Register == RDE300iRegisters.RegisterAddress.SETTING_REAR_IR_UNIFORMITY_THRESHOLD);
                 // Option 50159 is editable in configuration 2 only when the low six bits of shadow
                 // register 50131 equal 3. For example, 67 & 63 = 3 makes it editable, and 4 & 63 =
                 // 4 makes it read-only. The flag is set after the dialog is built and before it is
                 // shown.
-                cfgOpts.ReadOnly = ((int)presenter.getConfigShadowRegisterVal(50131) & 63) == 3 ? false : true;
+                cfgOpts.ReadOnly = ((int)presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22) & 63) == 3 ? false : true;
             }
 
             cfgOptDialog.ShowDialog();
@@ -279,9 +279,9 @@ namespace RDE300i_ConfigMgr
             mea.dataValuesToUpdate = new Dictionary<int, float>();
             // Baud rate and data format are written as combo box indices, so the item order in
             // those lists must match the device's encoding.
-            mea.dataValuesToUpdate.Add(50001, (int)updateModbusAddress.Value);
-            mea.dataValuesToUpdate.Add(50003, updateBaudRateCB.SelectedIndex);
-            mea.dataValuesToUpdate.Add(50005, updateDataFormatCB.SelectedIndex);
+            mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Address, (int)updateModbusAddress.Value);
+            mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_BaudRate, updateBaudRateCB.SelectedIndex);
+            mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Data_Format, updateDataFormatCB.SelectedIndex);
 
             labelCommSettingsStatus.Text = "Updating COM Settings...";
             if (updateModbus != null)
@@ -376,7 +376,7 @@ namespace RDE300i_ConfigMgr
             }
             else
             {
-                dea.startRegister = 51301;
+                dea.startRegister = (ushort)RDE300iRegisters.RegisterAddress.IrradianceRef;
                 dea.writeBuffer = writeBuffer;
                 UpdateModuleCalibration?.Invoke(null, dea);
             }

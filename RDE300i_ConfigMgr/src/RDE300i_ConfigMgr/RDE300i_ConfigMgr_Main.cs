@@ -393,7 +393,7 @@ namespace RDE300i_ConfigMgr
         {
             // Only the low byte of register 50131 is kept. Bit 7 (0x80) is front washed. Example:
             // 0x05 becomes 0x85 when checked and 0x05 when cleared.
-            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal(50131);
+            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22);
 
             if (frontWashedCheckBox.Checked)
                 shadowRegisterVal |= 0x80; 
@@ -407,13 +407,13 @@ namespace RDE300i_ConfigMgr
                     rearWashedCheckBox.Checked = false;
             }
 
-            ConfigUpdatesHelper(50131, shadowRegisterVal);
+            ConfigUpdatesHelper((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22, shadowRegisterVal);
         }
 
         private void RearWashedCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             // Bit 6 (0x40) is rear washed. 0xBF clears only that bit, so 0xC5 becomes 0x85.
-            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal(50131);
+            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22);
 
             if (rearWashedCheckBox.Checked)
             {
@@ -426,7 +426,7 @@ namespace RDE300i_ConfigMgr
             else //is cleaned.
                 shadowRegisterVal &= 0XBF; //clear rear has washed
 
-            ConfigUpdatesHelper(50131, shadowRegisterVal);
+            ConfigUpdatesHelper((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22, shadowRegisterVal);
         }
 
         /// <summary>
