@@ -660,7 +660,7 @@ namespace RDE300i_ConfigMgr
             var cfg = (ConfigOptions)cb.Tag;
             // The item text is parsed as a float with the current culture. The choices are whole
             // numbers, so the value written is that number.
-            float value = float.Parse(((ComboBox)sender).SelectedItem.ToString());
+            float value = float.Parse(cb.SelectedItem.ToString());
             ConfigUpdatesHelper((int)cfg.Register, value);
         }
         private void ConfigUpdatesHelper(int register, float value)
@@ -777,7 +777,7 @@ namespace RDE300i_ConfigMgr
 
             // select the right index ...
             cb.SelectedIndex = cb.Items.IndexOf(cfgOpts.Register != RegisterAddress.CfgFiltRC22 ? presenter.readRegister(cfgOpts.Register).ToString() :
-                                                                                      ((byte)(presenter.readRegister(cfgOpts.Register)) & (byte)63).ToString());
+                                                                                      ((byte)(presenter.readRegister(cfgOpts.Register)) & 63).ToString());
 
             // handle changes
             cb.SelectedIndexChanged += AuxDeviceConfigChanged;

@@ -78,7 +78,7 @@ namespace RDE300i_ConfigMgr
 
         public int DataFormat
         {
-            get => (short)cbDataFormat.SelectedIndex;
+            get => cbDataFormat.SelectedIndex;
             // Both directions use the combo box index, not a format value.
             set => cbDataFormat.SelectedIndex = value;
         }

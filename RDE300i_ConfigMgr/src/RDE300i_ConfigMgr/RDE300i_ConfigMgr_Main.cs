@@ -292,7 +292,7 @@ namespace RDE300i_ConfigMgr
             else
                 _viewEngineering = true;
 
-            ComPort.getComPorts(cbComPort, (Label)null);
+            ComPort.getComPorts(cbComPort, null);
 
             // Only direct subclasses of RDE300i_Config are picked up; deeper descendants and
             // abstract types are skipped. GetTypes throws if any loaded assembly has types that
@@ -316,7 +316,7 @@ namespace RDE300i_ConfigMgr
                 // made through one is seen through the other.
                 var inst = Activator.CreateInstance(type);
                 ValidConfigList.Add((RDE300i_Config)inst);
-                comboBoxConfigurations.Items.Add((RDE300i_Config)inst);
+                comboBoxConfigurations.Items.Add(inst);
             }
 
             getConfigImageList();
