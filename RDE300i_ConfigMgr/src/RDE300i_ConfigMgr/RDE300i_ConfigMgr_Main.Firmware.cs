@@ -645,14 +645,14 @@ namespace RDE300i_ConfigMgr
         }
         private void comboBoxConfigurations_SelectedIndexChanged(object sender, EventArgs e)
         {
-            var s = (RDE300i_Config)comboBoxConfigurations.SelectedItem;
-            s.setConfigOpts();
+            var selectedConfig = (RDE300i_Config)comboBoxConfigurations.SelectedItem;
+            selectedConfig.setConfigOpts();
             // device configuration register
-            ConfigUpdatesHelper((int)RegisterAddress.DeviceConfig, s.ConfigNumber);
-            comboBoxConfigurations.SelectedItem = s;
-            pictureBoxCurrentConfig.Image = s.ConfigImage;
+            ConfigUpdatesHelper((int)RegisterAddress.DeviceConfig, selectedConfig.ConfigNumber);
+            comboBoxConfigurations.SelectedItem = selectedConfig;
+            pictureBoxCurrentConfig.Image = selectedConfig.ConfigImage;
             pictureBoxCurrentConfig.SizeMode = PictureBoxSizeMode.StretchImage;
-            updateConfigUI(s);
+            updateConfigUI(selectedConfig);
         }
         private void AuxDeviceConfigChanged(object sender, EventArgs e)
         {

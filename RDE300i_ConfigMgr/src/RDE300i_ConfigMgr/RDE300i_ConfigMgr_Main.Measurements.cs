@@ -63,10 +63,10 @@ namespace RDE300i_ConfigMgr
 
         public bool isDirty
         {
-            get => _updateUI;
+            get => _isDirty;
             set
             {
-                _updateUI = value;
+                _isDirty = value;
             }
         }
 
@@ -414,16 +414,16 @@ namespace RDE300i_ConfigMgr
         private void SetupChart(Chart chartIV, String ivName)
         {
             Series sIV = new Series("IV");
-            ArrayList Ylist = new ArrayList();
-            ArrayList Xlist = new ArrayList();
+            ArrayList voltageList = new ArrayList();
+            ArrayList currentList = new ArrayList();
 
             Font bigFont = new Font(chartIV.Font.Name, 18, chartIV.Font.Style);
 
             // A chart area is only created when none exists, and the series is tied to it by name.
             if (chartIV.ChartAreas != null && chartIV.ChartAreas.Count == 0)
             {
-                var icha = chartIV.ChartAreas.Add(chartIV.ChartAreas.NextUniqueName());
-                sIV.ChartArea = icha.Name;
+                var ivChartArea = chartIV.ChartAreas.Add(chartIV.ChartAreas.NextUniqueName());
+                sIV.ChartArea = ivChartArea.Name;
             }
 
             chartIV.Series.Clear();
@@ -440,8 +440,8 @@ namespace RDE300i_ConfigMgr
                         float[] i = ivCurves[ivName].I;
                         fixInvalidValues(v);
                         fixInvalidValues(i);
-                        Ylist.AddRange(v);
-                        Xlist.AddRange(i);
+                        voltageList.AddRange(v);
+                        currentList.AddRange(i);
                     }
                     catch { }
                 }
@@ -467,9 +467,9 @@ namespace RDE300i_ConfigMgr
             //Set it to Line Chart  
             sIV.ChartType = SeriesChartType.Line;
             sIV.MarkerStyle = MarkerStyle.None;
-            // Ylist holds voltage and is bound as the X values, matching the "Voltage (V)" title
+            // voltageList holds voltage and is bound as the X values, matching the "Voltage (V)" title
             // on the X axis.
-            sIV.Points.DataBindXY(Ylist, Xlist);
+            sIV.Points.DataBindXY(voltageList, currentList);
             sIV.BorderWidth = 4;
             // add series to chartIV
 

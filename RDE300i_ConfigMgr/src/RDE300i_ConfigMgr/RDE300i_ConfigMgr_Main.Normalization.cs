@@ -63,9 +63,9 @@ namespace RDE300i_ConfigMgr
             }
             else
             {
-                DialogResult selection1 = FenmelinMessageBoxLink.Show("Make sure your RDE300i soiling system is properly configured and all auxiliary devices show an \"OK\" status on the \"System\" tab. For all system configurations, clean all modules, RC22 unit(s) (if present), and Mars unit (if present) thoroughly. Ensure that it is a clear sunny day and the plane of array (POA) irradiance is higher than 500W/m2.", "Normalization", MessageBoxButtons.OKCancel, MessageBoxIcon.Information, "RDE300i Config and Normalization Guide", cfgNormGuideURL);
+                DialogResult selection = FenmelinMessageBoxLink.Show("Make sure your RDE300i soiling system is properly configured and all auxiliary devices show an \"OK\" status on the \"System\" tab. For all system configurations, clean all modules, RC22 unit(s) (if present), and Mars unit (if present) thoroughly. Ensure that it is a clear sunny day and the plane of array (POA) irradiance is higher than 500W/m2.", "Normalization", MessageBoxButtons.OKCancel, MessageBoxIcon.Information, "RDE300i Config and Normalization Guide", cfgNormGuideURL);
 
-                if (selection1 == DialogResult.OK)
+                if (selection == DialogResult.OK)
                 {
                     // int.Parse throws if FirmwareVersion is not plain integer text.
                     if (int.Parse(FirmwareVersion) >= internalNormFWLimit)

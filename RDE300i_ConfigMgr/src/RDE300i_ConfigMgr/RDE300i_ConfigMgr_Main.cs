@@ -44,7 +44,7 @@ namespace RDE300i_ConfigMgr
         public int DGOffsetOffTop = 26;
         public int XLocation = 500;
 
-        private bool _updateUI = false;
+        private bool _isDirty = false;
         private bool _viewEngineering = false;
         private bool _normButtonEnabled = false;
         private bool normRstActivated = false;
@@ -521,51 +521,51 @@ namespace RDE300i_ConfigMgr
             {
                 await presenter.GetSoftwareInfo(sfrInfoList);
 
-                var ahb = new FenmelinHelpBox("Software Updates");
-                ahb.Text = "Software Updates";
+                var helpBox = new FenmelinHelpBox("Software Updates");
+                helpBox.Text = "Software Updates";
                 if (SoftwareUpdateInfo.webInfoObtained)
                 {
                     // True when the device version does not parse or is NaN, or when it is lower
                     // than the release. Example: running 6400 against release "6450" gives true.
                     // RunningVersion must stay a field, because out cannot target a property.
                     bool newUpdateFlag = !(float.TryParse(_firmwareVersion, out sfrInfoList[0].RunningVersion) && !float.IsNaN(sfrInfoList[0].RunningVersion)) || sfrInfoList[0].RunningVersion < float.Parse(sfrInfoList[0].ReleaseRev);
-                    UpdateSfrUpdatesBox(ahb, sfrInfoList[0], newUpdateFlag);
+                    UpdateSfrUpdatesBox(helpBox, sfrInfoList[0], newUpdateFlag);
 
                     // This parses only the last version field, e.g. 57 from 1.0.0.57. A parse
                     // failure falls to the outer catch, and no dialog appears.
                     sfrInfoList[1].RunningVersion = float.Parse(_cfgMgrVersion);
                     newUpdateFlag = sfrInfoList[1].RunningVersion < float.Parse(sfrInfoList[1].ReleaseRev);
-                    UpdateSfrUpdatesBox(ahb, sfrInfoList[1], newUpdateFlag);
+                    UpdateSfrUpdatesBox(helpBox, sfrInfoList[1], newUpdateFlag);
                 }
                 else
                 {
-                    ahb.appendText("No internet connection. A cell phone may be used to scan the QR codebelow:\n");
-                    ahb.appendImage(Properties.Resources.RDE300i_SfrUpdates, new System.Drawing.Size(200, 200));
+                    helpBox.appendText("No internet connection. A cell phone may be used to scan the QR codebelow:\n");
+                    helpBox.appendImage(Properties.Resources.RDE300i_SfrUpdates, new System.Drawing.Size(200, 200));
                 }
 
-                ahb.scrollToTop();
-                ahb.ShowDialog();
+                helpBox.scrollToTop();
+                helpBox.ShowDialog();
             }
             catch { }
         }
 
-        private void UpdateSfrUpdatesBox(FenmelinHelpBox ahb, SoftwareUpdateInfo sfrInfo, bool newUpdateFlag)
+        private void UpdateSfrUpdatesBox(FenmelinHelpBox helpBox, SoftwareUpdateInfo sfrInfo, bool newUpdateFlag)
         {
 
           
             // The "What's New" text below is added only when an update is flagged.
             var sentence = ((newUpdateFlag) ? "New " + sfrInfo.SfrName + " Available:" : sfrInfo.SfrName + " is up to date:");
 
-            ahb.appendBoldText(sentence + "\n");
-            ahb.appendText("\tPart Number: " + sfrInfo.Pn + "\n");
-            ahb.appendText("\tLatest Release Date: " + sfrInfo.ReleaseDate + "\n");
-            ahb.appendText(string.Format("\tRunning Revision: {0}\n",sfrInfo.RunningVersion));
-            ahb.appendText("\tNewest Revision: " + sfrInfo.ReleaseRev + "\n");
+            helpBox.appendBoldText(sentence + "\n");
+            helpBox.appendText("\tPart Number: " + sfrInfo.Pn + "\n");
+            helpBox.appendText("\tLatest Release Date: " + sfrInfo.ReleaseDate + "\n");
+            helpBox.appendText(string.Format("\tRunning Revision: {0}\n",sfrInfo.RunningVersion));
+            helpBox.appendText("\tNewest Revision: " + sfrInfo.ReleaseRev + "\n");
             if (newUpdateFlag)
-                ahb.appendText("\tWhat's New: " + sfrInfo.WhatIsNew + "\n");
-            ahb.appendText("\tLink: ");
-            ahb.appendLink(sfrInfo.SfrName + " Update", sfrInfo.URL);
-            ahb.appendText("\n\n");
+                helpBox.appendText("\tWhat's New: " + sfrInfo.WhatIsNew + "\n");
+            helpBox.appendText("\tLink: ");
+            helpBox.appendLink(sfrInfo.SfrName + " Update", sfrInfo.URL);
+            helpBox.appendText("\n\n");
         }
 
         private void formClosingHandler(object sender, EventArgs e)
