@@ -609,8 +609,7 @@ namespace RDE300i_ConfigMgr
         }
         private async Task<List<float>> getOriginalNormFactors()
         {
-            int numFwrs = NumRDE300iFollowers;
-            return await presenter.getNormFtor(numFwrs);
+            return await presenter.getNormFtor(NumRDE300iFollowers);
         }
         private async Task<bool> setOriginalNormFactors(List<float> nftor)
         {
