@@ -44,7 +44,7 @@ namespace RDE300i_ConfigMgr
         public int DGOffsetOffTop = 26;
         public int XLocation = 500;
 
-        private bool _updateUI = false;
+        private bool _isDirty = false;
         private bool _viewEngineering = false;
         private bool _normButtonEnabled = false;
         private bool normRstActivated = false;
@@ -139,16 +139,16 @@ namespace RDE300i_ConfigMgr
         private TabPage SupportPage;
         private TabPage OutputsPage;
         private TabPage ConfigurePage;
-        private TabControl tabControl1;
+        private TabControl tabControlMain;
         private Button buttonConfigureSystem;
         private Button buttonRefreshOutputs;
-        private DataGridView dataGridView2;
-        private Label label4;
-        private Label label3;
+        private DataGridView dataGridViewOutputs;
+        private Label labelRdeFwrs;
+        private Label labelDeviceConfiguration;
         private Button buttonBoot;
         private Button buttonExport;
-        private Label label5;
-        private LinkLabel linkLabel1;
+        private Label labelMars;
+        private LinkLabel linkLabelSupport;
         private PictureBox pictureBoxLogo;
         private PictureBox pictureBox2;
         private PictureBox pictureBox1;
@@ -156,45 +156,45 @@ namespace RDE300i_ConfigMgr
         private TabPage ConnectPage;
         private Button buttonFind;
         private ComboBox cbDataFormat;
-        private Label label6;
+        private Label labelDataFormat;
         private ComboBox cbBaudRateCurrent;
-        private Label label7;
+        private Label labelBaudRate;
         private NumericUpDown nudModbusAddressCurrent;
-        private Label label8;
+        private Label labelModbusAddress;
         private Button buttonComUpdate;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn1;
-        private DataGridViewTextBoxColumn dataGridViewTextBoxColumn2;
-        private DataGridViewTextBoxColumn Column3;
-        private DataGridViewTextBoxColumn Column1;
+        private DataGridViewTextBoxColumn columnModuleParameter;
+        private DataGridViewTextBoxColumn columnModuleValue;
+        private DataGridViewTextBoxColumn columnOutputsValue;
+        private DataGridViewTextBoxColumn columnOutputsName;
         private Button buttonRefreshComPort;
         private ComboBox cbComPort;
         private PictureBox pictureBoxConfigKit;
         private TabPage EngineeringPage;
         private Button buttonEngUI;
         private SolrizoBlueTextGroupBox groupBoxOptions;
-        private GroupBox groupBox2;
-        private GroupBox groupBox1;
-        private GroupBox groupBox3;
+        private GroupBox groupBoxModbus;
+        private GroupBox groupBoxComPort;
+        private GroupBox groupBoxSerialSettings;
         private Button buttonDisconnect;
         private ComboBox comboBoxConfigurations;
         private SolrizoOrangeLabel labelStatus;
         private Button buttonSaveIV;
         private SolrizoOrangeLabel LabelUpdating;
-        private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox1;
+        private SolrizoBlueTextGroupBox groupBoxTestOverride;
         private Button buttonTestOvrEn;
         private Label labelOverrideStatus;
-        private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox2;
+        private SolrizoBlueTextGroupBox groupBoxWriteRegister;
         private TextBox textBoxEngValue;
         private TextBox textBoxEngReg;
-        private Label label9;
+        private Label labelEngRegValue;
         private Button buttonEngSetReg;
         private CheckBox checkBoxAutoRefresh;
         private Button buttonTrigger;
-        private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox3;
+        private SolrizoBlueTextGroupBox groupBoxReadRegister;
         private TextBox textBoxGetValue;
         private TextBox textBoxGetMbReg;
-        private Label label1;
-        private Button button1;
+        private Label labelGetMbReg;
+        private Button buttonEngGetReg;
         private Button buttonModbusEnable;
         private Button buttonAdvdConfgSettings;
         private Button buttonSaveConfigChanges;
@@ -209,49 +209,49 @@ namespace RDE300i_ConfigMgr
         private Button buttonCxnHelp;
         private Button buttonCfgRefresh;
         private TabPage tabPageComm;
-        private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox4;
+        private SolrizoBlueTextGroupBox groupBoxNewCommSettings;
         private ComboBox updateDataFormatCB;
-        private Label label10;
+        private Label labelUpdateDataFormat;
         private ComboBox updateBaudRateCB;
-        private Label label2;
+        private Label labelUpdateBaudRate;
         private NumericUpDown updateModbusAddress;
-        private Label label11;
-        private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox5;
+        private Label labelUpdateModbusAddress;
+        private SolrizoBlueTextGroupBox groupBoxCurrentCommSettings;
         private ComboBox currentDataFormatCB;
         private ComboBox currentBaudRateCB;
         private NumericUpDown currentModbusAddress;
-        private Label label12;
-        private Label label13;
-        private Label label14;
+        private Label labelCurrentModbusAddress;
+        private Label labelCurrentBaudRate;
+        private Label labelCurrentDataFormat;
         private Button buttonApplyMb;
         private SolrizoOrangeLabel labelCommSettingsStatus;
-        private Panel panel1;
+        private Panel panelAuxNetworkScroll;
         private Label labelSupportFwv;
         private Label labelSupportFwvHs;
-        private GroupBox groupBox4;
+        private GroupBox groupBoxSystemStatus;
         private Button buttonAuxComStatus;
-        private SolrizoBlueTextGroupBox solrizoBlueTextGroupBox6;
-        private Label label15;
-        private Button button2;
-        private Label label16;
+        private SolrizoBlueTextGroupBox groupBoxFirmware;
+        private Label labelSupportFile;
+        private Button buttonEraseExtFlash;
+        private Label labelEventLog;
         private Button buttonChkFwrUpdate;
         private DoubleBufferedPanel panelAuxNetwork;
         private PictureBox pictureBoxCurrentConfig;
-        private Button button3;
-        private Label label17;
+        private Button buttonDefaultSettingsReset;
+        private Label labelDefaultSettingsReset;
         private Button supportHelpBtn;
         private Button buttonEventLog;
-        private Label label18;
-        private Label label19;
+        private Label labelRC22;
+        private Label serialNumberTitleLabel;
         private Label serialNumberLabel;
         private Label partNumberLabel;
-        private Label label21;
+        private Label partNumberTitleLabel;
         private Label highSideFirmwareLabel;
-        private Label label23;
+        private Label highSideFirmwareTitleLabel;
         private Label lowSideFwLabel;
-        private Label label25;
+        private Label lowSideFwTitleLabel;
         private Button buttonResetInternalComms;
-        private Label label20;
+        private Label labelPerformanceIndex;
         private CheckBox frontWashedCheckBox;
         private CheckBox rearWashedCheckBox;
         private Button normalizeTrigButton;
@@ -287,12 +287,12 @@ namespace RDE300i_ConfigMgr
             if (internalUserSetting == null || internalUserSetting.ToLower() != "letmein")
             {
                 _viewEngineering = false;
-                tabControl1.TabPages.Remove(EngineeringPage);
+                tabControlMain.TabPages.Remove(EngineeringPage);
             }
             else
                 _viewEngineering = true;
 
-            ComPort.getComPorts(cbComPort, (Label)null);
+            ComPort.getComPorts(cbComPort, null);
 
             // Only direct subclasses of RDE300i_Config are picked up; deeper descendants and
             // abstract types are skipped. GetTypes throws if any loaded assembly has types that
@@ -316,7 +316,7 @@ namespace RDE300i_ConfigMgr
                 // made through one is seen through the other.
                 var inst = Activator.CreateInstance(type);
                 ValidConfigList.Add((RDE300i_Config)inst);
-                comboBoxConfigurations.Items.Add((RDE300i_Config)inst);
+                comboBoxConfigurations.Items.Add(inst);
             }
 
             getConfigImageList();
@@ -393,7 +393,7 @@ namespace RDE300i_ConfigMgr
         {
             // Only the low byte of register 50131 is kept. Bit 7 (0x80) is front washed. Example:
             // 0x05 becomes 0x85 when checked and 0x05 when cleared.
-            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal(50131);
+            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22);
 
             if (frontWashedCheckBox.Checked)
                 shadowRegisterVal |= 0x80; 
@@ -407,13 +407,13 @@ namespace RDE300i_ConfigMgr
                     rearWashedCheckBox.Checked = false;
             }
 
-            ConfigUpdatesHelper(50131, shadowRegisterVal);
+            ConfigUpdatesHelper((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22, shadowRegisterVal);
         }
 
         private void RearWashedCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             // Bit 6 (0x40) is rear washed. 0xBF clears only that bit, so 0xC5 becomes 0x85.
-            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal(50131);
+            var shadowRegisterVal = (byte)presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22);
 
             if (rearWashedCheckBox.Checked)
             {
@@ -426,7 +426,7 @@ namespace RDE300i_ConfigMgr
             else //is cleaned.
                 shadowRegisterVal &= 0XBF; //clear rear has washed
 
-            ConfigUpdatesHelper(50131, shadowRegisterVal);
+            ConfigUpdatesHelper((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22, shadowRegisterVal);
         }
 
         /// <summary>
@@ -485,8 +485,8 @@ namespace RDE300i_ConfigMgr
                 if (fwv < 6388)
                 {
                     fwUpdateRequired = true;
-                    // Index 5 depends on the order of the pages in tabControl1.
-                    tabControl1.SelectedIndex = 5;
+                    // Index 5 depends on the order of the pages in tabControlMain.
+                    tabControlMain.SelectedIndex = 5;
                     FenmelinMessageBox.Show("Firmware update required. Please update firmware.", "Firmware Update", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
                 else
@@ -521,51 +521,51 @@ namespace RDE300i_ConfigMgr
             {
                 await presenter.GetSoftwareInfo(sfrInfoList);
 
-                var ahb = new FenmelinHelpBox("Software Updates");
-                ahb.Text = "Software Updates";
+                var helpBox = new FenmelinHelpBox("Software Updates");
+                helpBox.Text = "Software Updates";
                 if (SoftwareUpdateInfo.webInfoObtained)
                 {
                     // True when the device version does not parse or is NaN, or when it is lower
                     // than the release. Example: running 6400 against release "6450" gives true.
                     // RunningVersion must stay a field, because out cannot target a property.
                     bool newUpdateFlag = !(float.TryParse(_firmwareVersion, out sfrInfoList[0].RunningVersion) && !float.IsNaN(sfrInfoList[0].RunningVersion)) || sfrInfoList[0].RunningVersion < float.Parse(sfrInfoList[0].ReleaseRev);
-                    UpdateSfrUpdatesBox(ahb, sfrInfoList[0], newUpdateFlag);
+                    UpdateSfrUpdatesBox(helpBox, sfrInfoList[0], newUpdateFlag);
 
                     // This parses only the last version field, e.g. 57 from 1.0.0.57. A parse
                     // failure falls to the outer catch, and no dialog appears.
                     sfrInfoList[1].RunningVersion = float.Parse(_cfgMgrVersion);
                     newUpdateFlag = sfrInfoList[1].RunningVersion < float.Parse(sfrInfoList[1].ReleaseRev);
-                    UpdateSfrUpdatesBox(ahb, sfrInfoList[1], newUpdateFlag);
+                    UpdateSfrUpdatesBox(helpBox, sfrInfoList[1], newUpdateFlag);
                 }
                 else
                 {
-                    ahb.appendText("No internet connection. A cell phone may be used to scan the QR codebelow:\n");
-                    ahb.appendImage(Properties.Resources.RDE300i_SfrUpdates, new System.Drawing.Size(200, 200));
+                    helpBox.appendText("No internet connection. A cell phone may be used to scan the QR codebelow:\n");
+                    helpBox.appendImage(Properties.Resources.RDE300i_SfrUpdates, new System.Drawing.Size(200, 200));
                 }
 
-                ahb.scrollToTop();
-                ahb.ShowDialog();
+                helpBox.scrollToTop();
+                helpBox.ShowDialog();
             }
             catch { }
         }
 
-        private void UpdateSfrUpdatesBox(FenmelinHelpBox ahb, SoftwareUpdateInfo sfrInfo, bool newUpdateFlag)
+        private void UpdateSfrUpdatesBox(FenmelinHelpBox helpBox, SoftwareUpdateInfo sfrInfo, bool newUpdateFlag)
         {
 
           
             // The "What's New" text below is added only when an update is flagged.
             var sentence = ((newUpdateFlag) ? "New " + sfrInfo.SfrName + " Available:" : sfrInfo.SfrName + " is up to date:");
 
-            ahb.appendBoldText(sentence + "\n");
-            ahb.appendText("\tPart Number: " + sfrInfo.Pn + "\n");
-            ahb.appendText("\tLatest Release Date: " + sfrInfo.ReleaseDate + "\n");
-            ahb.appendText(string.Format("\tRunning Revision: {0}\n",sfrInfo.RunningVersion));
-            ahb.appendText("\tNewest Revision: " + sfrInfo.ReleaseRev + "\n");
+            helpBox.appendBoldText(sentence + "\n");
+            helpBox.appendText("\tPart Number: " + sfrInfo.Pn + "\n");
+            helpBox.appendText("\tLatest Release Date: " + sfrInfo.ReleaseDate + "\n");
+            helpBox.appendText(string.Format("\tRunning Revision: {0}\n",sfrInfo.RunningVersion));
+            helpBox.appendText("\tNewest Revision: " + sfrInfo.ReleaseRev + "\n");
             if (newUpdateFlag)
-                ahb.appendText("\tWhat's New: " + sfrInfo.WhatIsNew + "\n");
-            ahb.appendText("\tLink: ");
-            ahb.appendLink(sfrInfo.SfrName + " Update", sfrInfo.URL);
-            ahb.appendText("\n\n");
+                helpBox.appendText("\tWhat's New: " + sfrInfo.WhatIsNew + "\n");
+            helpBox.appendText("\tLink: ");
+            helpBox.appendLink(sfrInfo.SfrName + " Update", sfrInfo.URL);
+            helpBox.appendText("\n\n");
         }
 
         private void formClosingHandler(object sender, EventArgs e)

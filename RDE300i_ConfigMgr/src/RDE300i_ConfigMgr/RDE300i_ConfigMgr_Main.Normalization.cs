@@ -15,7 +15,7 @@ namespace RDE300i_ConfigMgr
     {
         #region private methods
 
-        private void button4_Click(object sender, EventArgs e)
+        private void buttonResetInternalComms_Click(object sender, EventArgs e)
         {
             _commSettings = new CommSettings(cbComPort.Text, cbBaudRateCurrent.SelectedIndex, cbDataFormat.SelectedIndex);
             Application.UseWaitCursor = true;
@@ -50,11 +50,11 @@ namespace RDE300i_ConfigMgr
             Disconnect?.Invoke(this, EventArgs.Empty);
         }
 
-        private void normalization_Click_1(object sender, EventArgs e)
+        private void normalizeTrigButton_Click(object sender, EventArgs e)
         {
             // Register 50123 holds the unit role: 2 is Leader, 1 is Follower. Any other value,
             // including NaN from a failed read, gets the "Solo" message.
-            float status = presenter.getRegisterResult(50123);
+            float status = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.DeviceConfig);
 
             if (status != 2)
             {
@@ -63,9 +63,9 @@ namespace RDE300i_ConfigMgr
             }
             else
             {
-                DialogResult selection1 = FenmelinMessageBoxLink.Show("Make sure your RDE300i soiling system is properly configured and all auxiliary devices show an \"OK\" status on the \"System\" tab. For all system configurations, clean all modules, RC22 unit(s) (if present), and Mars unit (if present) thoroughly. Ensure that it is a clear sunny day and the plane of array (POA) irradiance is higher than 500W/m2.", "Normalization", MessageBoxButtons.OKCancel, MessageBoxIcon.Information, "RDE300i Config and Normalization Guide", cfgNormGuideURL);
+                DialogResult selection = FenmelinMessageBoxLink.Show("Make sure your RDE300i soiling system is properly configured and all auxiliary devices show an \"OK\" status on the \"System\" tab. For all system configurations, clean all modules, RC22 unit(s) (if present), and Mars unit (if present) thoroughly. Ensure that it is a clear sunny day and the plane of array (POA) irradiance is higher than 500W/m2.", "Normalization", MessageBoxButtons.OKCancel, MessageBoxIcon.Information, "RDE300i Config and Normalization Guide", cfgNormGuideURL);
 
-                if (selection1 == DialogResult.OK)
+                if (selection == DialogResult.OK)
                 {
                     // int.Parse throws if FirmwareVersion is not plain integer text.
                     if (int.Parse(FirmwareVersion) >= internalNormFWLimit)
@@ -103,7 +103,7 @@ namespace RDE300i_ConfigMgr
 
             autoUpdateValues.Stop(); //Temporarily stop polling
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
             ProgBar normProgBar = new ProgBar { Text = "Normalizing RDE300i Leader and Follower(s)", HideCancelButton = true };
@@ -249,7 +249,7 @@ namespace RDE300i_ConfigMgr
 
             presenter.resetTimeOut();
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             IgnoreConnectionUpdates?.Invoke(this, false);
 
             autoUpdateValues.Start();
@@ -263,7 +263,7 @@ namespace RDE300i_ConfigMgr
 
             autoUpdateValues.Stop(); //Temporarily stop polling
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
 
@@ -292,7 +292,7 @@ namespace RDE300i_ConfigMgr
             // they are suspended again for the rest of the run.
             IgnoreConnectionUpdates?.Invoke(this, true);
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             autoUpdateValues.Stop(); //Temporarily stop polling
             // Reset codes: 1 leader write failed, 2 follower write failed, 3 follower write failed
             // with Mars present, 12 flash erase failed. A later failure overwrites an earlier
@@ -302,7 +302,7 @@ namespace RDE300i_ConfigMgr
                 normProgBar.set(normProgBar.Max);
                 await Task.Delay(500);
                 this.Enabled = true;
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
                 IgnoreConnectionUpdates?.Invoke(this, false);
                 autoUpdateValues.Start();
                 normProgBar.Close();
@@ -327,7 +327,7 @@ namespace RDE300i_ConfigMgr
             // Because of short-circuit evaluation, piIsc is read only while piPmax is NaN, and the
             // wait ends once either register holds a number. Both are read again below before any
             // decision. normTime < 11 caps the wait at about 11 timer ticks.
-            while (float.IsNaN(piPmax = presenter.getRegisterResult(1007)) && float.IsNaN(piIsc = presenter.getRegisterResult(1009)) && normTime < 11)
+            while (float.IsNaN(piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me)) && float.IsNaN(piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me)) && normTime < 11)
             {
                 normProgBar.setLabelText("Stage 1: " + (10 - normTime).ToString() + " Min Left");
                 if (incrementProgBar)
@@ -339,14 +339,14 @@ namespace RDE300i_ConfigMgr
             }
 
             // addl. safety
-            piPmax = presenter.getRegisterResult(1007);
-            piIsc = presenter.getRegisterResult(1009);
+            piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me);
+            piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me);
             if (float.IsNaN(piPmax) || float.IsNaN(piIsc))
             {
                 normProgBar.set(normProgBar.Max);
                 await Task.Delay(500);
                 this.Enabled = true;
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
                 IgnoreConnectionUpdates?.Invoke(this, false);
                 autoUpdateValues.Start();
                 normProgBar.Close();
@@ -360,7 +360,7 @@ namespace RDE300i_ConfigMgr
             nCode = await nfSet();
             IgnoreConnectionUpdates?.Invoke(this, true);
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             autoUpdateValues.Stop(); //Temporarily stop polling
             // Only codes 1 to 7 abort and restore the saved factors. Warning codes 8 and 9, and 12
             // from the flash erase, continue and end as a warning message.
@@ -369,7 +369,7 @@ namespace RDE300i_ConfigMgr
                 normProgBar.set(normProgBar.Max);
                 await Task.Delay(500);
                 this.Enabled = true;
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
                 IgnoreConnectionUpdates?.Invoke(this, false);
                 autoUpdateValues.Start();
                 normProgBar.Close();
@@ -387,7 +387,7 @@ namespace RDE300i_ConfigMgr
             normProgBar.set(normProgBar.Max / 2); //Jump the status bar along where we'll be now
             normTime = 0;  //Reset time tracking
 
-            while (float.IsNaN(piPmax = presenter.getRegisterResult(1007)) && float.IsNaN(piIsc = presenter.getRegisterResult(1009)) && normTime < 11)
+            while (float.IsNaN(piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me)) && float.IsNaN(piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me)) && normTime < 11)
             {
                 normProgBar.setLabelText("Stage 2: " + (10 - normTime).ToString() + " Min Left");
                 if (incrementProgBar)
@@ -400,14 +400,14 @@ namespace RDE300i_ConfigMgr
 
             normProgBar.set(normProgBar.Max);
             await Task.Delay(500);
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             IgnoreConnectionUpdates?.Invoke(this, false);
             autoUpdateValues.Start();
             normProgBar.Close();
             progTimer.Stop(); //Stop incrementing  time
 
-            piPmax = presenter.getRegisterResult(1007);
-            piIsc = presenter.getRegisterResult(1009);
+            piPmax = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxPmax_Me);
+            piIsc = presenter.getRegisterResult((int)RDE300iRegisters.RegisterAddress.PerfIdxIsc_Me);
             if (float.IsNaN(piPmax) || float.IsNaN(piIsc))
             {
                 await setOriginalNormFactors(normFtorListOriginal);
@@ -463,7 +463,7 @@ namespace RDE300i_ConfigMgr
             int delayMs = 2000;
             int delayS = delayMs / 1000;
             autoUpdateValues.Stop(); //Temporarily stop polling
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
             // Factors of 1.0 take every unit back to a neutral state before new PIs are measured.
@@ -497,7 +497,7 @@ namespace RDE300i_ConfigMgr
                 }
             }
 
-            tabControl1.Enabled = true; //Enable tab controller
+            tabControlMain.Enabled = true; //Enable tab controller
             IgnoreConnectionUpdates?.Invoke(this, false);
             autoUpdateValues.Start(); //Resume polling
 
@@ -514,7 +514,7 @@ namespace RDE300i_ConfigMgr
 
             autoUpdateValues.Stop(); //Temporarily stop polling
 
-            tabControl1.Enabled = false; //Temporarily disable tab controller
+            tabControlMain.Enabled = false; //Temporarily disable tab controller
             IgnoreConnectionUpdates?.Invoke(this, true);
 
 
@@ -600,7 +600,7 @@ namespace RDE300i_ConfigMgr
                 }
             }
 
-            tabControl1.Enabled = true; //Enable tab controller
+            tabControlMain.Enabled = true; //Enable tab controller
             IgnoreConnectionUpdates?.Invoke(this, false);
 
             autoUpdateValues.Start(); //Resume polling
@@ -609,8 +609,7 @@ namespace RDE300i_ConfigMgr
         }
         private async Task<List<float>> getOriginalNormFactors()
         {
-            int numFwrs = NumRDE300iFollowers;
-            return await presenter.getNormFtor(numFwrs);
+            return await presenter.getNormFtor(NumRDE300iFollowers);
         }
         private async Task<bool> setOriginalNormFactors(List<float> nftor)
         {

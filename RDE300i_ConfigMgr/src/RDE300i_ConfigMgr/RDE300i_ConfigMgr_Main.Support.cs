@@ -72,14 +72,14 @@ namespace RDE300i_ConfigMgr
             }
         }
 
-        private void dataGridView2_SelectionChanged(object sender, EventArgs e)
+        private void dataGridViewOutputs_SelectionChanged(object sender, EventArgs e)
         {
             // Clears every selection as soon as it is made, so this grid never shows a selected
             // row.
-            dataGridView2.ClearSelection();
+            dataGridViewOutputs.ClearSelection();
         }
 
-        private async void buttonEngUI_Click_1(object sender, EventArgs e)
+        private async void buttonEngUI_Click(object sender, EventArgs e)
         {
             buttonEngUI.Enabled = false;
 
@@ -132,7 +132,7 @@ namespace RDE300i_ConfigMgr
             await presenter.TriggerSweep();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonEngGetReg_Click(object sender, EventArgs e)
         {
             UInt16 uintText;
             // On a failed parse uintText stays 0, so register address 0 is read.
@@ -186,12 +186,12 @@ namespace RDE300i_ConfigMgr
             ConfigureOptionsDialog cfgOptDialog = new ConfigureOptionsDialog(selectedConfig, ConfigUpdates, _viewEngineering);
             if(selectedConfig.ConfigNumber == 2)
             {
-                ConfigOptions cfgOpts = RDE300i_Config.Options.Find(option => option.Register == (RDE300iRegisters.RegisterAddress)50159);
+                ConfigOptions cfgOpts = RDE300i_Config.Options.Find(option => option.Register == RDE300iRegisters.RegisterAddress.SETTING_REAR_IR_UNIFORMITY_THRESHOLD);
                 // Option 50159 is editable in configuration 2 only when the low six bits of shadow
                 // register 50131 equal 3. For example, 67 & 63 = 3 makes it editable, and 4 & 63 =
                 // 4 makes it read-only. The flag is set after the dialog is built and before it is
                 // shown.
-                cfgOpts.ReadOnly = ((int)presenter.getConfigShadowRegisterVal(50131) & 63) == 3 ? false : true;
+                cfgOpts.ReadOnly = ((int)presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22) & 63) == 3 ? false : true;
             }
 
             cfgOptDialog.ShowDialog();
@@ -272,16 +272,16 @@ namespace RDE300i_ConfigMgr
 
         private async void buttonApply_Click(object sender, EventArgs e)
         {
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             buttonApplyMb.Enabled = false;
             
             ModbusEventArgs mea = new ModbusEventArgs();
             mea.dataValuesToUpdate = new Dictionary<int, float>();
             // Baud rate and data format are written as combo box indices, so the item order in
             // those lists must match the device's encoding.
-            mea.dataValuesToUpdate.Add(50001, (int)updateModbusAddress.Value);
-            mea.dataValuesToUpdate.Add(50003, updateBaudRateCB.SelectedIndex);
-            mea.dataValuesToUpdate.Add(50005, updateDataFormatCB.SelectedIndex);
+            mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Address, (int)updateModbusAddress.Value);
+            mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_BaudRate, updateBaudRateCB.SelectedIndex);
+            mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Data_Format, updateDataFormatCB.SelectedIndex);
 
             labelCommSettingsStatus.Text = "Updating COM Settings...";
             if (updateModbus != null)
@@ -308,7 +308,7 @@ namespace RDE300i_ConfigMgr
             cbBaudRateCurrent.SelectedIndex = updateBaudRateCB.SelectedIndex;
             cbDataFormat.SelectedIndex = updateDataFormatCB.SelectedIndex;
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             buttonApplyMb.Enabled = true;
         }
         private void updateModbusAddress_Click(object sender, EventArgs e)
@@ -343,7 +343,7 @@ namespace RDE300i_ConfigMgr
             if (action == DialogResult.Cancel)
                 return;
 
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             buttonModSave.Enabled = false;
 
             DataEventArgs dea = new DataEventArgs();
@@ -376,12 +376,12 @@ namespace RDE300i_ConfigMgr
             }
             else
             {
-                dea.startRegister = 51301;
+                dea.startRegister = (ushort)RDE300iRegisters.RegisterAddress.IrradianceRef;
                 dea.writeBuffer = writeBuffer;
                 UpdateModuleCalibration?.Invoke(null, dea);
             }
 
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             buttonModSave.Enabled = true;
         }
 
@@ -463,7 +463,7 @@ namespace RDE300i_ConfigMgr
             // The scroll position is returned so EndAuxTreeUpdate can restore it after the panels
             // are rebuilt. Every BeginAuxTreeUpdate must be paired with EndAuxTreeUpdate, or
             // redraw stays off.
-            int scrlPos = panel1.VerticalScroll.Value;
+            int scrlPos = panelAuxNetworkScroll.VerticalScroll.Value;
             BeginControlUpdate(panelAuxNetwork);
             panelAuxNetwork.AutoScroll = false;
             panelAuxNetwork.Visible = true;
@@ -472,9 +472,9 @@ namespace RDE300i_ConfigMgr
         }
         private void EndAuxTreeUpdate(int scrollPos)
         {
-            // The old offset is restored to panel1, the container that scrolls (panelAuxNetwork
+            // The old offset is restored to panelAuxNetworkScroll, the container that scrolls (panelAuxNetwork
             // grows to its content), then scrolling is re-enabled and redraw resumes.
-            panel1.VerticalScroll.Value = scrollPos;
+            panelAuxNetworkScroll.VerticalScroll.Value = scrollPos;
             panelAuxNetwork.AutoScroll = true;
             RDE300i_ConfigMgr_Main.EndControlUpdate(panelAuxNetwork);
         }
@@ -483,7 +483,7 @@ namespace RDE300i_ConfigMgr
         {
             ReadModuleCalibration?.Invoke(this, new EventArgs());
             // Reads the calibration first, then fills the currently selected tab page with it.
-            displayModuleCalibrationData(tabControl1.TabPages[tabControl1.SelectedIndex]);
+            displayModuleCalibrationData(tabControlMain.TabPages[tabControlMain.SelectedIndex]);
         }
 
         private async void RDE300i_ConfigMgr_Main_Load(object sender, EventArgs e)
@@ -523,9 +523,9 @@ namespace RDE300i_ConfigMgr
             dataHelpBoxTim.Stop();
         }
 
-        private async void button2_Click(object sender, EventArgs e)
+        private async void buttonEraseExtFlash_Click(object sender, EventArgs e)
         {
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             // The erase is started before the progress loop so the bar animates while it runs. 10
             // s / 200 ms gives 50 steps.
             Task eraseTask = presenter.EraseExtFlash(10000);
@@ -553,7 +553,7 @@ namespace RDE300i_ConfigMgr
             LabelUpdating.Visible = false;
             progbar.setMax(progbar.Max);
             progbar.Close();
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
         }
 
         private async void buttonPerfIdxRst_Click(object sender, EventArgs e)
@@ -562,7 +562,7 @@ namespace RDE300i_ConfigMgr
             // Polling and connection-state handling are paused so they do not interleave with the
             // reset writes. Both are resumed at the end on success and on failure.
             autoUpdateValues.Stop();
-            tabControl1.Enabled = false;
+            tabControlMain.Enabled = false;
             IgnoreConnectionUpdates?.Invoke(this, true);
             int numFwrs = NumRDE300iFollowers;
             int delayMs = 2000;
@@ -618,7 +618,7 @@ namespace RDE300i_ConfigMgr
                     "Reset Failed.\nEnsure connection to follower unit is stable. Please try again.", 
                     "Performance Index Reset", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            tabControl1.Enabled = true;
+            tabControlMain.Enabled = true;
             IgnoreConnectionUpdates?.Invoke(this, false);
             autoUpdateValues.Start();
         }
@@ -629,7 +629,7 @@ namespace RDE300i_ConfigMgr
             buttonChkFwrUpdate.Enabled = true;
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void buttonDefaultSettingsReset_Click(object sender, EventArgs e)
         {
             DialogResult action = FenmelinMessageBox.Show("Are you sure you want to reset to default settings? This will erase your current configuration.",
                 "Reset to Default Settings", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Fenmelin.UI_Library;
 using Fenmelin.Modbus;
 using Fenmelin;
+using Fenmelin.RDE300i_Library;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Drawing;
 using System.Linq;
@@ -62,10 +63,10 @@ namespace RDE300i_ConfigMgr
 
         public bool isDirty
         {
-            get => _updateUI;
+            get => _isDirty;
             set
             {
-                _updateUI = value;
+                _isDirty = value;
             }
         }
 
@@ -77,7 +78,7 @@ namespace RDE300i_ConfigMgr
 
         public int DataFormat
         {
-            get => (short)cbDataFormat.SelectedIndex;
+            get => cbDataFormat.SelectedIndex;
             // Both directions use the combo box index, not a format value.
             set => cbDataFormat.SelectedIndex = value;
         }
@@ -201,9 +202,9 @@ namespace RDE300i_ConfigMgr
         {
             // Communication settings are locked while connected. Connecting also loads the device
             // configuration and starts the firmware version timer.
-            groupBox1.Enabled = !this.Connected;
-            groupBox2.Enabled = !this.Connected;
-            groupBox3.Enabled = !this.Connected;
+            groupBoxComPort.Enabled = !this.Connected;
+            groupBoxModbus.Enabled = !this.Connected;
+            groupBoxSerialSettings.Enabled = !this.Connected;
 
             buttonDisconnect.Visible = this.Connected;
             buttonComUpdate.Enabled = !this.Connected;
@@ -231,7 +232,7 @@ namespace RDE300i_ConfigMgr
             bool prevSectionHasIV = false;
             // The scroll position is read before the grid is rebuilt, and it is restored only if
             // that row still exists.
-            int scrollIdx = dataGridView2.FirstDisplayedScrollingRowIndex;
+            int scrollIdx = dataGridViewOutputs.FirstDisplayedScrollingRowIndex;
 
 
             BeginControlUpdate(parentControl);
@@ -241,7 +242,7 @@ namespace RDE300i_ConfigMgr
             cleanupDeviceData(); // preper for redrawing
 
 
-            dataGridView2.Columns.Clear();
+            dataGridViewOutputs.Columns.Clear();
             if (_viewEngineering)
             {
                 buttonSaveIV.Enabled = true;
@@ -254,13 +255,13 @@ namespace RDE300i_ConfigMgr
 
             // Column count is 3 here only when the table came in with two columns, because of the
             // blank column added above.
-            dataGridView2.DataSource = dt;
+            dataGridViewOutputs.DataSource = dt;
 
             if (dt.Columns.Count == 3)
             {
-                dataGridView2.Columns[0].Width = 300;
-                dataGridView2.Columns[1].Width = 150;
-                dataGridView2.Columns[2].Width = 700;
+                dataGridViewOutputs.Columns[0].Width = 300;
+                dataGridViewOutputs.Columns[1].Width = 150;
+                dataGridViewOutputs.Columns[2].Width = 700;
             }
 
             int i = 0;
@@ -273,8 +274,8 @@ namespace RDE300i_ConfigMgr
                 { // this is indeed a section break! Yay.
                     // The "Module 1 Engineering" header is drawn orange; every other header is
                     // blue.
-                    dataGridView2.Rows[i].DefaultCellStyle.BackColor = dr["Name"].ToString().Equals("Module 1 Engineering") ? FenmelinColors.FenmelinOrange : FenmelinColors.FenmelinBlue;
-                    dataGridView2.Rows[i].DefaultCellStyle.ForeColor = Color.White;
+                    dataGridViewOutputs.Rows[i].DefaultCellStyle.BackColor = dr["Name"].ToString().Equals("Module 1 Engineering") ? FenmelinColors.FenmelinOrange : FenmelinColors.FenmelinBlue;
+                    dataGridViewOutputs.Rows[i].DefaultCellStyle.ForeColor = Color.White;
 
 
 
@@ -300,12 +301,12 @@ namespace RDE300i_ConfigMgr
                     attachChartToControl(parentControl.Controls, last);
             }
 
-            dataGridView2.Refresh();
-            dataGridView2.ClearSelection();
-            if (scrollIdx >= 0 && scrollIdx < dataGridView2.Rows.Count)
-                dataGridView2.FirstDisplayedScrollingRowIndex = scrollIdx;
+            dataGridViewOutputs.Refresh();
+            dataGridViewOutputs.ClearSelection();
+            if (scrollIdx >= 0 && scrollIdx < dataGridViewOutputs.Rows.Count)
+                dataGridViewOutputs.FirstDisplayedScrollingRowIndex = scrollIdx;
             EndControlUpdate(parentControl);
-            dataGridView2.Focus();
+            dataGridViewOutputs.Focus();
         }
 
         private bool isIvValid(String name)
@@ -413,16 +414,16 @@ namespace RDE300i_ConfigMgr
         private void SetupChart(Chart chartIV, String ivName)
         {
             Series sIV = new Series("IV");
-            ArrayList Ylist = new ArrayList();
-            ArrayList Xlist = new ArrayList();
+            ArrayList voltageList = new ArrayList();
+            ArrayList currentList = new ArrayList();
 
             Font bigFont = new Font(chartIV.Font.Name, 18, chartIV.Font.Style);
 
             // A chart area is only created when none exists, and the series is tied to it by name.
             if (chartIV.ChartAreas != null && chartIV.ChartAreas.Count == 0)
             {
-                var icha = chartIV.ChartAreas.Add(chartIV.ChartAreas.NextUniqueName());
-                sIV.ChartArea = icha.Name;
+                var ivChartArea = chartIV.ChartAreas.Add(chartIV.ChartAreas.NextUniqueName());
+                sIV.ChartArea = ivChartArea.Name;
             }
 
             chartIV.Series.Clear();
@@ -439,8 +440,8 @@ namespace RDE300i_ConfigMgr
                         float[] i = ivCurves[ivName].I;
                         fixInvalidValues(v);
                         fixInvalidValues(i);
-                        Ylist.AddRange(v);
-                        Xlist.AddRange(i);
+                        voltageList.AddRange(v);
+                        currentList.AddRange(i);
                     }
                     catch { }
                 }
@@ -466,9 +467,9 @@ namespace RDE300i_ConfigMgr
             //Set it to Line Chart  
             sIV.ChartType = SeriesChartType.Line;
             sIV.MarkerStyle = MarkerStyle.None;
-            // Ylist holds voltage and is bound as the X values, matching the "Voltage (V)" title
+            // voltageList holds voltage and is bound as the X values, matching the "Voltage (V)" title
             // on the X axis.
-            sIV.Points.DataBindXY(Ylist, Xlist);
+            sIV.Points.DataBindXY(voltageList, currentList);
             sIV.BorderWidth = 4;
             // add series to chartIV
 
@@ -547,7 +548,7 @@ namespace RDE300i_ConfigMgr
             if (areValidCfgUpdates || (isFollowerNow && followerNumChanged))
             {
                 // Disable tab navigation
-                tabControl1.Enabled = false;
+                tabControlMain.Enabled = false;
 
                 // Stop time
                 auxTreeTim.Stop();
@@ -562,22 +563,22 @@ namespace RDE300i_ConfigMgr
                 // them. Index 0 is solo, 1 is follower and 2 is leader.
                 if (isFollowerNow | isLeaderNow)
                 {
-                    presenter.updateConfigShadowRegister(50141, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.IvTriggerMode, 0);
                 }
 
                 // Clears the follower, RC22 and Mars enables that only a leader uses.
                 if (isFollowerNow | isSoloNow)
                 {
-                    presenter.updateConfigShadowRegister(50127, 0);
-                    presenter.updateConfigShadowRegister(50131, 0);
-                    presenter.updateConfigShadowRegister(50129, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.CfgFiltRde, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22, 0);
+                    presenter.updateConfigShadowRegister((int)RDE300iRegisters.RegisterAddress.CfgFiltMars, 0);
                 }
 
                 buttonSaveConfigChanges.Enabled = false;
 
                 // FirmwareVersion must parse as an integer or this throws. Firmware below 6550
                 // with a pending change to register 50123 gets 10000 ms, otherwise 3000 ms.
-                int cfgDelayMs = (int.Parse(FirmwareVersion) < 6550 && ConfigUpdates.ContainsKey(50123)) ? 10000 : 3000;
+                int cfgDelayMs = (int.Parse(FirmwareVersion) < 6550 && ConfigUpdates.ContainsKey((int)RDE300iRegisters.RegisterAddress.DeviceConfig)) ? 10000 : 3000;
                 
                 cfgDelayMs = areValidCfgUpdates ? cfgDelayMs : 0; // wait if just changing address.
 
@@ -622,11 +623,11 @@ namespace RDE300i_ConfigMgr
                         delayS = 3;
                         ModbusEventArgs mea = new ModbusEventArgs();
                         mea.dataValuesToUpdate = new Dictionary<int, float>();
-                        mea.dataValuesToUpdate.Add(50001, updatedAddress);
+                        mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Address, updatedAddress);
                         // The value 3 is the same baud index that is written to the combo boxes
                         // below.
-                        mea.dataValuesToUpdate.Add(50003, 3); // 57600
-                        mea.dataValuesToUpdate.Add(50005, 0);
+                        mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_BaudRate, 3); // 57600
+                        mea.dataValuesToUpdate.Add((int)RDE300iRegisters.RegisterAddress.RTU_Data_Format, 0);
                         labelCommSettingsStatus.Text = "Updating COM Settings...";
                         var mbTask = updateModbus?.Invoke(mea);
 
@@ -675,7 +676,7 @@ namespace RDE300i_ConfigMgr
                 buttonCfgRefresh_Click(null, null);
 
                 // Allow tab navigation
-                tabControl1.Enabled = true;
+                tabControlMain.Enabled = true;
             }
         }
 
@@ -683,13 +684,13 @@ namespace RDE300i_ConfigMgr
         {
             // Leader Setup requires at least one follower or RC-22 to be enabled
             bool ok = true;
-            int powerupConfig = (int)Math.Round(presenter.getConfigShadowRegisterVal(50123)); // use the update value
+            int powerupConfig = (int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.DeviceConfig)); // use the update value
             if(powerupConfig == 2) //Leader
             {
-                int leaderFollowerEnables = (int)Math.Round(presenter.getConfigShadowRegisterVal(50127));
+                int leaderFollowerEnables = (int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRde));
                 // Only the low six bits count as RC22 enables, e.g. 0b0100_0001 gives 1.
-                int leaderRC22_Enables = ((int)Math.Round(presenter.getConfigShadowRegisterVal(50131))) & 0b0011_1111;
-                int leaderMarsEnable = (int)Math.Round(presenter.getConfigShadowRegisterVal(50129));
+                int leaderRC22_Enables = ((int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltRC22))) & 0b0011_1111;
+                int leaderMarsEnable = (int)Math.Round(presenter.getConfigShadowRegisterVal((int)RDE300iRegisters.RegisterAddress.CfgFiltMars));
                 // This sums the register values; it does not count bits. Mars alone gives 1 and
                 // passes this check, but the next check rejects it.
                 int enabledCount = leaderFollowerEnables + leaderRC22_Enables + leaderMarsEnable;
@@ -728,34 +729,34 @@ namespace RDE300i_ConfigMgr
             if (hardwareConnected)
             {
                 LoadData(this, args);
-                displayMeasurementData(tabControl1.TabPages[tabControl1.SelectedIndex], measurementData);
+                displayMeasurementData(tabControlMain.TabPages[tabControlMain.SelectedIndex], measurementData);
             }
             else
             {
                 // Without hardware, this switches to tab page 1 instead of loading data.
-                tabControl1.SelectedIndex = 1;
+                tabControlMain.SelectedIndex = 1;
             }
 
         }
 
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void linkLabelSupport_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            linkLabel1.LinkVisited = true;
+            linkLabelSupport.LinkVisited = true;
 
             System.Diagnostics.Process.Start("https://support.fenmelin.com/support/home");
         }
 
-        private void dataGridView2_Scroll(object sender, ScrollEventArgs e)
+        private void dataGridViewOutputs_Scroll(object sender, ScrollEventArgs e)
         {
             if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
             {
-                if (dataGridView2.Rows.Count > 0)
+                if (dataGridViewOutputs.Rows.Count > 0)
                 {
                     foreach (Chart c in chartList)
                     {
                         // Charts follow the grid by whole rows. Scrolling down 2 rows gives a
                         // negative offset and moves each chart up by 2 row heights.
-                        int offset = (e.OldValue - e.NewValue) * dataGridView2.RowTemplate.Height;
+                        int offset = (e.OldValue - e.NewValue) * dataGridViewOutputs.RowTemplate.Height;
                         c.Location = new Point(c.Location.X, c.Location.Y + offset);
                     }
                 }
@@ -768,7 +769,7 @@ namespace RDE300i_ConfigMgr
             // Marshalled to the UI thread, which also returns the view to the first tab.
             BeginInvoke(new Action(() => {
                 UpdateConnectionStatus?.Invoke(null, null);
-                tabControl1.SelectedTab = tabControl1.TabPages[0];
+                tabControlMain.SelectedTab = tabControlMain.TabPages[0];
             }));
         }
 
