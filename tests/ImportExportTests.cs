@@ -64,7 +64,8 @@ namespace RDE300iConfigMgr.Tests
         }
 
         // Export reads each register into the file the save dialog is given. Closing the progress
-        // window cancels it: nothing is saved, also while the user leaves the cancel box open.
+        // window cancels it: nothing is saved, also while the user leaves the cancel box open. The
+        // device answers at a real line's pace, so the export of 600 registers outlasts the close.
         [Theory]
         [InlineData(false, "Export Completed: Export Successfully Completed")]
         [InlineData(true, "Export Status: Export canceled")]
@@ -73,7 +74,10 @@ namespace RDE300iConfigMgr.Tests
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
             var seen = new List<string>();
             Stopwatch held = null;
-            using (var device = new DeviceFixture())
+            Environment.SetEnvironmentVariable("RDE300I_LINE_SPEED", "1");
+            var paced = new DeviceFixture();
+            Environment.SetEnvironmentVariable("RDE300I_LINE_SPEED", null);
+            using (var device = paced)
             {
                 var client = new ModbusRTUClient(30, device.PortName, 57600, ModbusRTUClient.RtuDataFormat.DF_8n1);
                 Assert.Equal("", client.Connect(30));

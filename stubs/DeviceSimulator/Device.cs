@@ -78,20 +78,36 @@ namespace DeviceSimulator
         [DllImport("libc")]
         private static extern int tcgetattr(int fd, byte[] termios);
 
+        private static readonly int[] bauds = { 0xD, 0xE, 0xF, 0x1001, 0x1002 }; // B9600 .. B115200
+
+        // The line's termios c_cflag as the program set it, or -1 without a line.
+        private static int LineFlags()
+        {
+            int fd = Line == null ? -1 : open(Line, 0x900); // O_RDONLY | O_NOCTTY | O_NONBLOCK
+            if (fd < 0) return -1;
+            byte[] termios = new byte[64];
+            tcgetattr(fd, termios);
+            close(fd);
+            return BitConverter.ToInt32(termios, 8);
+        }
+
         // Whether the program set the line to the baud rate and format of registers 50003 and
         // 50005. A pty keeps no parity-enable flag, so 8-E-1 reads as 8-N-1 there.
         public bool LineMatches()
         {
-            int fd = Line == null ? -1 : open(Line, 0x900); // O_RDONLY | O_NOCTTY | O_NONBLOCK
-            if (fd < 0) return true;
-            byte[] termios = new byte[64];
-            tcgetattr(fd, termios);
-            close(fd);
-            int cflag = BitConverter.ToInt32(termios, 8);
-            int[] bauds = { 0xD, 0xE, 0xF, 0x1001, 0x1002 }; // B9600 .. B115200
+            int cflag = LineFlags();
+            if (cflag < 0) return true;
             int[] formats = { 0, 0x40, 0, 0x200 }; // CSTOPB for 8-N-2, PARODD for 8-O-1
             int b = (int)GetFloat(50003), f = (int)GetFloat(50005);
             return b >= 0 && b < 5 && f >= 0 && f < 4 && (cflag & 0x100F) == bauds[b] && (cflag & 0x240) == formats[f];
+        }
+
+        // How long a real line at the baud rate the program set takes to carry count bytes of 10
+        // bits (start, 8 data, stop); a pty carries them at once. None without a line.
+        public static TimeSpan WireTime(int count)
+        {
+            int i = Array.IndexOf(bauds, LineFlags() & 0x100F);
+            return TimeSpan.FromMilliseconds(i < 0 ? 0 : count * 10000.0 / new[] { 9600, 19200, 38400, 57600, 115200 }[i]);
         }
 
         public int Address

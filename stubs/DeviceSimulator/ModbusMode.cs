@@ -1,6 +1,8 @@
 // Stand-in for the RDE300i device: its Modbus RTU mode (0x03 read holding registers, 0x10 write
 // multiple registers) at its own address, at 248 and at the addresses of its aux units.
+using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace DeviceSimulator
 {
@@ -40,7 +42,7 @@ namespace DeviceSimulator
                     reply[3 + 2 * i] = (byte)(w >> 8);
                     reply[4 + 2 * i] = (byte)w;
                 }
-                Reply(reply);
+                Reply(reply, length);
                 return this;
             }
             if (request[1] != 0x10) return this;
@@ -48,7 +50,7 @@ namespace DeviceSimulator
             {
                 unit.SetWord(start + i, (ushort)(request[7 + 2 * i] << 8 | request[8 + 2 * i]));
             }
-            Reply(new byte[] { request[0], 0x10, request[2], request[3], request[4], request[5] });
+            Reply(new byte[] { request[0], 0x10, request[2], request[3], request[4], request[5] }, length);
             if (unit != Device)
             {
                 if (unit.GetWord(1100) == Device.MARS_RST_T_LOSS)
@@ -119,13 +121,17 @@ namespace DeviceSimulator
             return this;
         }
 
-        private void Reply(byte[] reply)
+        // With RDE300I_LINE_SPEED=1 in its environment, the reply to a request of requestLength
+        // bytes ends no sooner than on a real line, which carries the request and then the reply.
+        private void Reply(byte[] reply, int requestLength)
         {
             ushort crc = Crc(reply, reply.Length);
             byte[] bytes = new byte[reply.Length + 2];
             reply.CopyTo(bytes, 0);
             bytes[reply.Length] = (byte)crc;
             bytes[reply.Length + 1] = (byte)(crc >> 8);
+            if (Environment.GetEnvironmentVariable("RDE300I_LINE_SPEED") == "1")
+                Thread.Sleep((int)Math.Ceiling(Device.WireTime(requestLength + bytes.Length).TotalMilliseconds));
             Device.Send(bytes);
         }
 
