@@ -79,6 +79,7 @@ namespace DeviceSimulator
         private static extern int tcgetattr(int fd, byte[] termios);
 
         private static readonly int[] bauds = { 0xD, 0xE, 0xF, 0x1001, 0x1002 }; // B9600 .. B115200
+        private static readonly int[] rates = { 9600, 19200, 38400, 57600, 115200 };
 
         // The line's termios c_cflag as the program set it, or -1 without a line.
         private static int LineFlags()
@@ -107,7 +108,7 @@ namespace DeviceSimulator
         public static TimeSpan WireTime(int count)
         {
             int i = Array.IndexOf(bauds, LineFlags() & 0x100F);
-            return TimeSpan.FromMilliseconds(i < 0 ? 0 : count * 10000.0 / new[] { 9600, 19200, 38400, 57600, 115200 }[i]);
+            return TimeSpan.FromMilliseconds(i < 0 ? 0 : count * 10000.0 / rates[i]);
         }
 
         public int Address

@@ -9,6 +9,7 @@ namespace DeviceSimulator
     class ModbusMode : Mode
     {
         private readonly List<byte> frame = new List<byte>();
+        private static readonly bool atLineSpeed = Environment.GetEnvironmentVariable("RDE300I_LINE_SPEED") == "1";
 
         public ModbusMode(Device device) : base(device)
         {
@@ -130,7 +131,7 @@ namespace DeviceSimulator
             reply.CopyTo(bytes, 0);
             bytes[reply.Length] = (byte)crc;
             bytes[reply.Length + 1] = (byte)(crc >> 8);
-            if (Environment.GetEnvironmentVariable("RDE300I_LINE_SPEED") == "1")
+            if (atLineSpeed)
                 Thread.Sleep((int)Math.Ceiling(Device.WireTime(requestLength + bytes.Length).TotalMilliseconds));
             Device.Send(bytes);
         }
